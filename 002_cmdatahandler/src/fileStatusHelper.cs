@@ -1,0 +1,28 @@
+using pelvozo;
+using System;
+
+namespace cmdatahandler
+{
+    /// <summary>
+    /// Writes the status file read at PathResolver.FileStatusPath.
+    /// </summary>
+    public static class FileStatusHelper
+    {
+        /// <summary>
+        /// id_status becomes id_err in the file, and description becomes Descrizione.
+        /// </summary>
+        public static bool Save(sbyte id_status, string description)
+        {
+            fileStatus fileStatusInfo = new fileStatus() 
+            { 
+                date    = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                file    = "",
+                id_err  = id_status,
+                Descrizione = description
+            };
+
+            // overwrite is true, so each call replaces the previous status.
+            return SerializationExtension.Serialize<fileStatus>(fileStatusInfo, PathResolver.FileStatusPath, "", overwrite:true);
+        }
+    }
+}

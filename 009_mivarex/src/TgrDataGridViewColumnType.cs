@@ -1,0 +1,15 @@
+namespace mivarex
+{
+    /// <summary>
+    /// Members number from 0 in order; reordering changes any stored integer.
+    /// </summary>
+    public enum TgrDataGridViewColumnType
+    {
+        TextBoxColumn,
+        ImageColumn,
+        CheckBoxColumn,
+        TextAndImageColumn,
+        ComboBoxColumn,
+        CalendarColumn
+    }
+}
