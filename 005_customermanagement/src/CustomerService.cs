@@ -481,7 +481,7 @@ namespace customermanagement
             // new id comes back in lIdVeicolo; lIdCliente stays 0.
             if (iSpl.Vehicles.Count == 0)
             {
-                if (!iInfo.AddVehicle(ref lIdVeicolo))
+                if (!iInfo.AddVehicle(out lIdVeicolo))
                 {
                     FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -530,7 +530,7 @@ namespace customermanagement
                 // plate can end up on more than one vehicle record.
                 if (!String.IsNullOrEmpty(iInfo.DataXml.vehicles.pathid) && selectedVehicle.pathid != iInfo.DataXml.vehicles.pathid)
                 {
-                    if (!iInfo.AddVehicle(ref lIdVeicolo))
+                    if (!iInfo.AddVehicle(out lIdVeicolo))
                     {
                         FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -567,7 +567,7 @@ namespace customermanagement
 
             // The work is recorded first because the operation is attached to the work id it
             // returns; swapping these two calls would leave the operation with id 0.
-            if (!iInfo.AddWork(lIdVeicolo, ref lIdLavoro, lIdCliente))
+            if (!iInfo.AddWork(lIdVeicolo, out lIdLavoro, lIdCliente))
             {
                 FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -763,7 +763,7 @@ namespace customermanagement
             // new id comes back in lIdVeicolo; lIdCliente stays 0.
             if (iSpl.Vehicles.Count == 0)
             {
-                if (!iInfo.AddVehicle(ref lIdVeicolo))
+                if (!iInfo.AddVehicle(out lIdVeicolo))
                 {
                     FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -810,7 +810,7 @@ namespace customermanagement
                 // new vehicle is added for the same plate.
                 if (!String.IsNullOrEmpty(iInfo.DataXml.vehicles.pathid) && selectedVehicle.pathid != iInfo.DataXml.vehicles.pathid)
                 {
-                    if (!iInfo.AddVehicle(ref lIdVeicolo))
+                    if (!iInfo.AddVehicle(out lIdVeicolo))
                     {
                         FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -845,7 +845,7 @@ namespace customermanagement
             long lIdLavoro = 0;
 
             // The work must exist before the operation, which is attached to the returned work id.
-            if (!iInfo.AddWork(lIdVeicolo, ref lIdLavoro, lIdCliente))
+            if (!iInfo.AddWork(lIdVeicolo, out lIdLavoro, lIdCliente))
             {
                 FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -1041,7 +1041,7 @@ namespace customermanagement
             // new id comes back in lIdVeicolo; lIdCliente stays 0.
             if (iSpl.Vehicles.Count == 0)
             {
-                if (!iInfo.AddVehicle(ref lIdVeicolo))
+                if (!iInfo.AddVehicle(out lIdVeicolo))
                 {
                     FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -1088,7 +1088,7 @@ namespace customermanagement
                 // new vehicle is added for the same plate.
                 if (!String.IsNullOrEmpty(iInfo.DataXml.vehicles.pathid) && selectedVehicle.pathid != iInfo.DataXml.vehicles.pathid)
                 {
-                    if (!iInfo.AddVehicle(ref lIdVeicolo))
+                    if (!iInfo.AddVehicle(out lIdVeicolo))
                     {
                         FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 
@@ -1123,7 +1123,7 @@ namespace customermanagement
             long lIdLavoro = 0;
 
             // The work must exist before the operation, which is attached to the returned work id.
-            if (!iInfo.AddWork(lIdVeicolo, ref lIdLavoro, lIdCliente))
+            if (!iInfo.AddWork(lIdVeicolo, out lIdLavoro, lIdCliente))
             {
                 FileStatusHelper.Save((sbyte)DBError.GenericError, GlobalResHandler.GetSearchPlateString("IDS_GENERIC_ERROR"));
 

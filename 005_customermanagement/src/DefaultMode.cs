@@ -88,7 +88,7 @@ namespace customermanagement
 
 				// In background mode the main form is reused and shown inside SafeRun instead of
 				// starting a new message loop.
-				Program.SafeRun(delegate
+				Program.SafeRun(new Action(delegate
 				{
 					if (FormMain.Instance != null)
 					{
@@ -107,16 +107,14 @@ namespace customermanagement
 					// The AX4 variant of the centering helper is used only when the embedded check
 					// reports Axone4.
 					FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ?
-													GlobalTgresize4.Instance.Resizer.CurrentSize
-														.AX4_GetFormPositionCenteredInMonitor() :
-													GlobalTgresize4.Instance.Resizer.CurrentSize
-														.GetFormPositionCenteredInMonitor();
+													Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) :
+													Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);
 					FormMain.Instance.Show();
 					FormMain.Instance.BringToFront();
 
 					Win32.SetForegroundWindow(FormMain.Instance.Handle);
 					Win32.SetForegroundWindowInternal(FormMain.Instance.Handle);
-				});
+				}));
 			}
 		}
 		

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using cmdatahandler;
 using mivarex;
 using pelvozo;
 using WindowMessagingHandler;

@@ -27,8 +27,9 @@ namespace customermanagement
 		public FormAddVehicle(System.Windows.Forms.Form mdiParent, Resizer resizer, string plate = "", BorderStyle borderStyle = BorderStyle.None)
             : this(mdiParent, resizer, borderStyle)
         {
-            // This runs after the chained constructor has already built the grid manager.
-            this.plate = plate;
+            // This runs after the chained constructor has already built the grid manager, so the
+            // plate goes to the grid through Plate.
+            this.Plate = plate;
         }
 
         private string plate = string.Empty;
@@ -78,7 +79,14 @@ namespace customermanagement
         public string Plate
         {
             get { return this.plate; }
-            internal set { this.plate = value; }
+            internal set
+            {
+                this.plate = value;
+                // As the grid manager does with the plate it is built with: an empty one keeps the
+                // grid's plate.
+                if (!string.IsNullOrEmpty(value))
+                    this.vehicleDataGrid1.PlateValue = value;
+            }
         }
 
         public bool RequiredFieldsAreEmpty

@@ -521,7 +521,7 @@ namespace customermanagement
                 }
 
                 //recupero il workid che mi viene restituito dalla funzione Add()
-                bool result = this.addWorkDetails1.Add(Program.Globals.VehicleID, Program.Globals.CustomerID, ref workID);
+                bool result = this.addWorkDetails1.Add(Program.Globals.VehicleID, Program.Globals.CustomerID, out workID);
 
                 if (workID < 0)
                 {
@@ -798,7 +798,7 @@ namespace customermanagement
                 // -1 marks "not created". A negative id after Add means there is no operation to
                 // attach files to.
                 long rowid = -1;
-                bool result = this.newOperation.Add(customerid, ref rowid);
+                bool result = this.newOperation.Add(customerid, out rowid);
 
                 if (!result || rowid < 0)
                 {

@@ -319,7 +319,7 @@ namespace customermanagement
 					}
 				}
 
-				Program.SafeRun(delegate
+				Program.SafeRun(new Action(delegate
 				{
 					var frmVehicleInfo = new FormVehicleInfo(AppendData);
 					// The FormClosed handler continues printing: it adds the vehicle node, builds
@@ -331,7 +331,7 @@ namespace customermanagement
 
 					Win32.SetForegroundWindow(frmVehicleInfo.Handle);
 					Win32.SetForegroundWindowInternal(frmVehicleInfo.Handle);
-				});
+				}));
 			}
 			else
 			{
@@ -351,7 +351,7 @@ namespace customermanagement
 				}
 				else
 				{
-					Program.SafeRun(delegate
+					Program.SafeRun(new Action(delegate
 					{
 						var frmPrint = new FormPrint(SrcFileName,
 														IsConfigurationWizardDoc,
@@ -362,7 +362,7 @@ namespace customermanagement
 
 						Win32.SetForegroundWindow(frmPrint.Handle);
 						Win32.SetForegroundWindowInternal(frmPrint.Handle);
-					});
+					}));
 				}
 			}
 		}
@@ -725,7 +725,7 @@ namespace customermanagement
 			AppendData = false;
 			GetPrintDoc(SrcFileName);
 
-			Program.SafeRun(delegate
+			Program.SafeRun(new Action(delegate
 			{
 				var frmPrint = new FormPrint(SrcFileName,
 												IsConfigurationWizardDoc,
@@ -736,7 +736,7 @@ namespace customermanagement
 
 				Win32.SetForegroundWindow(frmPrint.Handle);
 				Win32.SetForegroundWindowInternal(frmPrint.Handle);
-			});
+			}));
 		}
 		
 		void GetPrintDoc(string fileName)

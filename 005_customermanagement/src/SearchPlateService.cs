@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using brandymanagerlitenet20;
 using cmdatahandler;
 using pelvozo;
 using cmdbupdater;

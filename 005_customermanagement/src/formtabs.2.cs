@@ -5,7 +5,6 @@ using mivarex;
 using pelvozo;
 using cmdatahandler;
 using commondatahandler;
-using brandymanagerlitenet20;
 
 namespace customermanagement
 {

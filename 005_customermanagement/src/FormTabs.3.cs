@@ -1,0 +1,339 @@
+using System;
+using System.Windows.Forms;
+using cmdatahandler;
+using mivarex;
+using pelvozo;
+
+namespace customermanagement
+{
+    /// <summary>
+    /// The tabs of one customer-vehicle pair: customer, vehicle and works. This piece holds the
+    /// constructor, the state, the views and the wiring of the handlers in FormTabs.cs and
+    /// formtabs.2.cs.
+    /// </summary>
+    internal sealed partial class FormTabs : FormChildTemplate
+    {
+        #region Fields
+
+        private EventHandler<TabViewEventArgs> ah;
+        private EventHandler ai;
+
+        private TabViewType currentTabView = TabViewType.Undefined;
+        private TabViewType previousTabView = TabViewType.Undefined;
+        private bool isWorkEdited;
+        private bool isOperationEdited;
+
+        private long selectedOperationRow_operationid = -1;
+        private long selectedOperationRow_workid = -1;
+        private long selectedOperationRow_operationType = -1;
+        private string jsonFileName;
+        private long isupportRequest_workid = -1;
+        private long isupportRequest_operationid = -1;
+
+        private FormMessage frmMessage;
+        private FormMessageYesNo frmMessageYesNo;
+        private FormSelectCustomer frmSelectCustomer;
+
+        private CustomerDataGridManager customerDataGridManager;
+        private VehicleDataGridManager vehicleDataGridManager;
+        private Works works;
+        private WorkDetails1 workDetails1;
+        private WorkDetails2 workDetails2;
+        private AddWorkDetails1 addWorkDetails1;
+        private AddWorkDetails2 addWorkDetails2;
+        private AddWorkOperations addWorkOperations;
+        private Operations operations;
+        private NewOperation newOperation;
+        private OperationDetails operationDetails;
+        private OperationAttachments operationAttachments;
+        private AddOperationAttachments addOperationAttachments;
+
+        #endregion Fields
+
+        public FormTabs(Form mdiParent, Resizer resizer, BorderStyle borderStyle = BorderStyle.None)
+            : base(mdiParent, resizer, borderStyle)
+        {
+            this.IsRtl = GlobalBooleanSettingsHandler.GetValue("RTL_LAYOUT");
+            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+
+            this.InitializeComponent();
+            this.SetDefaultAppearance();
+
+            // Customer and vehicle stay read-only until their Edit button is pressed.
+            this.customerDataGridManager = new CustomerDataGridManager(this.cdgMain,
+                GlobalInt32SettingsHandler.GetValue("INPUT_FIELDS_MAX_LENGTH"), true);
+            this.vehicleDataGridManager = new VehicleDataGridManager(this.vdgMain, "",
+                GlobalInt32SettingsHandler.GetValue("VIN_VALUE_MAX_LENGTH"),
+                GlobalInt32SettingsHandler.GetValue("PLATE_VALUE_MAX_LENGTH"), true);
+            this.operationAttachments = new OperationAttachments(this.dgvOperationAttachments);
+            this.addOperationAttachments = new AddOperationAttachments(this.dgvAddOperationAttachments);
+
+            this.customerDataGridManager.PropertyChanged += this.OnPropertyChangedNotified;
+            this.vehicleDataGridManager.PropertyChanged += this.OnPropertyChangedNotified;
+
+            this.btnSaveCustomer.DataBindings.Add("Enabled", this, "IsCustomerEdited");
+            this.btnSaveVehicle.DataBindings.Add("Enabled", this, "IsVehicleEdited");
+            this.btnSaveWork.DataBindings.Add("Enabled", this, "IsWorkEdited");
+            this.btnSaveOperation.DataBindings.Add("Enabled", this, "IsOperationEdited");
+
+            this.tabTop.SelectedIndexChangedRequired += this.tabTop_SelectedIndexChangedRequired;
+            this.tabTop.SelectedIndexChanged += this.tabTop_SelectedIndexChanged;
+            this.tabTop.TabClicked += this.tabTop_TabClicked;
+
+            this.btnSearchCustomer2.Click += this.btnSearchCustomer2_Click;
+            this.btnEditCustomer.Click += this.btnEditCustomer_Click;
+            this.btnSaveCustomer.Click += this.btnSaveCustomer_Click;
+            this.btnSelectVehicle.Click += this.btnSelectVehicle_Click;
+            this.btnEditVehicle.Click += this.btnEditVehicle_Click;
+            this.btnSaveVehicle.Click += this.btnSaveVehicle_Click;
+        }
+
+        #region Properties
+
+        public TabViewType CurrentView
+        {
+            get { return this.currentTabView; }
+        }
+
+        public TabViewType PreviousView
+        {
+            get { return this.previousTabView; }
+        }
+
+        /// <summary>
+        /// Any of the four parts edited; setting it sets all four.
+        /// </summary>
+        public bool IsEdited
+        {
+            get { return this.IsCustomerEdited || this.IsVehicleEdited || this.IsWorkEdited || this.IsOperationEdited; }
+            set
+            {
+                this.IsCustomerEdited = value;
+                this.IsVehicleEdited = value;
+                this.IsWorkEdited = value;
+                this.IsOperationEdited = value;
+            }
+        }
+
+        public bool IsCustomerEdited
+        {
+            get { return this.customerDataGridManager != null && this.customerDataGridManager.IsEdited; }
+            set
+            {
+                if (this.customerDataGridManager != null)
+                    this.customerDataGridManager.IsEdited = value;
+                this.ReadSaveButtonState(this.btnSaveCustomer);
+            }
+        }
+
+        public bool IsVehicleEdited
+        {
+            get { return this.vehicleDataGridManager != null && this.vehicleDataGridManager.IsEdited; }
+            set
+            {
+                if (this.vehicleDataGridManager != null)
+                    this.vehicleDataGridManager.IsEdited = value;
+                this.ReadSaveButtonState(this.btnSaveVehicle);
+            }
+        }
+
+        public bool IsWorkEdited
+        {
+            get
+            {
+                return this.isWorkEdited || IsAnyEdited(this.workDetails1, this.workDetails2, this.addWorkDetails1,
+                    this.addWorkDetails2, this.addWorkOperations, this.operations);
+            }
+            set
+            {
+                this.isWorkEdited = value;
+                SetEdited(value, this.workDetails1, this.workDetails2, this.addWorkDetails1,
+                    this.addWorkDetails2, this.addWorkOperations, this.operations);
+                this.ReadSaveButtonState(this.btnSaveWork);
+            }
+        }
+
+        public bool IsOperationEdited
+        {
+            get
+            {
+                return this.isOperationEdited || IsAnyEdited(this.newOperation, this.operationDetails,
+                    this.operationAttachments, this.addOperationAttachments);
+            }
+            set
+            {
+                this.isOperationEdited = value;
+                SetEdited(value, this.newOperation, this.operationDetails, this.operationAttachments, this.addOperationAttachments);
+                this.ReadSaveButtonState(this.btnSaveOperation);
+            }
+        }
+
+        public bool RequiredCustomerFieldsAreEmpty
+        {
+            get { return FormAddCustomer.RequiredCustomerFieldsAreEmpty(this.cdgMain); }
+        }
+
+        public bool RequiredVehicleFieldsAreEmpty
+        {
+            get { return string.IsNullOrEmpty((this.vdgMain.PlateValue ?? "").Trim()); }
+        }
+
+        /// <summary>
+        /// The vehicle of the pair loaded last; PrintService prints it on operations.
+        /// </summary>
+        public VehicleInfo VehicleInfo { get; private set; }
+
+        #endregion Properties
+
+        #region Views
+
+        /// <summary>
+        /// Shows the panel and the buttons of the view, selects its tab and tells FormMain, which
+        /// keeps the view in its history when addToHistory is true.
+        /// </summary>
+        internal void SetCurrentTabView(TabViewType view, bool addToHistory = true)
+        {
+            this.previousTabView = this.currentTabView;
+            this.currentTabView = view;
+
+            this.SuspendLayout();
+
+            this.pnlLoading.Visible = view == TabViewType.LoadData;
+            this.pnlCustomer.Visible = view == TabViewType.CustomerInfo;
+            this.pnlVehicle.Visible = view == TabViewType.VehicleInfo;
+            this.pnlWorksInfo.Visible = view == TabViewType.WorksInfo;
+            this.pnlWorkDetails.Visible = view == TabViewType.WorkDetails;
+            this.pnlAddWork.Visible = view == TabViewType.AddWork;
+            this.pnlAddOperation.Visible = view == TabViewType.AddOperation;
+            this.pnlOperationDetails.Visible = view == TabViewType.OperationDetails;
+
+            this.btnSearchCustomer2.Visible = view == TabViewType.CustomerInfo;
+            this.btnEditCustomer.Visible = view == TabViewType.CustomerInfo;
+            this.btnSaveCustomer.Visible = view == TabViewType.CustomerInfo;
+            this.btnSelectVehicle.Visible = view == TabViewType.VehicleInfo;
+            this.btnEditVehicle.Visible = view == TabViewType.VehicleInfo;
+            this.btnSaveVehicle.Visible = view == TabViewType.VehicleInfo;
+            this.btnAddWork.Visible = view == TabViewType.WorksInfo;
+            this.btnEditWork.Visible = view == TabViewType.WorkDetails;
+            this.btnSaveWork.Visible = view == TabViewType.WorkDetails || view == TabViewType.AddWork;
+            this.btnAddOperation.Visible = view == TabViewType.WorkDetails || view == TabViewType.AddWork;
+            this.btnAddAttachment.Visible = view == TabViewType.AddOperation || view == TabViewType.OperationDetails;
+            this.btnSaveOperation.Visible = view == TabViewType.AddOperation || view == TabViewType.OperationDetails;
+            // operations_RowSelected shows these for the selected session operation.
+            this.btnOpenMatrixSession.Visible = false;
+            this.btnOpenRECTxxSession.Visible = false;
+
+            switch (view)
+            {
+                case TabViewType.CustomerInfo:
+                    this.tabTop.SelectedIndex = 0;
+                    break;
+                case TabViewType.VehicleInfo:
+                    this.tabTop.SelectedIndex = 1;
+                    break;
+                case TabViewType.LoadData:
+                case TabViewType.Undefined:
+                    this.pnlLoading.BringToFront();
+                    break;
+                default:
+                    this.tabTop.SelectedIndex = 2;
+                    break;
+            }
+
+            this.ResumeLayout(true);
+
+            this.SetTabsSubtitles();
+
+            if (this.Resizer != null)
+                this.Resizer.ReorderButtonConcat(this);
+
+            this.RaiseTabViewChanged(new TabViewEventArgs(view, addToHistory));
+        }
+
+        protected override void SetDefaultAppearance()
+        {
+            base.SetDefaultAppearance();
+            this.LoadLangResources();
+        }
+
+        #endregion Views
+
+        #region Customer and vehicle
+
+        private void btnSearchCustomer2_Click(object sender, EventArgs e)
+        {
+            // The customer found becomes the one the next save writes and links to the vehicle.
+            long customerid;
+            if (this.SearchForCustomer(out customerid))
+                Program.Globals.CustomerID = customerid;
+        }
+
+        private void btnEditCustomer_Click(object sender, EventArgs e)
+        {
+            this.customerDataGridManager.ReadOnly = false;
+        }
+
+        private void btnEditVehicle_Click(object sender, EventArgs e)
+        {
+            this.vehicleDataGridManager.ReadOnly = false;
+        }
+
+        /// <summary>
+        /// The answer to the vehicle selection btnSelectVehicle_Click asks for: LParam 1 means
+        /// data.xml holds the vehicle chosen, which fills the vehicle grid for saving.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == GlobalMessages.Notify_Vehicle_Selection_Response.ToInt32())
+            {
+                TraceLogger.Instance.Info("NotifyVehicleSelectionResponse message received.");
+                this.btnSelectVehicle.Enabled = true;
+
+                data dataXml;
+                if (m.LParam.ToInt32() == 1 && this.vdgMain.GetVehicleInfoFromDataXmlAfterSelection(out dataXml))
+                {
+                    this.vehicleDataGridManager.ReadOnly = false;
+                    this.IsVehicleEdited = true;
+                }
+
+                this.RaiseSetForegroundRequested();
+                this.BringToFront();
+                Application.DoEvents();
+            }
+
+            base.WndProc(ref m);
+        }
+
+        #endregion Customer and vehicle
+
+        #region Helpers
+
+        private void ReadSaveButtonState(Control button)
+        {
+            if (button != null && button.DataBindings["Enabled"] != null)
+                button.DataBindings["Enabled"].ReadValue();
+        }
+
+        private static bool IsAnyEdited(params DataGridViewManager[] managers)
+        {
+            foreach (DataGridViewManager manager in managers)
+            {
+                if (manager != null && manager.IsEdited)
+                    return true;
+            }
+
+            return false;
+        }
+
+        private static void SetEdited(bool value, params DataGridViewManager[] managers)
+        {
+            foreach (DataGridViewManager manager in managers)
+            {
+                if (manager != null)
+                    manager.IsEdited = value;
+            }
+        }
+
+        #endregion Helpers
+    }
+}
