@@ -25,26 +25,20 @@ namespace customermanagement
         internal static string GetPathImage(MessageType messageType)
         {
             string image;
-            switch (messageType.ToString().ToUpperInvariant())
+            switch (messageType)
             {
-                case "ERROR":
-                case "CRITICAL":
-                case "CRITICALERROR":
+                case MessageType.Error:
                     image = @"Attenzione\Attenzione_64_A.png";
                     break;
-                case "QUESTION":
-                case "YESNO":
+                case MessageType.Question:
                     image = @"Help\Help_64_A.png";
                     break;
-                case "INFO":
-                case "INFORMATION":
-                case "SUCCESS":
-                case "OK":
+                case MessageType.Information:
+                case MessageType.Success:
+                case MessageType.OK:
                     image = @"Info\Info_64_A.png";
                     break;
-                case "WAIT":
-                case "WAITING":
-                case "DATAMIGRATION":
+                case MessageType.Waiting:
                     image = @"Wait\Wait_64_A.png";
                     break;
                 default:
