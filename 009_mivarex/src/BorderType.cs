@@ -18,6 +18,11 @@ namespace mivarex
         TopLeft,
         TopRightLeft,
         BottomRightLeft,
-        All
+        All,
+        // Other spellings of the members above
+        NONE = None,
+        FixedSingle = All,
+        FlatFixed = All,
+        SINGLE_LINE = All
     }
 }

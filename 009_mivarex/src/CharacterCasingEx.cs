@@ -8,6 +8,14 @@ namespace mivarex
         Normal,
         ToLower,
         ToUpper,
-        ToCamel
+        ToCamel,
+        // Other spellings of the members above
+        NONE = Normal,
+        none = Normal,
+        NORMAL = Normal,
+        UPPER = ToUpper,
+        Upper = ToUpper,
+        lower = ToLower,
+        TITLE = ToCamel
     }
 }

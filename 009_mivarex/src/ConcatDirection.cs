@@ -7,6 +7,12 @@ namespace mivarex
     {
         Vertical,
         Horizontal,
-        HorizontalR
+        HorizontalR,
+        // Not concatenated (appended, so the stored numbers above stay)
+        None,
+        // Other spellings of the members above
+        NONE = None,
+        none = None,
+        VERTICAL = Vertical
     }
 }

@@ -9,6 +9,14 @@ namespace mivarex
         Proportional,
         CompensativeHorizontal,
         CompensativeVertical,
-        CompensativeComplete
+        CompensativeComplete,
+        // Other spellings of the members above
+        NONE = Isotropic,
+        SCALABLE = Proportional,
+        Relative = Proportional,
+        relative = Proportional,
+        Parent = Proportional,
+        Height = CompensativeVertical,
+        BOTH = CompensativeComplete
     }
 }

@@ -9,6 +9,14 @@ namespace mivarex
         Proportional,
         CompensativeHorizontal,
         CompensativeVertical,
-        CompensativeComplete
+        CompensativeComplete,
+        // Other spellings of the members above
+        NONE = Isotropic,
+        absolute = Isotropic,
+        SCALABLE = Proportional,
+        Relative = Proportional,
+        Parent = Proportional,
+        Y = CompensativeVertical,
+        BOTH = CompensativeComplete
     }
 }

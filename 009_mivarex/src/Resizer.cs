@@ -10,8 +10,6 @@ namespace mivarex
 
     using CheckEmbedded;
 
-    using form4net40;
-
     /// <summary>
     /// <para>
     /// The resizer.

@@ -10,6 +10,25 @@ namespace mivarex
         CheckBoxColumn,
         TextAndImageColumn,
         ComboBoxColumn,
-        CalendarColumn
+        CalendarColumn,
+        // Other spellings of the members above
+        Text = TextBoxColumn,
+        TEXT = TextBoxColumn,
+        TextBox = TextBoxColumn,
+        TextColumn = TextBoxColumn,
+        kTextBoxColumn = TextBoxColumn,
+        String = TextBoxColumn,
+        Integer = TextBoxColumn,
+        NoneReadOnlyText = TextBoxColumn,
+        Image = ImageColumn,
+        ImageReadOnly = ImageColumn,
+        ImageButton = ImageColumn,
+        kImageButtonColumn = ImageColumn,
+        Date = CalendarColumn,
+        DATE = CalendarColumn,
+        DateTime = CalendarColumn,
+        NoneReadOnlyDateTime = CalendarColumn,
+        Choice = ComboBoxColumn,
+        COMBOBOX = ComboBoxColumn
     }
 }

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using windowmessaginghandlernet20_3._1;
 using Application = System.Windows.Forms.Application;
 
 namespace mivarex

@@ -576,5 +576,52 @@ namespace mivarex {
                     return Cursors.Default;
             }
         }
+
+        /// <summary>
+        /// Text as a control shows it with the given casing; ToCamel capitalises each word.
+        /// </summary>
+        public static string ApplyCasing(string text, CharacterCasingEx casing)
+        {
+            if (string.IsNullOrEmpty(text))
+                return text;
+
+            switch (casing)
+            {
+                case CharacterCasingEx.ToLower:
+                    return text.ToLower();
+                case CharacterCasingEx.ToUpper:
+                    return text.ToUpper();
+                case CharacterCasingEx.ToCamel:
+                    return System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(text.ToLower());
+                default:
+                    return text;
+            }
+        }
+
+        /// <summary>
+        /// Draws the sides of bounds that the border type names, one pixel wide.
+        /// </summary>
+        public static void DrawBorder(Graphics graphics, System.Drawing.Rectangle bounds, BorderType borderType, Color color)
+        {
+            if (borderType == BorderType.None)
+                return;
+
+            bool all = borderType == BorderType.All;
+            string sides = borderType.ToString();
+            int right = bounds.Right - 1;
+            int bottom = bounds.Bottom - 1;
+
+            using (System.Drawing.Pen pen = new System.Drawing.Pen(color))
+            {
+                if (all || sides.Contains("Left"))
+                    graphics.DrawLine(pen, bounds.Left, bounds.Top, bounds.Left, bottom);
+                if (all || sides.Contains("Top"))
+                    graphics.DrawLine(pen, bounds.Left, bounds.Top, right, bounds.Top);
+                if (all || sides.Contains("Right"))
+                    graphics.DrawLine(pen, right, bounds.Top, right, bottom);
+                if (all || sides.Contains("Bottom"))
+                    graphics.DrawLine(pen, bounds.Left, bottom, right, bottom);
+            }
+        }
     }
 }
