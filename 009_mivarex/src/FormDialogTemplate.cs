@@ -82,15 +82,16 @@ namespace mivarex
         {
             InitializeComponent();
 
-            // Assigned before SetDefaultAppearance so that sizing during setup uses this resizer.
+            // Assigned before SetDefaultAppearance so that sizing during setup uses this resizer,
+            // and the image is drawn at the panel size that setup gives.
             Resizer = resizer;
+            ImagePath = imagePath;
 
             SetDefaultAppearance();
 
             Title = title;
             Button1Text = button1Text;
             Button2Text = button2Text;
-            ImagePath = imagePath;
 
             KeyPress += FormDialogTemplate_KeyPress;
             btnOk.Click += btnOk_Click;

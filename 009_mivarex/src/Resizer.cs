@@ -590,7 +590,12 @@ namespace mivarex
                         buttonReordered[0].Location = new Point(xp, yp);
                         for (int i = 1; i < buttonReordered.Count; i++)
                         {
-                            if (xv + buttonReordered[i].Width > maxHeigth)
+                            // Each button goes beside the previous one: in RTL to its left,
+                            // otherwise to its right, past the previous button's width.
+                            xv = this.rtl_layout ? buttonReordered[i - 1].Location.X - buttonReordered[i].Width : buttonReordered[i - 1].Location.X + buttonReordered[i - 1].Width;
+                            yv = buttonReordered[i - 1].Location.Y;
+                            // A button that would leave the parent starts a new row at xp.
+                            if (xv < 0 || xv + buttonReordered[i].Width > maxHeigth)
                             {
                                 xv = xp;
                                 if (yv + buttonReordered[i - 1].Height < maxWidth)
@@ -599,10 +604,6 @@ namespace mivarex
                                 }
                             }
 
-                            // In RTL each button steps left by its own width. Otherwise it steps
-                            // right by its own width.
-                            xv = this.rtl_layout ? buttonReordered[i - 1].Location.X - buttonReordered[i].Width : buttonReordered[i - 1].Location.X + buttonReordered[i].Width;
-                            yv = buttonReordered[i].Location.Y;
                             buttonReordered[i].Location = new Point(xv, yv);
                         }
 
@@ -615,7 +616,9 @@ namespace mivarex
                         buttonReordered[0].Location = new Point(xp, yp);
                         for (int i = 1; i < buttonReordered.Count; i++)
                         {
-                            if (xv + buttonReordered[i].Width > maxHeigth)
+                            xv = this.rtl_layout ? buttonReordered[i - 1].Location.X + buttonReordered[i - 1].Width : buttonReordered[i - 1].Location.X - buttonReordered[i].Width;
+                            yv = buttonReordered[i - 1].Location.Y;
+                            if (xv < 0 || xv + buttonReordered[i].Width > maxHeigth)
                             {
                                 xv = xp;
                                 if (yv + buttonReordered[i - 1].Height < maxWidth)
@@ -624,8 +627,6 @@ namespace mivarex
                                 }
                             }
 
-                            xv = this.rtl_layout ? buttonReordered[i - 1].Location.X + buttonReordered[i].Width : buttonReordered[i - 1].Location.X - buttonReordered[i].Width;
-                            yv = buttonReordered[i - 1].Location.Y;
                             buttonReordered[i].Location = new Point(xv, yv);
                         }
 

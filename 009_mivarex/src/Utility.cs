@@ -387,7 +387,8 @@ namespace mivarex {
 
         public static float StringToFontSize (string p)
         {
-            return (float) Convert.ToDouble (p.Replace (".", ","));
+            // Either decimal mark is read the same on every culture: "12.5" and "12,5" give 12.5.
+            return (float) Convert.ToDouble (p.Replace (",", "."), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
