@@ -319,12 +319,12 @@ namespace Jalvefen.Windows.IDC4.SqlExpressConfigurator
                         if (is64OS)
                         {
                             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles),
-                                "Microsoft SQL Server\\110\\Tools\\Binn\\SqlLocalDb.exe");
+                                "Microsoft SQL Server", "110", "Tools", "Binn", "SqlLocalDb.exe");
                         }
                         else
                         {
                             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86),
-                                "Microsoft SQL Server\\110\\Tools\\Binn\\SqlLocalDb.exe");
+                                "Microsoft SQL Server", "110", "Tools", "Binn", "SqlLocalDb.exe");
                         }
 
                     case RunLocation.DVD:
