@@ -59,19 +59,13 @@ namespace SetupLauncher
                 // Percentage of files copied so far; for example 3 of 8 gives 37.5.
                 Double percentage = (double)current_progress / (double)this.nfiletocopy * 100d;
                 lbl_progress.Text = Convert.ToString(Math.Round(percentage, 3)) + "%";
-                // The bar advances only when the formatted percentage contains a dot, and the
-                // check depends on the current culture's decimal separator.
-                int indexdot = lbl_progress.Text.IndexOf(".");
-                if (indexdot > 0)
+                if (progressBar1.Value == progressBar1.Maximum)
                 {
-                    if (progressBar1.Value == progressBar1.Maximum)
-                    {
-                        this.lbl_filename.Text = "...";
-                    }
-                    else
-                    {
-                        this.progressBar1.PerformStep();
-                    }
+                    this.lbl_filename.Text = "...";
+                }
+                else
+                {
+                    this.progressBar1.PerformStep();
                 }
             }
             catch (Exception ex)
@@ -177,36 +171,33 @@ namespace SetupLauncher
         }
         public void CopyFileIUpgrade()
         {
-            // dest is created if missing; nothing is copied when source does not exist.
-            if (!Directory.Exists(dest))
+            // dest is created if missing. The dialog closes when the copy ends: OK when every file
+            // of source was copied, Abort after the error message when source is missing or a copy
+            // fails.
+            DialogResult result = DialogResult.Abort;
+            try
             {
-                Directory.CreateDirectory(dest);
-            }
-            if (Directory.Exists(source) && Directory.Exists(dest))
-            {
+                if (!Directory.Exists(dest))
+                {
+                    Directory.CreateDirectory(dest);
+                }
                 DirectoryInfo x = new DirectoryInfo(source);
-
-                try
+                int i = 0;
+                foreach (FileInfo m in x.GetFiles())
                 {
-                    int i = 0;
-                    foreach (FileInfo m in x.GetFiles())
-                    {
-                        // Existing files of the same name in dest are overwritten.
-                        m.CopyTo(dest + "\\" + m.Name, true);
-                        i++;
-                        this.updateGraphics(m.Name, i);
-                        Thread.Sleep(10);
-
-                    }
-                    
-                    // Close is called from the worker thread.
-                    this.Close();
+                    // Existing files of the same name in dest are overwritten.
+                    m.CopyTo(Path.Combine(dest, m.Name), true);
+                    i++;
+                    this.updateGraphics(m.Name, i);
+                    Thread.Sleep(10);
                 }
-                catch (Exception x2)
-                {
-                    MessageBox.Show(x2.ToString());
-                }
+                result = DialogResult.OK;
             }
+            catch (Exception x2)
+            {
+                this.Invoke(new MethodInvoker(() => MessageBox.Show(this, x2.ToString())));
+            }
+            this.Invoke(new MethodInvoker(() => this.DialogResult = result));
         }
 	}
 }

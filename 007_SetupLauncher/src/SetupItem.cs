@@ -157,15 +157,14 @@ namespace SetupLauncher
         }
 
         /// <summary>
-        /// The image is picked by position. InitializeComponent keys index 0 as "disable" and index
-        /// 1 as "enable".
+        /// The image is picked by its key, as EnableState and DisableState store it.
         /// </summary>
         private void installedChange()
         {
             if (installed)
-                ctrlImage = imageList1.Images[1];
+                ctrlImage = imageList1.Images["enable"];
             else
-                ctrlImage = imageList1.Images[0];
+                ctrlImage = imageList1.Images["disable"];
         }
 
         public void setPrgPath(String prgPath)

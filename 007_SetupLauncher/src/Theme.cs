@@ -246,7 +246,7 @@ namespace SetupLauncher
         }
 
 
-        private XmlDocument GetSetting()
+        public XmlDocument GetSetting()
         {
             XmlDocument xmlSetting = new XmlDocument();
             FileInfo fileXml = new FileInfo(Path.Combine(
