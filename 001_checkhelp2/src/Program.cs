@@ -132,6 +132,14 @@ namespace checkhelp2
             // Branding must load before InitLogTracer, because the log and flag-file paths come
             // from BrandyLiteVariable.
             bool brandyCheckOk = LoadBrandyLiteVariable();
+            if (!brandyCheckOk)
+            {
+                // Without branding there are no log or settings paths: close the loading
+                // screens, release the singleton handle and end.
+                WaitScreen_IDC4_Stop();
+                Win32.FreeLibrary(handle);
+                return;
+            }
 
             InitLogTracer();
 

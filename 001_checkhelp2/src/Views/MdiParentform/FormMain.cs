@@ -14,17 +14,12 @@ using TGResize3.Forms;
 using checkhelp2.Common;
 using checkhelp2.Properties;
 using checkhelp2.Utils;
-using checkhelp2.Views.MdiAuxiliaryForms;
-using checkhelp2.Views.InputDialogs;
 using checkhelp2.Views.LightMessages;
 
 namespace checkhelp2.Views.MdiParentform
 {
     public partial class formMain : TGR3FormBase, ITGR3FormDialog, ITGR3SizedForm
     {
-        private const string UpdateFtpHost = "ftp.updates.example";
-        private const string UpdateFtpUser = "<ftp-user>";
-        private const string UpdateFtpPassword = "<ftp-password>";
         private const int BikeBrandId = 10;
 
         BackgroundWorker _backgroundWorkerDownload = null;
@@ -231,6 +226,7 @@ namespace checkhelp2.Views.MdiParentform
                 UpdateCtrlText(labelMessage, Program.GetString("ID_CONN_ERROR"));
                 Thread.Sleep(millisecondsTimeout: 2500);
                 OnClose();
+                return;
             }
 
             try
@@ -249,15 +245,15 @@ namespace checkhelp2.Views.MdiParentform
                     ? "BIKE"
                     : Program.BrandyLiteVariable.BRAND_Component_Name.ToUpperInvariant();
                 string requestUri = Program.MssMode
-                    ? string.Format("ftp://{0}/{1}/{2}", UpdateFtpHost, brandName.ToUpperInvariant(), "MSS")
-                    : string.Format("ftp://{0}/{1}/{2}", UpdateFtpHost, brandName.ToUpperInvariant(), componentName);
+                    ? string.Format("ftp://{0}/{1}/{2}", Settings.Default.UpdateFtpHost, brandName.ToUpperInvariant(), "MSS")
+                    : string.Format("ftp://{0}/{1}/{2}", Settings.Default.UpdateFtpHost, brandName.ToUpperInvariant(), componentName);
                 Program.LogTracer.Trace_Information(string.Format("Request Uri: {0}", requestUri));
 
                 string configureResult = ftpLibrary.ConfigureDownload(
                     requestUri,
                     "dvd_unico",
-                    UpdateFtpUser,
-                    UpdateFtpPassword
+                    Settings.Default.UpdateFtpUser,
+                    Settings.Default.UpdateFtpPassword
                     );
 
                 this.PerformLayout();
@@ -270,7 +266,7 @@ namespace checkhelp2.Views.MdiParentform
                     Program.LogTracer.Trace_Information(string.Format("\tLatest manual available (LANG2): {0}", latestLocalManual_LANG2.ManualName));
                     Program.LogTracer.Trace_Information(string.Format("\tActivation code: {0}", Program.Idc4CodeStr.ToString(CultureInfo.InvariantCulture)));
                     Program.LogTracer.Trace_Information(string.Format("\tSw version: {0}", Program.Version));
-                    Program.LogTracer.Trace_Information(string.Format("\tLocal manual version: {0}", Program.Version));
+                    Program.LogTracer.Trace_Information(string.Format("\tLocal manual version: {0}", latestLocalManual_LANG.Version));
                     Program.LogTracer.Trace_Information(string.Format("\tLang: {0}", Program.Lang));
                     Program.LogTracer.Trace_Information(string.Format("\tDefault lang: {0}", Program.DefaultLang));
 
@@ -309,7 +305,9 @@ namespace checkhelp2.Views.MdiParentform
                                 );
                             if (formMsgYesNo.ShowDialog() == DialogResult.Cancel)
                             {
+                                ConnectProcessHandler.Run(connMode: 1);
                                 OnClose();
+                                return;
                             }    
                         }
                         this.Visible = true;
@@ -356,7 +354,7 @@ namespace checkhelp2.Views.MdiParentform
                             System.IO.File.Delete(latestLocalManual_LANG.ManualName);
                         }
 
-                        if (ftpLibrary.HasDownloadedLang && latestLocalManual_LANG2.IsDataDirManual(Program.BrandyLiteVariable.BRAND_Current_DataDir_Paths.Lang))
+                        if (ftpLibrary.HasDownloadedLang2 && latestLocalManual_LANG2.IsDataDirManual(Program.BrandyLiteVariable.BRAND_Current_DataDir_Paths.Lang))
                         {
                             System.IO.File.Delete(latestLocalManual_LANG2.ManualName);
                         }
