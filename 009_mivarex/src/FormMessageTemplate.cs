@@ -47,10 +47,11 @@ namespace mivarex
             InitializeComponent();
 
             Resizer = resizer;
+            // Set before SetDefaultAppearance, whose sizing grows the form to fit the message.
+            Message = message;
             SetDefaultAppearance();
 
             Title = title;
-            Message = message;
             ButtonText = buttonText;
             ImagePath = imagePath;
 

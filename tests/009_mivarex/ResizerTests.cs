@@ -31,7 +31,7 @@ namespace Tests.Mivarex
 
         private sealed class MessageForm : FormMessageTemplate
         {
-            public MessageForm(Resizer resizer) : base(resizer, "Title", "Message", "OK", "") { }
+            public MessageForm(Resizer resizer, string message = "Message") : base(resizer, "Title", message, "OK", "") { }
             public TgrButton Ok { get { return btnOk; } }
             public TgrLabel MessageLabel { get { return lblMessage; } }
         }
@@ -60,6 +60,17 @@ namespace Tests.Mivarex
                 Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), form.MessageLabel.BackColor.ToArgb());
                 Assert.Equal(12.5f, form.Ok.Font.SizeInPoints, 2);
                 Assert.Equal(120, form.Ok.Width);
+            }
+        }
+
+        [Fact]
+        public void MessageFormGrowsToFitALongMessage()
+        {
+            Resizer resizer = NewResizer("<Style/>", "<Layout/>");
+            using (var shortForm = new MessageForm(resizer))
+            using (var longForm = new MessageForm(resizer, string.Join(" ", System.Linq.Enumerable.Repeat("A long message that wraps.", 40))))
+            {
+                Assert.True(longForm.Height > shortForm.Height);
             }
         }
 
