@@ -8,24 +8,45 @@ namespace mivarex
 	/// </summary>
 	public class CustomerDataGrid : TgrFieldGrid
 	{
+		private readonly Label personalDetailsHeader, addressHeader, contactsHeader;
+		private readonly Label surnameLabel, nameLabel, businessNameLabel, taxCodeLabel, streetLabel, zipCodeLabel, townLabel, districtLabel, countryLabel, phoneLabel, mobileLabel, emailLabel;
 		private readonly TextBox surname, name, businessName, taxCode, street, zipCode, town, district, country, phone, mobile, email;
 
 		public CustomerDataGrid()
 		{
-			Label caption;
-			surname = AddField("Surname", out caption);
-			name = AddField("Name", out caption);
-			businessName = AddField("Business name", out caption);
-			taxCode = AddField("Tax code / VAT", out caption);
-			street = AddField("Address", out caption);
-			zipCode = AddField("ZIP code", out caption);
-			town = AddField("Town", out caption);
-			district = AddField("District", out caption);
-			country = AddField("Country", out caption);
-			phone = AddField("Phone", out caption);
-			mobile = AddField("Mobile", out caption);
-			email = AddField("E-mail", out caption);
+			personalDetailsHeader = AddHeader("Personal details");
+			surname = AddField("Surname", out surnameLabel);
+			name = AddField("Name", out nameLabel);
+			businessName = AddField("Business name", out businessNameLabel);
+			taxCode = AddField("Tax code / VAT", out taxCodeLabel);
+			addressHeader = AddHeader("Address");
+			street = AddField("Address", out streetLabel);
+			zipCode = AddField("ZIP code", out zipCodeLabel);
+			town = AddField("Town", out townLabel);
+			district = AddField("District", out districtLabel);
+			country = AddField("Country", out countryLabel);
+			contactsHeader = AddHeader("Contacts");
+			phone = AddField("Phone", out phoneLabel);
+			mobile = AddField("Mobile", out mobileLabel);
+			email = AddField("E-mail", out emailLabel);
 		}
+
+		public string CustomerPersonalDetailsHeader { get { return personalDetailsHeader.Text; } set { personalDetailsHeader.Text = value; } }
+		public string CustomerAddressHeader { get { return addressHeader.Text; } set { addressHeader.Text = value; } }
+		public string CustomerContactsHeader { get { return contactsHeader.Text; } set { contactsHeader.Text = value; } }
+
+		public string SurnameTitle { get { return surnameLabel.Text; } set { surnameLabel.Text = value; } }
+		public string NameTitle { get { return nameLabel.Text; } set { nameLabel.Text = value; } }
+		public string BusinessNameTitle { get { return businessNameLabel.Text; } set { businessNameLabel.Text = value; } }
+		public string TaxCodeTitle { get { return taxCodeLabel.Text; } set { taxCodeLabel.Text = value; } }
+		public string StreetTitle { get { return streetLabel.Text; } set { streetLabel.Text = value; } }
+		public string ZipCodeTitle { get { return zipCodeLabel.Text; } set { zipCodeLabel.Text = value; } }
+		public string TownTitle { get { return townLabel.Text; } set { townLabel.Text = value; } }
+		public string DistrictTitle { get { return districtLabel.Text; } set { districtLabel.Text = value; } }
+		public string CountryTitle { get { return countryLabel.Text; } set { countryLabel.Text = value; } }
+		public string PhoneTitle { get { return phoneLabel.Text; } set { phoneLabel.Text = value; } }
+		public string MobileTitle { get { return mobileLabel.Text; } set { mobileLabel.Text = value; } }
+		public string EmailTitle { get { return emailLabel.Text; } set { emailLabel.Text = value; } }
 
 		/// <summary>
 		/// Longest text each field takes; 0 for no limit.
