@@ -1,0 +1,324 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using cmdatahandler;
+using customermanagement;
+using mivarex;
+using pelvozo;
+using Xunit;
+
+namespace Tests.CustomerManagement
+{
+    /// <summary>
+    /// The brand roots are process-wide variables read when a program starts, so these tests run
+    /// alone, one program at a time.
+    /// </summary>
+    [CollectionDefinition("005_customermanagement", DisableParallelization = true)]
+    public class CmCollection { }
+
+    /// <summary>
+    /// Runs CustomerManagement.exe's Main in an application domain of its own (fresh statics, as
+    /// in a process of its own) with the brand data root in a temporary folder, and reaches its
+    /// windows from the test thread.
+    /// </summary>
+    public sealed class CmHost : IDisposable
+    {
+        private readonly AppDomain domain;
+        private readonly string oldData, oldInstall;
+
+        public CmHost()
+        {
+            string bin = Path.GetDirectoryName(new Uri(typeof(CmHost).Assembly.CodeBase).LocalPath);
+            DataRoot = Path.Combine(Path.GetTempPath(), "cm005_" + Guid.NewGuid().ToString("N"));
+            oldData = Environment.GetEnvironmentVariable("BRAND_DATA_DIR");
+            oldInstall = Environment.GetEnvironmentVariable("BRAND_INSTALL_DIR");
+            Environment.SetEnvironmentVariable("BRAND_DATA_DIR", DataRoot);
+            Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.GetFullPath(Path.Combine(bin, "..", "install")));
+
+            domain = AppDomain.CreateDomain(Path.GetFileName(DataRoot), null, new AppDomainSetup { ApplicationBase = bin });
+            App = (CmApp)domain.CreateInstanceFromAndUnwrap(typeof(CmApp).Assembly.Location, typeof(CmApp).FullName);
+        }
+
+        public CmApp App { get; private set; }
+
+        public string DataRoot { get; private set; }
+
+        public void Dispose()
+        {
+            try
+            {
+                App.Stop();
+                AppDomain.Unload(domain);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BRAND_DATA_DIR", oldData);
+                Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", oldInstall);
+                try { Directory.Delete(DataRoot, true); } catch (IOException) { }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The program's side, inside its application domain.
+    /// </summary>
+    public sealed class CmApp : MarshalByRefObject
+    {
+        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        private Thread ui;
+        private Form main;
+        private string failure;
+
+        public override object InitializeLifetimeService() => null;
+
+        /// <summary>
+        /// A data.xml as the calling tool writes it: the vehicle it identified, and the ids of a
+        /// pair when it names one.
+        /// </summary>
+        public void WriteDataXml(string plate, long customerID = 0, long vehicleID = 0)
+        {
+            string path = GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.DataXml;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "<data><vehicles><id>1001</id><category>Car</category><silhouette>Hatchback</silhouette><period>1999-2003</period>" +
+                "<pathid>7,2/ID10/ID20/ID30/ID40/ID50/ID60</pathid><brand>FIAT</brand><model>PUNTO</model><motor>1.2 8V</motor>" +
+                "<targa>" + plate + "</targa>" + (customerID > 0 ? "<idcliente>" + customerID + "</idcliente><idveicolo>" + vehicleID + "</idveicolo>" : "") +
+                "</vehicles><system /></data>");
+        }
+
+        /// <summary>
+        /// Stores a customer and a vehicle through 002's grid managers, as another run of the
+        /// program would have; returns their ids.
+        /// </summary>
+        public long[] AddPair(string surname, string plate)
+        {
+            Startup.UpdateDb();
+            Startup.ForceInitialize();
+            long customerID, vehicleID;
+            var customer = new CustomerDataGrid { SurnameValue = surname, NameValue = "Mario", StreetValue = "Via Roma 1", TownValue = "Torino", DistrictValue = "TO", CountryValue = "Italy" };
+            new CustomerDataGridManager(customer, 50).Add(out customerID);
+            WriteDataXml(plate);
+            data dataXml;
+            dataxmlInfo.Retrieve(out dataXml, "");
+            var vehicle = new VehicleDataGrid { BrandValue = "FIAT", ModelValue = "PUNTO" };
+            new VehicleDataGridManager(vehicle, plate, 17, 10).Add(customerID, dataXml, out vehicleID);
+            return new[] { customerID, vehicleID };
+        }
+
+        /// <summary>
+        /// Runs Main with these arguments on a thread of its own and waits until the main window
+        /// has built its views.
+        /// </summary>
+        public void Start(params string[] args)
+        {
+            Assembly exe = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CustomerManagement.exe"));
+            Type program = exe.GetType("customermanagement.Program");
+            ui = new Thread(() =>
+            {
+                try { program.GetMethod("Main", Any).Invoke(null, new object[] { args }); }
+                catch (Exception e) { failure = e.ToString(); }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+
+            var until = DateTime.Now.AddSeconds(60);
+            while (!(bool)program.GetProperty("InitCompleted", Any).GetValue(null) && ui.IsAlive && DateTime.Now < until)
+                Thread.Sleep(100);
+            main = (Form)exe.GetType("customermanagement.FormMain").GetField("instance", Any).GetValue(null);
+            if (!ui.IsAlive || main == null)
+                throw new InvalidOperationException("CustomerManagement did not start: " + failure);
+
+            // The views are built and the start view is set inside FormMain.Init, whose
+            // Application.DoEvents calls run other invokes early: wait until Init has returned.
+            while (OnUi(() => new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().Name == "Init" && f.GetMethod().DeclaringType == main.GetType())))
+                Thread.Sleep(100);
+        }
+
+        /// <summary>
+        /// Gives a view the focus, as the user's click into it does.
+        /// </summary>
+        public void Activate(string form) => OnUi(() => { ((Form)Get(main, form)).Activate(); return 0; });
+
+        public void Stop()
+        {
+            if (main != null && ui.IsAlive)
+                main.BeginInvoke((MethodInvoker)main.Close);
+            if (ui != null)
+                ui.Join(20000);
+        }
+
+        public string Text(string ids) => GlobalResHandler.GetString(ids);
+
+        public bool MainVisible => OnUi(() => main.Visible);
+
+        public string MainView => OnUi(() => Get(main, "CurrentView").ToString());
+
+        public string TabView => OnUi(() => Get(Get(main, "frmTabs"), "CurrentView").ToString());
+
+        /// <summary>
+        /// The pairs the search view lists, as "plate|customer".
+        /// </summary>
+        public string[] SearchList => OnUi(() =>
+            ((IEnumerable)((DataGridView)Get(Get(main, "frmSearch"), "dgvSearch")).DataSource ?? new object[0]).Cast<object>()
+                .Select(r => Get(r, "PlateOrVIN") + "|" + Get(r, "CustomerName")).ToArray());
+
+        /// <summary>
+        /// A value of a control of an embedded form, e.g. ("frmTabs", "cdgMain", "SurnameValue").
+        /// </summary>
+        public string Value(string form, string control, string property) => OnUi(() => (string)Get(Get(Get(main, form), control), property));
+
+        public void SetValue(string form, string control, string property, string value) =>
+            OnUi(() => { Get(Get(main, form), control).GetType().GetProperty(property).SetValue(Get(Get(main, form), control), value); return 0; });
+
+        public string Scalar(string sql)
+        {
+            using (var db = new CmSQLiteHelper(false))
+                return Convert.ToString(db.ExecuteScalar(sql));
+        }
+
+        /// <summary>
+        /// Clicks a button of an embedded form through its handler. A message the click shows is
+        /// closed and returned.
+        /// </summary>
+        public string Click(string form, string handler)
+        {
+            object target = OnUi(() => Get(main, form));
+            MethodInfo method = target.GetType().GetMethod(handler, Any);
+            var done = new ManualResetEvent(false);
+            Exception error = null;
+            main.BeginInvoke((MethodInvoker)delegate
+            {
+                try { method.Invoke(target, new object[] { null, EventArgs.Empty }); }
+                catch (Exception e) { error = e; }
+                finally { done.Set(); }
+            });
+
+            string message = null;
+            var until = DateTime.Now.AddSeconds(30);
+            while (!done.WaitOne(100) && DateTime.Now < until)
+            {
+                var dialog = Application.OpenForms.OfType<FormMessageTemplate>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    continue;
+                message = (string)dialog.Invoke((Func<string>)(() => dialog.Message));
+                dialog.BeginInvoke((MethodInvoker)dialog.Close);
+            }
+
+            if (!done.WaitOne(0) || error != null)
+                throw new InvalidOperationException(handler + " failed: " + error);
+            return message;
+        }
+
+        private T OnUi<T>(Func<T> f) => (T)main.Invoke(f);
+
+        private static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return field.GetValue(o);
+                PropertyInfo property = t.GetProperty(name, Any | BindingFlags.DeclaredOnly);
+                if (property != null)
+                    return property.GetValue(o);
+            }
+
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+    }
+
+    [Collection("005_customermanagement")]
+    public class CustomerManagementTests
+    {
+        [Fact]
+        public void DefaultModeOnAnEmptyDatabaseOpensTheSearchView()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.Start("-t:2");
+
+                Assert.True(host.App.MainVisible);
+                Assert.Equal("Search", host.App.MainView);
+                Assert.Empty(host.App.SearchList);
+                Assert.Equal("0", host.App.Scalar("SELECT COUNT(*) FROM tbl_customer"));
+            }
+        }
+
+        [Fact]
+        public void CustomerAndVehicleAddedThroughTheFormsAreListedAndStored()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.WriteDataXml("AB123CD");
+                host.App.Start("-t:2");
+
+                Assert.Null(host.App.Click("frmSearch", "btnAddNewItem_Click"));
+                Assert.Equal("AddCustomer", host.App.MainView);
+                foreach (var field in new[] { "Surname:Rossi", "Name:Mario", "Street:Via Roma 1", "Town:Torino", "District:TO", "Country:Italy" })
+                    host.App.SetValue("frmAddCustomer", "customerDataGrid1", field.Split(':')[0] + "Value", field.Split(':')[1]);
+                Assert.Null(host.App.Click("frmAddCustomer", "btnSave_Click"));
+                Assert.Equal("AddVehicle", host.App.MainView);
+
+                // Once the user is in the add vehicle view, its grid holds the plate of data.xml.
+                host.App.Activate("frmAddVehicle");
+                Assert.Equal("AB123CD", host.App.Value("frmAddVehicle", "vehicleDataGrid1", "PlateValue"));
+                Assert.Null(host.App.Click("frmAddVehicle", "btnSave_Click"));
+
+                Assert.Equal("Search", host.App.MainView);
+                Assert.Equal(new[] { "AB123CD|Rossi Mario" }, host.App.SearchList);
+                Assert.Equal("Rossi", host.App.Scalar("SELECT surname FROM tbl_customer"));
+                Assert.Equal("AB123CD", host.App.Scalar("SELECT plate FROM tbl_vehicle"));
+            }
+        }
+
+        [Fact]
+        public void CustomerWithARequiredFieldEmptyIsRefused()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.Start("-t:2");
+                host.App.Click("frmSearch", "btnAddNewItem_Click");
+                foreach (var field in new[] { "Surname:Rossi", "Name:Mario", "Street:Via Roma 1", "District:TO", "Country:Italy" })
+                    host.App.SetValue("frmAddCustomer", "customerDataGrid1", field.Split(':')[0] + "Value", field.Split(':')[1]);
+
+                string message = host.App.Click("frmAddCustomer", "btnSave_Click");
+
+                Assert.Equal(host.App.Text("IDS_FORWARD_ERROR") + " " + host.App.Text("IDS_REQUIRED_FIELDS").ToLowerInvariant(), message);
+                Assert.Equal("AddCustomer", host.App.MainView);
+                Assert.Equal("0", host.App.Scalar("SELECT COUNT(*) FROM tbl_customer"));
+            }
+        }
+
+        [Fact]
+        public void DataXmlNamingAPairOpensItsTabs()
+        {
+            using (var host = new CmHost())
+            {
+                long[] pair = host.App.AddPair("Bianchi", "ZZ999ZZ");
+                host.App.WriteDataXml("ZZ999ZZ", pair[0], pair[1]);
+
+                host.App.Start("-t:2");
+
+                Assert.Equal("Tabs", host.App.MainView);
+                Assert.Equal("WorksInfo", host.App.TabView);
+                Assert.Equal("Bianchi", host.App.Value("frmTabs", "cdgMain", "SurnameValue"));
+                Assert.Equal("ZZ999ZZ", host.App.Value("frmTabs", "vdgMain", "PlateValue"));
+            }
+        }
+
+        [Fact]
+        public void CommandLineValuesKeepTheirColonsAndQuotedSpaces()
+        {
+            var parser = new CommandLineParser(CommandLineParser.SplitArgs("-t:5 -fs:\"C:\\My Data\\report.xml\" -data"));
+
+            Assert.Equal("5", parser["t"]);
+            Assert.Equal("C:\\My Data\\report.xml", parser["fs"]);
+            Assert.True(parser.ContainsKey("data"));
+            Assert.Null(parser["dataxml"]);
+        }
+    }
+}
