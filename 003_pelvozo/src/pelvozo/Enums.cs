@@ -26,6 +26,21 @@ namespace pelvozo {
         Request = 3,
         Question = 4,
         Information = 5,
-        Waiting = 6
+        Waiting = 6,
+        Success = 7,
+        OK = 8,
+
+        // The callers' other spellings of the same kinds.
+        ERROR = Error,
+        Critical = Error,
+        CriticalError = Error,
+        Warning = Exclamation,
+        WARNING = Exclamation,
+        QUESTION = Question,
+        YesNo = Question,
+        INFORMATION = Information,
+        Info = Information,
+        WAIT = Waiting,
+        DataMigration = Waiting
     }
 }

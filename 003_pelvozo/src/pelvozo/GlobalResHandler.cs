@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Resources;
+using System.Security;
 using System.Globalization;
 using System.Xml;
 
@@ -49,12 +50,8 @@ namespace pelvozo
             }
             catch (MissingManifestResourceException)
             {
-                // An exception thrown inside this handler is not covered by the general catch
-                // below and reaches the caller.
-                CultureInfo defaultCulture = new CultureInfo(GlobalStringSettingsHandler.GetValue("DEFAULT_LANGUAGE"));
-                ResourceManager manager = new ResourceManager("pelvozo.Lang.Print.Print", Assembly.GetExecutingAssembly());
-                ResourceSet resource = manager.GetResourceSet(defaultCulture, true, true);
-                return resource.GetString(ids) ?? String.Empty;
+                ResourceSet resource = GetDefaultResourceSet("pelvozo.Lang.Print.Print");
+                return resource == null ? String.Empty : resource.GetString(ids) ?? String.Empty;
             }
             catch (Exception e)
             {
@@ -80,9 +77,7 @@ namespace pelvozo
             }
             catch (MissingManifestResourceException)
             {
-                CultureInfo defaultCulture = new CultureInfo(GlobalStringSettingsHandler.GetValue("DEFAULT_LANGUAGE"));
-                ResourceManager manager = new ResourceManager("pelvozo.Lang.Print.Print", Assembly.GetExecutingAssembly());
-                resource = manager.GetResourceSet(defaultCulture, true, true);
+                resource = GetDefaultResourceSet("pelvozo.Lang.Print.Print");
             }
             catch (Exception e)
             {
@@ -109,16 +104,16 @@ namespace pelvozo
                 // name="IDS_TITLE"><value>Report</value></data>.
                 if (key.ToString().Trim().StartsWith("IDS_"))
                 {
-                    xmlString += string.Format("<data name=\"{0}\">", enumerator.Key);
-                    xmlString += string.Format("<value>{0}</value>", enumerator.Value);
+                    xmlString += string.Format("<data name=\"{0}\">", SecurityElement.Escape(enumerator.Key.ToString()));
+                    xmlString += string.Format("<value>{0}</value>", SecurityElement.Escape(Convert.ToString(enumerator.Value)));
                     xmlString += "</data>";
                 }
             }
 
             xmlString += "</root>";
 
-            // LoadXml throws on text that is not well-formed, and that exception is not caught
-            // here. OuterXml returns the parsed document re-serialized by XmlDocument.
+            // Keys and values are escaped above, so any text can be exported. OuterXml returns the
+            // parsed document re-serialized by XmlDocument.
             var doc = new XmlDocument();
             doc.LoadXml(xmlString);
 
@@ -151,10 +146,8 @@ namespace pelvozo
             }
             catch (MissingManifestResourceException)
             {
-                CultureInfo defaultCulture = new CultureInfo(GlobalStringSettingsHandler.GetValue("DEFAULT_LANGUAGE"));
-                ResourceManager manager = new ResourceManager("pelvozo.Lang.Global.Global", Assembly.GetExecutingAssembly());
-                ResourceSet resource = manager.GetResourceSet(defaultCulture, true, true);
-                return resource.GetString(ids) ?? String.Empty;
+                ResourceSet resource = GetDefaultResourceSet("pelvozo.Lang.Global.Global");
+                return resource == null ? String.Empty : resource.GetString(ids) ?? String.Empty;
             }
             catch (Exception e)
             {
@@ -189,10 +182,8 @@ namespace pelvozo
             }
             catch (MissingManifestResourceException)
             {
-                CultureInfo defaultCulture = new CultureInfo(GlobalStringSettingsHandler.GetValue("DEFAULT_LANGUAGE"));
-                ResourceManager manager = new ResourceManager("pelvozo.Lang.PrintData.PrintData", Assembly.GetExecutingAssembly());
-                ResourceSet resource = manager.GetResourceSet(defaultCulture, true, true);
-                return resource.GetString(ids) ?? String.Empty;
+                ResourceSet resource = GetDefaultResourceSet("pelvozo.Lang.PrintData.PrintData");
+                return resource == null ? String.Empty : resource.GetString(ids) ?? String.Empty;
             }
             catch(Exception e)
             {
@@ -227,15 +218,32 @@ namespace pelvozo
             }
             catch (MissingManifestResourceException)
             {
-                CultureInfo defaultCulture = new CultureInfo(GlobalStringSettingsHandler.GetValue("DEFAULT_LANGUAGE"));
-                ResourceManager manager = new ResourceManager("pelvozo.Lang.SearchPlate.SearchPlate", Assembly.GetExecutingAssembly());
-                ResourceSet resource = manager.GetResourceSet(defaultCulture, true, true);
-                return resource.GetString(ids) ?? String.Empty;
+                ResourceSet resource = GetDefaultResourceSet("pelvozo.Lang.SearchPlate.SearchPlate");
+                return resource == null ? String.Empty : resource.GetString(ids) ?? String.Empty;
             }
             catch (Exception e)
             {
                 TraceLogger.Instance.Error(e);
                 return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The resources of the DEFAULT_LANGUAGE setting, or null (logged) when they can't be had,
+        /// so a lookup that failed in the current language ends in an empty string.
+        /// </summary>
+        private static ResourceSet GetDefaultResourceSet(string baseName)
+        {
+            try
+            {
+                CultureInfo defaultCulture = new CultureInfo(GlobalStringSettingsHandler.GetValue("DEFAULT_LANGUAGE"));
+                ResourceManager manager = new ResourceManager(baseName, Assembly.GetExecutingAssembly());
+                return manager.GetResourceSet(defaultCulture, true, true);
+            }
+            catch (Exception e)
+            {
+                TraceLogger.Instance.Error(e);
+                return null;
             }
         }
 

@@ -140,9 +140,9 @@ namespace pelvozo
 
         /// <summary>
         /// The data-dir file wins over the install-dir file. Once a name is found in the data-dir
-        /// file, the install-dir file is never consulted, even if the data-dir entry is empty. The
-        /// data-dir file must exist and parse, or Load throws to the caller. Unlike SetValue,
-        /// nothing here is caught.
+        /// file, the install-dir file is never consulted, even if the data-dir entry is empty. A
+        /// missing data-dir file leaves the install-dir defaults; a file that does not parse
+        /// throws to the caller. Unlike SetValue, nothing here is caught.
         /// </summary>
         protected static T GetValue<T>(string ids)
         {
@@ -151,10 +151,14 @@ namespace pelvozo
 
             var xmlPath = string.Format("//value[@name='{0}']", ids);
 
-            // Get the value from Data directory.
-            var xmlDoc = new XmlDocument();
-            xmlDoc.Load(SettingsFilePath_DataDir);
-            var node = xmlDoc.SelectSingleNode(xmlPath);
+            // Get the value from Data directory, when a value was ever written there.
+            XmlNode node = null;
+            if (dataDirSettings.Exists)
+            {
+                var xmlDoc = new XmlDocument();
+                xmlDoc.Load(SettingsFilePath_DataDir);
+                node = xmlDoc.SelectSingleNode(xmlPath);
+            }
             if (node != null)
             {
                 var serializeAsAttr = node.Attributes["serializeAs"].Value;
@@ -492,7 +496,7 @@ namespace pelvozo
 
         public void SendResponse(string message)
         {
-            if (!pipeStream.IsConnected) return;
+            if (!IsConnected) return;
 
             try
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace commondatahandler
+namespace pelvozo
 {
     public class ExceptionExtension
     {
@@ -34,6 +34,37 @@ namespace commondatahandler
                 : base(info, context)
             {
             }
+        }
+
+        /// <summary>
+        /// An XML file that is not a well-formed document; the reader's error is the inner exception.
+        /// </summary>
+        [Serializable]
+        public class XmlConformanceException : Exception
+        {
+            public XmlConformanceException(string fileName, Exception inner)
+                : base(string.Format("File \"{0}\" is not a well-formed XML document. {1}", fileName, inner.Message), inner)
+            {
+                FileName = fileName;
+            }
+
+            public string FileName { get; private set; }
+        }
+
+        /// <summary>
+        /// The connection tool started for an iSupport request did not end in time.
+        /// </summary>
+        [Serializable]
+        public class iSupportRequestTimeoutException : Exception
+        {
+        }
+
+        /// <summary>
+        /// The connection tool started for an iSupport request ended with a failure code.
+        /// </summary>
+        [Serializable]
+        public class iSupportConnectivityException : Exception
+        {
         }
     }
 }
