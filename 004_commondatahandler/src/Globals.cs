@@ -424,9 +424,9 @@ namespace commondatahandler
                 // C:\r\report.html gives C:\r\report.pdf.
                 var pdfFullName = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(htmlFilePath), Path.GetFileNameWithoutExtension(htmlFilePath) + ".pdf"));
                 var pdfConverter = new NReco.PdfGenerator.HtmlToPdfConverter();
-                // The converter executable is looked up under the entry assembly's folder, not the
-                // current directory.
-                pdfConverter.WkHtmlToPdfExeName = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "dotnetmodules\\wkhtmltopdf.exe");
+                // The converter executable is looked up under the program's folder, not the current
+                // directory (a host that runs no entry assembly has the same base folder).
+                pdfConverter.WkHtmlToPdfExeName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dotnetmodules\\wkhtmltopdf.exe");
                 pdfConverter.GeneratePdfFromFile(htmlFilePath, null, pdfFullName);
 
                 return pdfFullName;
