@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.IO.Pipes;
+using System.Text;
+using System.Threading;
 using System.Linq;
 using System.Xml.Linq;
 using pelvozo;
@@ -126,6 +129,49 @@ namespace Tests.Pelvozo
             Report back;
             Assert.False(new FileInfo(file).Deserialize(out back));
             Assert.Null(back.Title);
+        }
+    }
+
+    public class PipeServerTests
+    {
+        [Fact]
+        public void ARequestOnThePipeIsHandedOnAndAnswered()
+        {
+            var name = "cmpipe-test-" + Guid.NewGuid().ToString("N");
+            var server = new PipeServerAsync(name);
+            var received = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            server.PipeMessageReceived += (pipe, message) =>
+            {
+                received.Enqueue(message);
+                server.SendResponse("done " + message);
+            };
+            server.Start();
+            try
+            {
+                Assert.Equal("done -t:1 -f:a.xml", Ask(name, "-t:1 -f:a.xml"));
+                Assert.Equal(new[] { "-t:1 -f:a.xml" }, received.ToArray());
+            }
+            finally
+            {
+                server.Release();
+            }
+
+            // Released, there is no client to answer.
+            server.SendResponse("late");
+            Assert.False(server.IsConnected);
+        }
+
+        private static string Ask(string pipeName, string request)
+        {
+            using (var client = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut))
+            {
+                client.Connect(5000);
+                var bytes = Encoding.Unicode.GetBytes(request + "\0");
+                client.Write(bytes, 0, bytes.Length);
+                var buffer = new byte[4096];
+                var read = client.Read(buffer, 0, buffer.Length);
+                return Encoding.Unicode.GetString(buffer, 0, read);
+            }
         }
     }
 }

@@ -442,6 +442,12 @@ namespace pelvozo
         private NamedPipeServerStream pipeStream;
         private readonly object syncRoot = new object();
 
+        /// <summary>
+        /// Message mode exists on Windows only; elsewhere the pipe carries bytes.
+        /// </summary>
+        private static readonly PipeTransmissionMode TransmissionMode =
+            Environment.OSVersion.Platform == PlatformID.Win32NT ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte;
+
         public PipeServerAsync(string pipeName)
         {
             this.pipeName = pipeName;
@@ -451,7 +457,7 @@ namespace pelvozo
                 // Message mode is needed for IsMessageComplete in the read callback, and
                 // Asynchronous for BeginWaitForConnection and BeginRead. The -1 allows any number
                 // of server instances with this name.
-                pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, TransmissionMode, PipeOptions.Asynchronous);
             }
             catch (Exception ex)
             {
@@ -519,7 +525,7 @@ namespace pelvozo
             Release();
 
             // Preparing pipe server for next message.
-            pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+            pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, TransmissionMode, PipeOptions.Asynchronous);
 
             Start();
         }
@@ -554,7 +560,9 @@ namespace pelvozo
                 // 10000-byte message is read as 4096 + 4096 + 1808 bytes.
                 pipeMessageInfo.StringBuilder.Append(Encoding.Unicode.GetString(pipeMessageInfo.Buffer, 0, readBytes));
 
-                if (pipeStream.IsMessageComplete)
+                // A byte-mode pipe has no message boundary: a read shorter than the buffer ends
+                // the message.
+                if (TransmissionMode == PipeTransmissionMode.Message ? pipeStream.IsMessageComplete : readBytes < PipeMessageInfo.BufferSize)
                 {
                     var sb = pipeMessageInfo.StringBuilder.ToString();
                     // Trailing NUL characters sent by the client are dropped before the message is
