@@ -60,6 +60,8 @@ namespace Tests.CheckHelp
             info.EnvironmentVariables["MONO_PATH"] = Bin;
             info.EnvironmentVariables["BRAND_INSTALL_DIR"] = Path.Combine(root, "install");
             info.EnvironmentVariables["BRAND_DATA_DIR"] = Path.Combine(root, "data");
+            // The single-instance lock lies in the temp folder: one of its own per run.
+            info.EnvironmentVariables["TMPDIR"] = root;
             using (var process = Process.Start(info))
             {
                 Assert.True(process.WaitForExit(60000), "checkhelp2 did not end");
