@@ -171,32 +171,38 @@ namespace SetupLauncher
         }
         public void CopyFileIUpgrade()
         {
-            // dest is created if missing. The dialog closes when the copy ends: OK when every file
-            // of source was copied, Abort after the error message when source is missing or a copy
-            // fails.
+            // dest is created if missing; nothing is copied when source does not exist. The dialog
+            // closes when the copy ends: OK when every file was copied, else Abort.
             DialogResult result = DialogResult.Abort;
-            try
+            if (!Directory.Exists(dest))
             {
-                if (!Directory.Exists(dest))
-                {
-                    Directory.CreateDirectory(dest);
-                }
+                Directory.CreateDirectory(dest);
+            }
+            if (Directory.Exists(source) && Directory.Exists(dest))
+            {
                 DirectoryInfo x = new DirectoryInfo(source);
-                int i = 0;
-                foreach (FileInfo m in x.GetFiles())
+
+                try
                 {
-                    // Existing files of the same name in dest are overwritten.
-                    m.CopyTo(Path.Combine(dest, m.Name), true);
-                    i++;
-                    this.updateGraphics(m.Name, i);
-                    Thread.Sleep(10);
+                    int i = 0;
+                    foreach (FileInfo m in x.GetFiles())
+                    {
+                        // Existing files of the same name in dest are overwritten.
+                        m.CopyTo(Path.Combine(dest, m.Name), true);
+                        i++;
+                        this.updateGraphics(m.Name, i);
+                        Thread.Sleep(10);
+
+                    }
+                    
+                    result = DialogResult.OK;
                 }
-                result = DialogResult.OK;
+                catch (Exception x2)
+                {
+                    this.Invoke(new MethodInvoker(() => MessageBox.Show(this, x2.ToString())));
+                }
             }
-            catch (Exception x2)
-            {
-                this.Invoke(new MethodInvoker(() => MessageBox.Show(this, x2.ToString())));
-            }
+            // Set on the UI thread, this closes the dialog shown by ShowDialog.
             this.Invoke(new MethodInvoker(() => this.DialogResult = result));
         }
 	}

@@ -30,7 +30,7 @@ namespace SetupLauncher
             BackColor = theme.GetColor(Theme.LIST_COLOR.MAIN_FORM_BKG);
 
             Panel pnlTop = new Panel { Dock = DockStyle.Top, Height = 64, BackColor = theme.GetColor(Theme.LIST_COLOR.PNLTOP_BKG) };
-            pnlTop.Controls.Add(new Label { Dock = DockStyle.Fill, Text = SetupLauncherRes.Header, TextAlign = ContentAlignment.MiddleLeft,
+            pnlTop.Controls.Add(new Label { Dock = DockStyle.Fill, Padding = new Padding(12, 0, 0, 0), Text = SetupLauncherRes.Header, TextAlign = ContentAlignment.MiddleLeft,
                 Font = new Font("Verdana", 14F, FontStyle.Bold), BackColor = theme.GetColor(Theme.LIST_COLOR.PNLTOP_LBLTITLE_BKG),
                 ForeColor = theme.GetColor(Theme.LIST_COLOR.PNLTOP_LBLTITLE_FORE) });
             PictureBox pnlLogo = new PictureBox { Dock = DockStyle.Right, Width = 160, SizeMode = PictureBoxSizeMode.Zoom,
@@ -53,6 +53,8 @@ namespace SetupLauncher
             Controls.Add(pnlTop);
             Controls.Add(pnlBottom);
 
+            // The row's installed and not-installed images from the skin, where it has them.
+            string enable = theme.GetPathImage("Installed"), disable = theme.GetPathImage("NotInstalled");
             int y = 0;
             foreach (XmlElement program in theme.GetSetting().SelectNodes("/root/programs/program"))
             {
@@ -68,9 +70,15 @@ namespace SetupLauncher
                 item.setPrgCaption(program.GetAttribute("caption"));
                 item.setSplitMode(program.GetAttribute("splitmode"));
                 item.IsCommonExtraction = program.GetAttribute("commonextraction") == "true";
+                if (enable != "")
+                    item.EnableState = Image.FromFile(enable);
+                if (disable != "")
+                    item.DisableState = Image.FromFile(disable);
                 item.Installed = false;
                 item.setBtnVisible(true);
                 item.Tag = program;
+                // The name label grows with the row: room for the fallback font where Verdana is missing.
+                item.Height = 36;
                 item.Location = new Point(3, y);
                 y += item.Height;
                 item.avviaApplicazione += avviaApplicazione;

@@ -22,7 +22,7 @@ namespace SetupLauncher
             Label lblText = new Label { Dock = DockStyle.Fill, Padding = new Padding(12), Text = text, Font = new Font("Verdana", 9, FontStyle.Bold),
                 ForeColor = theme.GetColor(Theme.LIST_COLOR.MSGBOXEXT_LBLGENERIC_FORE), BackColor = theme.GetColor(Theme.LIST_COLOR.MSGBOXEXT_LBLGENERIC_BKG) };
             Panel pnlTop = new Panel { Dock = DockStyle.Top, Height = 32, BackColor = theme.GetColor(Theme.LIST_COLOR.MSGBOXEXT_PNLTOP_BKG) };
-            pnlTop.Controls.Add(new Label { Dock = DockStyle.Fill, Text = Text, TextAlign = ContentAlignment.MiddleLeft,
+            pnlTop.Controls.Add(new Label { Dock = DockStyle.Fill, Padding = new Padding(8, 0, 0, 0), Text = Text, TextAlign = ContentAlignment.MiddleLeft,
                 ForeColor = theme.GetColor(Theme.LIST_COLOR.MSGBOXEXT_PNLTOP_FORE) });
             Panel pnlBottom = new Panel { Dock = DockStyle.Bottom, Height = 42, BackColor = theme.GetColor(Theme.LIST_COLOR.MSGBOXEXT_PNLBOTTOM_BKG),
                 ForeColor = theme.GetColor(Theme.LIST_COLOR.MSGBOXEXT_PNLBOTTOM_FORE) };

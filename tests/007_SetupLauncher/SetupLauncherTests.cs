@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -30,6 +31,13 @@ namespace Tests.SetupLauncherTests
             Directory.CreateDirectory(conf);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "install", "car", "conf", "setuplauncher", "setuplauncher_layout.xml"),
                 Path.Combine(conf, "setuplauncher_layout.xml"));
+            foreach (string state in new[] { "Installed", "NotInstalled" })
+            {
+                string skin = Path.Combine(root, "install", "car", "skin", "images", state);
+                Directory.CreateDirectory(skin);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "install", "car", "skin", "images", state, state + "_32.png"),
+                    Path.Combine(skin, state + "_32.png"));
+            }
             File.WriteAllText(Path.Combine(conf, "setuplauncherTheme.xml"),
                 "<root><programs>" + Entry("Tool", "") + Entry("Keyed", "HASP") + "</programs></root>");
             Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.Combine(root, "install"));
@@ -52,6 +60,16 @@ namespace Tests.SetupLauncherTests
             File.WriteAllText(Path.Combine(dir, "readme.txt"), name);
             File.WriteAllText(Path.Combine(dir, "setup.sh"), $"#!/bin/sh\necho \"$@\" > '{Started}'\n");
             Process.Start("chmod", "+x '" + Path.Combine(dir, "setup.sh") + "'").WaitForExit();
+        }
+
+        /// <summary>
+        /// The centre colour of the row's state image, or of the skin image named state.
+        /// </summary>
+        private static Color Centre(Image image) => ((Bitmap)image).GetPixel(image.Width / 2, image.Height / 2);
+        private Color Skin(string state)
+        {
+            using (var image = Image.FromFile(Path.Combine(root, "install", "car", "skin", "images", state, state + "_32.png")))
+                return Centre(image);
         }
 
         private static List<SetupItem> Rows(Control parent) =>
@@ -100,6 +118,7 @@ namespace Tests.SetupLauncherTests
                 List<SetupItem> rows = Rows(form);
                 Assert.Equal(new[] { "Tool", "Keyed" }, rows.Select(r => r.text));
                 Assert.All(rows, r => Assert.False(r.Installed));
+                Assert.All(rows, r => Assert.Equal(Skin("NotInstalled"), Centre(r.ctrlImage)));
             }
         }
 
@@ -117,6 +136,7 @@ namespace Tests.SetupLauncherTests
                 Assert.Equal("Tool", File.ReadAllText(Path.Combine(Temp, "readme.txt")));
                 Assert.Equal("--silent Tool", WaitForSetup());
                 Assert.True(tool.Installed);
+                Assert.Equal(Skin("Installed"), Centre(tool.ctrlImage));
             }
         }
 
@@ -206,13 +226,11 @@ namespace Tests.SetupLauncherTests
         }
 
         [Fact]
-        public void CopyDialogClosesAfterTheErrorWhenTheSourceIsMissing()
+        public void CopyDialogClosesWithAbortWhenTheSourceIsMissing()
         {
             using (var copy = new CopiaFileInCorso(2, Path.Combine(root, "dvd", "none"), Path.Combine(root, "dest"), "Copy"))
             {
-                var others = new List<string>();
-                Assert.Equal(DialogResult.Abort, Copy(copy, others));
-                Assert.Single(others);
+                Assert.Equal(DialogResult.Abort, Copy(copy, new List<string>()));
             }
         }
     }
