@@ -1,10 +1,9 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using PrineVio.Gui.Wizard;
+using Gui.Wizard;
 using PrineVio.Tools;
 using System.Management;
-using PrineVio.DataClass;
 
 namespace PrineVio
 {

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 using System.Threading;
 using System.Globalization;
-using PrineVio.Gui.Wizard;
+using Gui.Wizard;
 
 namespace PrineVio
 {

@@ -8,7 +8,6 @@ using System.Management;
 using System.Threading;
 using PrineVio.Tools;
 using System.Text;
-using PrineVio.Localization;
 
 
 namespace PrineVio

@@ -9,12 +9,9 @@ using Gui.Wizard;
 
 using System.Resources;
 using System.Management;
-using Axone3Lib;
 
 
-using PrineVio.UninistallCom;
 using PrineVio.Tools;
-using PrineVio.WindowsInstaller;
 
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -13,7 +13,7 @@ using System.Xml.Xsl;
 using System.Security.Permissions;
 using Microsoft.Win32;
 
-using PrineVio.Gui.Wizard;
+using Gui.Wizard;
 using PrineVio.Tools;
 
 

@@ -11,7 +11,7 @@ using Microsoft.Win32;
 using System.Reflection;
 
 using PrineVio.Tools;
-using PrineVio.Gui.Wizard;
+using Gui.Wizard;
 using PrineVio.Configurations;
 
 namespace PrineVio

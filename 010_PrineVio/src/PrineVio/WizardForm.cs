@@ -7,7 +7,6 @@ using System.IO;
 using System.Resources;
 using System.Globalization;
 using Gui.Wizard;
-using PrineVio.Header;
 using PrineVio.Tools;
 
 namespace PrineVio
