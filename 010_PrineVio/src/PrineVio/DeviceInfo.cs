@@ -1,3 +1,5 @@
+// On Windows the serial devices come from the system's device list; here from SerialPort.GetPortNames(), one
+// "Serial port (name)" entry per port of the machine.
 using System.Collections;
 using System.IO.Ports;
 

@@ -42,12 +42,16 @@ namespace Gui.Wizard
         /// string receives the same message id.
         /// </summary>
         string MSG_CSHARP_TO_C_ShowHideKeyboard = "1D75CE9C-04C8-454e-BB46-8F54DC06A5C0";
+        string MSG_CSHARP_TO_C_HardwareButtonAxone4 = "9EEC10E7-0165-4244-B4B2-11D4B0CE8CCE" + "__" + "CLOSE-EXE";
 
-        [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        private static extern uint RegisterWindowMessage(string lpString);
+        private static uint RegisterWindowMessage(string lpString)
+        {
+            return (uint)WindowMessagingHandler.Win32.RegisterWindowMessage(lpString).ToInt32();
+        }
 
         uint messageKeyboardAlredex = 0;
         uint messageHwButton = 0;
+        TypeButtons defButton = TypeButtons.NONE;
 
         /// <summary>
         /// The constructor is private, so instances are created only through ShowMyMessagebox,
@@ -124,6 +128,7 @@ namespace Gui.Wizard
             // InitForm must run first: it resets Size to 384x182, and the growth below builds on
             // that height.
             InitForm();
+            this.defButton = defButton;
             Panel pnlTop = InitTitle(caption);
             Panel pnlBottom = InitBottom();
             PictureBox pb = InitImage(icon);
@@ -244,16 +249,16 @@ namespace Gui.Wizard
             switch (defBt)
             {
                 case TypeButtons.SI:
-                    btn1.Focus();
+                    this.ActiveControl = btn1;
                     break;
                 case TypeButtons.NO:
-                    btn2.Focus();
+                    this.ActiveControl = btn2;
                     break;
                 case TypeButtons.OK:
-                    btn3.Focus();
+                    this.ActiveControl = btn3;
                     break;
                 case TypeButtons.CANCEL:
-                    btn4.Focus();
+                    this.ActiveControl = btn4;
                     break;
             }
 
@@ -277,7 +282,7 @@ namespace Gui.Wizard
             // height enters the calculation.
             centraMessageBoxExt();
             
-            this.setDefaultButton(TypeButtons.NO);
+            this.setDefaultButton(defButton);
             // ShowDialog blocks until a button handler or WndProc calls Close. ret is read only
             // after that.
             this.ShowDialog();
@@ -551,6 +556,8 @@ namespace Gui.Wizard
             // WndProc call and reused after that.
             if (messageKeyboardAlredex == 0)
                 messageKeyboardAlredex = RegisterWindowMessage(MSG_CSHARP_TO_C_ShowHideKeyboard);
+            if (messageHwButton == 0)
+                messageHwButton = RegisterWindowMessage(MSG_CSHARP_TO_C_HardwareButtonAxone4);
 
             if (m.Msg == messageKeyboardAlredex)
             {
