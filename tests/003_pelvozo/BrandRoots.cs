@@ -28,21 +28,24 @@ namespace Tests
         public static string DataDir { get { return Path.Combine(Ensure(), "data"); } }
 
         /// <summary>
-        /// Makes the roots and points BRAND_INSTALL_DIR and BRAND_DATA_DIR at them, once.
+        /// Makes the roots once, and points BRAND_INSTALL_DIR and BRAND_DATA_DIR at them.
         /// </summary>
         public static string Ensure()
         {
             lock (sync)
             {
-                if (root != null) return root;
-
-                var repo = Path.GetDirectoryName(BinDir);
-                var dir = Path.Combine(Path.GetTempPath(), "brand-" + Guid.NewGuid().ToString("N"));
-                Copy(Path.Combine(repo, "install"), Path.Combine(dir, "install"));
-                Directory.CreateDirectory(Path.Combine(dir, "data"));
-                Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.Combine(dir, "install"));
-                Environment.SetEnvironmentVariable("BRAND_DATA_DIR", Path.Combine(dir, "data"));
-                return root = dir;
+                if (root == null)
+                {
+                    var repo = Path.GetDirectoryName(BinDir);
+                    var dir = Path.Combine(Path.GetTempPath(), "brand-" + Guid.NewGuid().ToString("N"));
+                    Copy(Path.Combine(repo, "install"), Path.Combine(dir, "install"));
+                    Directory.CreateDirectory(Path.Combine(dir, "data"));
+                    root = dir;
+                }
+                // Set again on every call: other test classes point the variables at their own roots.
+                Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.Combine(root, "install"));
+                Environment.SetEnvironmentVariable("BRAND_DATA_DIR", Path.Combine(root, "data"));
+                return root;
             }
         }
 
