@@ -27,12 +27,12 @@ namespace cmdatahandler
         /// <summary>
         /// Data type of a recorded session file linked to a test.
         /// </summary>
-        private const long SessionFileDataType = 21;
+        private const int SessionFileDataType = 21;
 
         /// <summary>
         /// Data type of a spec list file linked to a test.
         /// </summary>
-        private const long SpecListDataType = 55;
+        private const int SpecListDataType = 55;
 
         /// <summary>
         /// Predicate for filtering files.
@@ -694,10 +694,7 @@ namespace cmdatahandler
                 if (xmlFileData.TblProve.TblDatiList.Count == 1 && xmlFileData.TblProve.TblDatiList[0].DataType == SpecListDataType)
                 {
                     string fileName = xmlFileData.TblProve.TblDatiList[0].DataValue;
-                    // In this branch the destination given to ExtractEntries is the file path
-                    // itself, whereas the other branches pass a directory.
-                    string filepath = Path.GetFullPath(Path.Combine(dataDirTemp, fileName));
-                    ZipHelper.ExtractEntries(zip, pwd, filepath, fileName);
+                    ZipHelper.ExtractEntries(zip, pwd, dataDirTemp, fileName);
                 }
             }
             catch (Exception e)

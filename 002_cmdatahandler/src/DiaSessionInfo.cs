@@ -358,7 +358,7 @@ namespace cmdatahandler
 
         /// <summary>
         /// Builds a preview row that is not linked to any work (WorkID -1). The type falls back to
-        /// Diagnosi when none is set. Returns null when no session data was built.
+        /// DiaSession when none is set. Returns null when no session data was built.
         /// </summary>
         public OperationRow GetDiaSessionOperationRow()
         {
@@ -373,7 +373,7 @@ namespace cmdatahandler
                 {
                     DateTimeEndValue = DiaSessionData.datetime_end,
                     Operation = DiaSessionData.operation_reason,
-                    OperationType = (DiaSessionData.operation_type.HasValue) ? DiaSessionData.operation_type.Value : (long)TipoOperazione.Diagnosi,
+                    OperationType = (DiaSessionData.operation_type.HasValue) ? DiaSessionData.operation_type.Value : (long)OperationType.DiaSession,
                     WorkID = -1
                 };
                 return data;
@@ -479,7 +479,7 @@ namespace cmdatahandler
             // Only the folder name is stored, not the full path.
             data.attachments = diaSessionFolder.Name;
             data.notes = "";
-            data.operation_type = (long)TipoOperazione.Diagnosi;
+            data.operation_type = (long)OperationType.DiaSession;
             data.result = 0;
             return data;
         }

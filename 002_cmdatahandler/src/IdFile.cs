@@ -340,3 +340,10 @@ public class id_file_ProductCode : INotifyPropertyChanged
         }
     }
 }
+
+[Serializable()]
+[XmlType(AnonymousType = true)]
+[DesignerCategory("code")]
+public class id_file_AppsSettings
+{
+}

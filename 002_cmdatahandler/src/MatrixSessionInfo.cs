@@ -258,9 +258,9 @@ namespace cmdatahandler
             DateTime result;
             DateTime? dtend_val;
             // Only the time of day is taken from endtime. The date comes from TestDate, and the
-            // two are rebuilt into one string and reparsed. If the reparse fails, the current time
-            // is stored instead, so the end time never stays unset.
-            if (DateTime.TryParse(date.ToString("dd/MM/yyyy") + " " + endtime.ToString("HH:mm"), out result))
+            // two are rebuilt into one string and reparsed in the same format. If the reparse
+            // fails, the current time is stored instead, so the end time never stays unset.
+            if (DateTime.TryParseExact(date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " " + endtime.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result))
                 dtend_val = result;
             else
                 dtend_val = DateTime.Now;
@@ -268,7 +268,7 @@ namespace cmdatahandler
             DateTime? dtstart_val;
             // Same rebuild as for the end time. A failed parse falls back to the current time on
             // its own, so start and end may then come from different sources.
-            if (DateTime.TryParse(date2.ToString("dd/MM/yyyy") + " " + statime.ToString("HH:mm"), out result2))
+            if (DateTime.TryParseExact(date2.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " " + statime.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result2))
                 dtstart_val = result2;
             else
                 dtstart_val = DateTime.Now;

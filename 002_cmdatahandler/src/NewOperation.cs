@@ -6,7 +6,6 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Globalization;
 using System.Text;
-using System.Windows;
 using System.Windows.Forms;
 using mivarex;
 using commondatahandler;

@@ -299,8 +299,8 @@ namespace cmdatahandler
 									FileName = arr[i],
 									OperationID = operationID,
 									WorkID = (long)reader["id_work"],
-									SupportsDeleteOperation = !(((i <= 0) || ((operationType == 1) || (operationType == 4)) && (operationType == 5)) && !slExt.Contains(Path.GetExtension(arr[i]))),
-									SupportsOpenFileOperation = !(((i <= 0) || ((operationType == 1) || (operationType == 4)) && (operationType == 5)) && !slExt.Contains(Path.GetExtension(arr[i]))),
+									SupportsDeleteOperation = !(((i <= 0) || (operationType == 1) || (operationType == 4) || (operationType == 5)) && !slExt.Contains(Path.GetExtension(arr[i]))),
+									SupportsOpenFileOperation = !(((i <= 0) || (operationType == 1) || (operationType == 4) || (operationType == 5)) && !slExt.Contains(Path.GetExtension(arr[i]))),
 								});
 							}
 						}

@@ -14,9 +14,6 @@ using commondatahandler;
 using System.Data.SQLite;
 using mivarex;
 
-using WMHandlerNameSpaceNet20;
-using MessagesHandlerNameSpaceNet20;
-
 namespace cmdatahandler
 {
     public sealed class RECTxbeSessionInfo
@@ -517,9 +514,9 @@ namespace cmdatahandler
                 operationRow1.DateTimeEndValue = this.RECTxbeSessionData.datetime_end;
                 operationRow1.Operation = this.RECTxbeSessionData.operation_reason;
 
-                // When no operation type is set, the row falls back to AllegatoEsterno, the same
+                // When no operation type is set, the row falls back to RECTxbeSession, the same
                 // type GetRECTxbeSessionData always assigns.
-                operationRow1.OperationType = this.RECTxbeSessionData.operation_type.HasValue ? this.RECTxbeSessionData.operation_type.Value : ((long)OperationTypes.AllegatoEsterno);
+                operationRow1.OperationType = this.RECTxbeSessionData.operation_type.HasValue ? this.RECTxbeSessionData.operation_type.Value : ((long)OperationType.RECTxbeSession);
                 // The row is never tied to a job here, whatever WorkID holds.
                 operationRow1.WorkID = -1;
 
@@ -585,10 +582,9 @@ namespace cmdatahandler
                 DateTime DataVeicolo_Immatricolazione_OraInizioTest = testData.TestTypeInfo != null ? DateTime.ParseExact(testData.TestTypeInfo.StartTime, "HH:mm", System.Globalization.CultureInfo.CurrentCulture) :
                     (testData.TblProve.TestStartTime != null ? DateTime.ParseExact(testData.TblProve.TestStartTime, "HH:mm", System.Globalization.CultureInfo.CurrentCulture) : DateTime.Parse("00:00"));
 
-                // The date and time are formatted as "dd/MM/yyyy HH:mm" and parsed again with the
-                // current culture. The resulting day and month depend on that culture's date
-                // order, and when parsing fails the current time is used instead.
-                if (DateTime.TryParse(EeTestDate.ToString("dd/MM/yyyy") + " " + EeTestEndTime.ToString("HH:mm"), out DateTimeeStartValueTmp))
+                // The date and time are formatted as "dd/MM/yyyy HH:mm" and parsed again in that
+                // same format; when parsing fails the current time is used instead.
+                if (DateTime.TryParseExact(EeTestDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " " + EeTestEndTime.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTimeeStartValueTmp))
                 {
                     DateTimeeEndValue = DateTimeeStartValueTmp;
                 }
@@ -598,9 +594,8 @@ namespace cmdatahandler
                 }
 
                 DateTime DateTimeeStartValueTmp1;
-                // The same rebuild as for the end time, with the same dependence on the culture
-                // and the same fallback to now.
-                if (DateTime.TryParse(DataVeicolo_Immatricolazione.ToString("dd/MM/yyyy") + " " + DataVeicolo_Immatricolazione_OraInizioTest.ToString("HH:mm"), out DateTimeeStartValueTmp1))
+                // The same rebuild as for the end time, with the same fallback to now.
+                if (DateTime.TryParseExact(DataVeicolo_Immatricolazione.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " " + DataVeicolo_Immatricolazione_OraInizioTest.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTimeeStartValueTmp1))
                 {
                     DateTimeeStartValue = DateTimeeStartValueTmp1;
                 }
@@ -617,9 +612,9 @@ namespace cmdatahandler
                 // list, attachments is empty.
                 operationData.attachments = (testData.TblProve.TblDatiList.Count == 1 && (testData.TblProve.TblDatiList[0].DataType == 21 || testData.TblProve.TblDatiList[0].DataType == 55)) ? testData.TblProve.TblDatiList[0].DataValue : "";
                 operationData.notes = "";
-                // The type is always AllegatoEsterno, so the fallback in GetOperationRow never
+                // The type is always RECTxbeSession, so the fallback in GetOperationRow never
                 // changes the value for data built here.
-                operationData.operation_type = (long)OperationTypes.AllegatoEsterno;
+                operationData.operation_type = (long)OperationType.RECTxbeSession;
                 operationData.result = 0;
 
                 return operationData;

@@ -551,16 +551,15 @@ namespace cmdatahandler
                 : (x.TblProve.TestStartTime != null ? DateTime.ParseExact(x.TblProve.TestStartTime, "HH:mm", null) : DateTime.Parse("00:00"));
 
             DateTime endTime;
-            // The date and time are joined as text and parsed with the current culture. If parsing
-            // fails, for example when the culture does not read "dd/MM/yyyy", the current time is
-            // used instead.
-            if (!DateTime.TryParse(testDate.ToString("dd/MM/yyyy") + " " + sessionEndTime.ToString("HH:mm"), out endTime))
+            // The date and time are joined as text and parsed back in the same format. If parsing
+            // fails, the current time is used instead.
+            if (!DateTime.TryParseExact(testDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " " + sessionEndTime.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out endTime))
             {
                 endTime = DateTime.Now;
             }
 
             DateTime startTime;
-            if (!DateTime.TryParse(startDate.ToString("dd/MM/yyyy") + " " + sessionStartTime.ToString("HH:mm"), out startTime))
+            if (!DateTime.TryParseExact(startDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " " + sessionStartTime.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startTime))
             {
                 startTime = DateTime.Now;
             }

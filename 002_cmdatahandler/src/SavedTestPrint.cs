@@ -135,7 +135,7 @@ namespace cmdatahandler
                     try
                     {
                         testDate1 = DateTime.ParseExact(
-                                        testDate.PadLeft(8, '0'), "ddMMyyyy",
+                                        testDate.PadLeft(8, '0'), "yyyyMMdd",
                                         CultureInfo.CurrentCulture).ToString("d");
                     }
                     catch (Exception)
@@ -143,7 +143,7 @@ namespace cmdatahandler
                         // An exception from this fallback parse propagates to the outer handler,
                         // which makes Process return false.
                         testDate1 = DateTime.ParseExact(
-                                        testDate.PadLeft(8, '0'), "yyyyMMdd",
+                                        testDate.PadLeft(8, '0'), "ddMMyyyy",
                                         CultureInfo.CurrentCulture).ToString("d");
                     }
                 }

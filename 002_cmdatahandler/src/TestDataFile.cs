@@ -473,10 +473,9 @@ namespace cmdatahandler
                             data.Category = reader["category"].ToString();
                             data.Motor = reader["engine"].ToString();
                             data.MotorCode = reader["engine_code"].ToString();
-                            // Assigns the field directly rather than through IdPeriod64, so the
-                            // IdPeriod string is left as it was. A NULL id_period makes the cast
-                            // throw, which the catch below handles.
-                            data.idPeriod64 = (Int64)reader["id_period"];
+                            // Set through IdPeriod64, so the IdPeriod string follows. A NULL
+                            // id_period makes the cast throw, which the catch below handles.
+                            data.IdPeriod64 = (Int64)reader["id_period"];
                             data.Model = reader["model"].ToString();
                             data.Period = reader["period"].ToString();
                             data.RegistrationDateValue = dtValueRegistrationDate;

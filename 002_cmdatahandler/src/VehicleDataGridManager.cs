@@ -7,6 +7,7 @@ namespace cmdatahandler
     using System.ComponentModel;
     using System.Data;
     using System.Data.SQLite;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Xml.Serialization;
@@ -590,11 +591,9 @@ namespace cmdatahandler
             if (registrationDateValue != null)
             {
                 DateTime date;
-                // Formatting to dd/MM/yyyy and parsing back drops the time of day. Parsing uses
-                // the current culture, so day and month come back unchanged only when that culture
-                // reads the day first. If parsing fails, both grid dates keep their previous
-                // values.
-                if (DateTime.TryParse(registrationDateValue.Value.ToString("dd/MM/yyyy"), out date))
+                // Formatting to dd/MM/yyyy and parsing back drops the time of day. If parsing
+                // fails, both grid dates keep their previous values.
+                if (DateTime.TryParseExact(registrationDateValue.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
                 {
                     VehicleDataGrid.RegistrationDateValue = date;
                     VehicleDataGrid.PreviousRegistrationDateValue = date;

@@ -29,8 +29,8 @@ namespace cmdatahandler
             vehicleDataGrid.EngineCodeValue = dataxml.vehicles.motorcode;
             vehicleDataGrid.PlateValue = dataxml.vehicles.targa;
             vehicleDataGrid.VinValue = dataxml.vehicles.vin;
-            // The file stores nazione as an ISO2 code, and the grid shows it as a country name.
-            vehicleDataGrid.RegistrationCountryValue = GeoLocationHelper.Instance.GetCountryNameByISO2(dataxml.vehicles.nazione);
+            // The file stores nazione as the country name (see Save), as the grid shows it.
+            vehicleDataGrid.RegistrationCountryValue = dataxml.vehicles.nazione;
             
             DateTime registrationDate;
             // TryParse uses the current culture, and an unparsable or empty date leaves the grid's

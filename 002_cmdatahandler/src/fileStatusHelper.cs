@@ -8,6 +8,14 @@ namespace cmdatahandler
     /// </summary>
     public static class FileStatusHelper
     {
+        public enum FileActivationStatus : sbyte
+        {
+            /// <summary>
+            /// No request is in progress: the status written when the main window closes.
+            /// </summary>
+            Undefined = -1
+        }
+
         /// <summary>
         /// id_status becomes id_err in the file, and description becomes Descrizione.
         /// </summary>
@@ -21,8 +29,8 @@ namespace cmdatahandler
                 Descrizione = description
             };
 
-            // overwrite is true, so each call replaces the previous status.
-            return SerializationExtension.Serialize<fileStatus>(fileStatusInfo, PathResolver.FileStatusPath, "", overwrite:true);
+            // Serialize overwrites the file, so each call replaces the previous status.
+            return SerializationExtension.Serialize<fileStatus>(fileStatusInfo, PathResolver.FileStatusPath, "");
         }
     }
 }

@@ -20,14 +20,29 @@ namespace cmdatahandler
         Maintenance,
         MatrixSession,
         RECTxxSession,
-        RECTxbeSession
+        RECTxbeSession,
+        /// <summary>
+        /// Estimates are filed as maintenance operations and printed with AdvancedPrint.
+        /// </summary>
+        Estimate = Maintenance
     }
 
+    /// <summary>
+    /// Print kinds. The aliases are the names the main program uses for the same kinds.
+    /// </summary>
     public enum PrintType
     {
         Instant,
         SavedTest,
         Maintenance,
-        GeneralSummary
+        GeneralSummary,
+        Default = Instant,
+        Info = SavedTest,
+        RegularPrint = SavedTest,
+        Check = Maintenance,
+        AdvancedPrint = Maintenance,
+        Report = GeneralSummary,
+        ALL = GeneralSummary,
+        ALL_EXCEPT_LAST = GeneralSummary
     }
 }
