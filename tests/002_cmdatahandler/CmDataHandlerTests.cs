@@ -158,7 +158,7 @@ namespace Tests.CmDataHandler
             Assert.True(grid.SetVehicleFromDataXml(dataxml));
             Assert.Equal(plate, grid.PlateValue);
             Assert.Equal("Italy", grid.RegistrationCountryValue);
-            Assert.Equal(new DateTime(2011, 3, 15), grid.RegistrationDateValue.Value.Date);
+            Assert.Equal(new DateTime(2011, 3, 15), grid.RegistrationDateValue.Date);
         }
 
         [Fact]
