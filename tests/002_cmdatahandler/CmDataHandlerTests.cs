@@ -14,41 +14,26 @@ using Xunit;
 namespace Tests.CmDataHandler
 {
     /// <summary>
-    /// Points the brand roots at temporary folders (the install root holds a copy of install/) and
-    /// creates the customer database, as 005 does before any job.
+    /// On the shared brand roots, makes the data folders and the customer database once, as 005
+    /// does before any job.
     /// </summary>
-    public class CmFixture
-    {
-        public CmFixture()
-        {
-            // The brand paths are read once per process: the roots are set only if no earlier
-            // test of this process has set them.
-            if (Environment.GetEnvironmentVariable("BRAND_DATA_DIR") == null)
-            {
-                var root = Path.Combine(Path.GetTempPath(), "cm002_" + Guid.NewGuid().ToString("N"));
-                var install = Path.Combine(root, "install");
-                var repoInstall = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(CmFixture).Assembly.CodeBase).LocalPath), "..", "install"));
-                foreach (var dir in Directory.GetDirectories(repoInstall, "*", SearchOption.AllDirectories))
-                    Directory.CreateDirectory(dir.Replace(repoInstall, install));
-                foreach (var file in Directory.GetFiles(repoInstall, "*", SearchOption.AllDirectories))
-                    File.Copy(file, file.Replace(repoInstall, install));
-                Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", install);
-                Environment.SetEnvironmentVariable("BRAND_DATA_DIR", Path.Combine(root, "data"));
-            }
-            var paths = GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths;
-            Directory.CreateDirectory(paths.Temp);
-            Directory.CreateDirectory(paths.Data);
-            Directory.CreateDirectory(Path.GetDirectoryName(paths.DataXml));
-            Startup.ForceInitialize();
-        }
-    }
-
-    [CollectionDefinition("002_cmdatahandler")]
-    public class CmCollection : ICollectionFixture<CmFixture> { }
-
-    [Collection("002_cmdatahandler")]
+    [Collection(BrandRoots.Collection)]
     public class CmDataHandlerTests
     {
+        private static readonly Lazy<bool> initialized = new Lazy<bool>(() =>
+        {
+            BrandRoots.Ensure();
+            var paths = GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths;
+            Directory.CreateDirectory(paths.Temp);
+            Directory.CreateDirectory(Path.GetDirectoryName(paths.DataXml));
+            return Startup.ForceInitialize();
+        });
+
+        public CmDataHandlerTests()
+        {
+            Assert.True(initialized.Value);
+        }
+
         private static string NewPlate() => "T" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
 
         /// <summary>
