@@ -185,6 +185,46 @@ namespace Tests.CmDataHandler
         }
 
         [Fact]
+        public void FilesAttachedToATestGoIntoTheArchiveAndOnlySupportedOnesCanBeDeleted()
+        {
+            var plate = NewPlate();
+            AddCustomerAndVehicle(plate, 9005, out var customerID, out var vehicleID);
+            var temp = GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.Temp;
+
+            using (var form = new Form())
+            {
+                long workID = NewWork(vehicleID, customerID, form);
+                Assert.True(new TestInfo(WriteTestResult(temp)).AddOperation(workID));
+                long operationID;
+                using (var helper = new CmSQLiteHelper(false))
+                    operationID = Convert.ToInt64(helper.ExecuteScalar("SELECT id FROM tbl_operation WHERE id_work = @w;",
+                        SQLiteHelper.GetParameter("@w", System.Data.DbType.Int64, workID)));
+
+                var grid = new TgrDataGridView();
+                form.Controls.Add(grid);
+                var ignored = grid.Handle;
+                var attachments = new OperationAttachments(grid);
+                Assert.True(attachments.Init(OperationType.Idc4Test));
+                Assert.True(attachments.Load(operationID, workID));
+                foreach (var name in new[] { "scan.bin", "log.bin", "photo.pdf" })
+                {
+                    var file = Path.Combine(temp, name);
+                    File.WriteAllText(file, name);
+                    Assert.True(attachments.AddRow(new AttachmentRow { FileName = file }));
+                }
+                Assert.True(attachments.Update());
+
+                var zip = Path.Combine(PathResolver.WorksStorageDir, string.Format(GlobalStringSettingsHandler.GetValue("ZIP_FILENAME_FORMAT"), workID));
+                Assert.Equal(3, ZipHelper.FindItems(zip, "", ".bin", ".pdf").Count);
+
+                Assert.True(attachments.Load(operationID, workID));
+                var rows = (SortableBindingList<AttachmentRow>)grid.DataSource;
+                Assert.Equal(new[] { "scan.bin", "log.bin", "photo.pdf" }, rows.Select(r => r.FileName));
+                Assert.Equal(new[] { false, false, true }, rows.Select(r => r.SupportsDeleteOperation));
+            }
+        }
+
+        [Fact]
         public void UnknownWorkFilesNoOperation()
         {
             var src = WriteTestResult(GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.Temp);
