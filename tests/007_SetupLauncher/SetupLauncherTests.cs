@@ -18,6 +18,8 @@ namespace Tests.SetupLauncherTests
     /// list of two setups, "Tool" (no key) and "Keyed" (needs the HASP key), each on "DVD 2" at
     /// root/dvd/&lt;name&gt; with a readme and a setup script that records its arguments.
     /// </summary>
+    // Sets the process-wide brand roots: never beside another test class that does.
+    [Xunit.Collection("Brand environment")]
     public class SetupLauncherTests : IDisposable
     {
         private static readonly ResourceManager Res = new ResourceManager("SetupLauncher.SetupLauncherRes", typeof(MainForm).Assembly);

@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Tests.PrineVio
 {
+    // Sets the process-wide brand roots: never beside another test class that does.
+    [Xunit.Collection("Brand environment")]
     public class WizardCustomerTests
     {
         private static void TypeCompany(WizardForm f)
