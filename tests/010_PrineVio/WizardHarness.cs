@@ -34,7 +34,14 @@ namespace Tests.PrineVio
             Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.Combine(Temp, "install"));
             Environment.SetEnvironmentVariable("BRAND_DATA_DIR", Path.Combine(Temp, "data"));
             prepareData?.Invoke(Data);
+            Open();
+        }
 
+        /// <summary>
+        /// Starts the wizard (again), on its welcome page.
+        /// </summary>
+        public void Open()
+        {
             Form = new WizardForm();
             Form.Show();
             Pump();
@@ -63,14 +70,16 @@ namespace Tests.PrineVio
         public void Next() => Click(Form.wizard1.btnNext);
 
         /// <summary>
-        /// Clicks the button; every message box it opens is recorded and answered with answer
-        /// (a button of the box: "btn1" yes, "btn2" no, "btn3" ok, "btn4" cancel), every other
+        /// Clicks the button; every message box it opens is recorded and answered with the next of
+        /// answer (buttons of the box, comma-separated: "btn1" yes, "btn2" no, "btn3" ok, "btn4"
+        /// cancel; the last one answers the rest), every other
         /// dialog is handed to dialog.
         /// </summary>
         public void Click(Button button, string answer = "btn3", Action<Form> dialog = null)
         {
             var timer = new Timer { Interval = 50 };
             var handled = new HashSet<Form>();
+            int count = 0;
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
@@ -79,7 +88,8 @@ namespace Tests.PrineVio
                     if (f.GetType().Name == "MsgBoxExt")
                     {
                         Messages.Add(string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text)));
-                        var btn = (Control)f.GetType().GetField(answer).GetValue(f);
+                        string[] answers = answer.Split(',');
+                        var btn = (Control)f.GetType().GetField(answers[Math.Min(count++, answers.Length - 1)]).GetValue(f);
                         typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
                             .Invoke(btn, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
                     }
@@ -114,7 +124,8 @@ namespace Tests.PrineVio
 
         public void Dispose()
         {
-            Form.Close();
+            if (!Form.IsDisposed)
+                Form.Close();
             Form.Dispose();
             Pump();
             try { Directory.Delete(Temp, true); } catch (IOException) { }

@@ -47,6 +47,28 @@ namespace PrineVio
             wpCOM.CloseFromNext += new PageEventHandler(wpCOM_CloseFromNext);
             wpCOM.CloseFromBack += new PageEventHandler(wpCOM_CloseFromBack);
             wpCuffie.ShowFromNext += delegate { loadComunicationWpCuffie(wpCuffie); };
+            wpWelcome.CloseFromNext += new PageEventHandler(wpWelcome_CloseFromNext);
+        }
+
+        /// <summary>
+        /// With modules ticked in the quick menu, Next configures just those, for the customer's
+        /// instruments stored in //userproducts (all the platform's when none is stored).
+        /// </summary>
+        private void wpWelcome_CloseFromNext(object sender, PageEventArgs e)
+        {
+            CheckBox[] boxes = { cbxA, cbxM, cbxOscilloscopio, cbxSignal, cbxG, cbxAvviamentoRicarica, cbxT, cbxRC3, cbxTpms };
+            QUICKMODE = cbxA.Visible && IsAnyQuickWizardChecked();
+            if (!QUICKMODE) return;
+            selectedInstruments.Clear();
+            foreach (XmlNode n in configurationWizardXML.SelectNodes("//userproducts/product"))
+                selectedInstruments.Add(n.Attributes["id"].Value);
+            if (selectedInstruments.Count == 0)
+                selectedInstruments.AddRange(userProducts);
+            sequenza.Clear();
+            for (int i = 0; i < modules.Length; i++)
+                if (boxes[i].Checked && modules[i].instrumentsFor(selectedInstruments).Count > 0)
+                    sequenza.Add(modules[i].page1);
+            e.Page = startSequence(0);
         }
 
         /// <summary>
@@ -96,7 +118,7 @@ namespace PrineVio
             configCorrente = pos;
             if (pos >= sequenza.Count)
             {
-                setWpFine(sequenza.Count > 0 ? wpEND : wpUSERPROD);
+                setWpFine(sequenza.Count > 0 ? wpEND : (QUICKMODE ? wpWelcome : wpUSERPROD));
                 return wpFine;
             }
             WizardPage first = (WizardPage)sequenza[pos];
@@ -113,7 +135,7 @@ namespace PrineVio
 
         private void wpSTART_CloseFromBack(object sender, PageEventArgs e)
         {
-            e.Page = configCorrente > 0 ? wpEND : wpUSERPROD;
+            e.Page = configCorrente > 0 ? wpEND : (QUICKMODE ? wpWelcome : wpUSERPROD);
             if (configCorrente > 0) configCorrente--;
         }
 

@@ -136,21 +136,20 @@ namespace PrineVio
             node("comType").SetAttribute("id", connection);
             wf.saveCfgWizardXML();
             e.Page = page3;
+            if (wf.idProdMgr.isBT(connection))
+            {
+                // Bluetooth: the port comes from the pairing, by hand (BTManuale) or by the
+                // Bluetooth tools, so the port page is skipped.
+                new Comunication().setComunication(wf, "/root/" + module + "/comType", connection, node("comType").GetAttribute("com"), instrument, module == "smokeAnalysis", module == "autodiagnosis");
+                e.Page = wf.moduleDone(page2, page1.FrendlyName);
+            }
         }
 
         /// <summary>
-        /// Bluetooth goes through Comunication (paired by hand or by the Bluetooth tools); a cable
-        /// takes the port ticked here, else the one typed on wpCOM.
+        /// A cable takes the port ticked here, else the one typed on wpCOM.
         /// </summary>
         private void page3_CloseFromNext(object sender, PageEventArgs e)
         {
-            if (wf.idProdMgr.isBT(connection))
-            {
-                XmlElement com = node("comType");
-                new Comunication().setComunication(wf, "/root/" + module + "/comType", connection, com.GetAttribute("com"), instrument, module == "smokeAnalysis", module == "autodiagnosis");
-                e.Page = wf.moduleDone(page3, page1.FrendlyName);
-                return;
-            }
             string port = selected(page3);
             if (port == null)
             {
