@@ -140,9 +140,9 @@ namespace pelvozo
 
         /// <summary>
         /// The data-dir file wins over the install-dir file. Once a name is found in the data-dir
-        /// file, the install-dir file is never consulted, even if the data-dir entry is empty. The
-        /// data-dir file must exist and parse, or Load throws to the caller. Unlike SetValue,
-        /// nothing here is caught.
+        /// file, the install-dir file is never consulted, even if the data-dir entry is empty. A
+        /// missing data-dir file leaves the install-dir defaults; a file that does not parse
+        /// throws to the caller. Unlike SetValue, nothing here is caught.
         /// </summary>
         protected static T GetValue<T>(string ids)
         {
@@ -151,10 +151,14 @@ namespace pelvozo
 
             var xmlPath = string.Format("//value[@name='{0}']", ids);
 
-            // Get the value from Data directory.
-            var xmlDoc = new XmlDocument();
-            xmlDoc.Load(SettingsFilePath_DataDir);
-            var node = xmlDoc.SelectSingleNode(xmlPath);
+            // Get the value from Data directory, when a value was ever written there.
+            XmlNode node = null;
+            if (dataDirSettings.Exists)
+            {
+                var xmlDoc = new XmlDocument();
+                xmlDoc.Load(SettingsFilePath_DataDir);
+                node = xmlDoc.SelectSingleNode(xmlPath);
+            }
             if (node != null)
             {
                 var serializeAsAttr = node.Attributes["serializeAs"].Value;
@@ -438,6 +442,12 @@ namespace pelvozo
         private NamedPipeServerStream pipeStream;
         private readonly object syncRoot = new object();
 
+        /// <summary>
+        /// Message mode exists on Windows only; elsewhere the pipe carries bytes.
+        /// </summary>
+        private static readonly PipeTransmissionMode TransmissionMode =
+            Environment.OSVersion.Platform == PlatformID.Win32NT ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte;
+
         public PipeServerAsync(string pipeName)
         {
             this.pipeName = pipeName;
@@ -447,7 +457,7 @@ namespace pelvozo
                 // Message mode is needed for IsMessageComplete in the read callback, and
                 // Asynchronous for BeginWaitForConnection and BeginRead. The -1 allows any number
                 // of server instances with this name.
-                pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, TransmissionMode, PipeOptions.Asynchronous);
             }
             catch (Exception ex)
             {
@@ -492,7 +502,7 @@ namespace pelvozo
 
         public void SendResponse(string message)
         {
-            if (!pipeStream.IsConnected) return;
+            if (!IsConnected) return;
 
             try
             {
@@ -515,7 +525,7 @@ namespace pelvozo
             Release();
 
             // Preparing pipe server for next message.
-            pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+            pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, TransmissionMode, PipeOptions.Asynchronous);
 
             Start();
         }
@@ -550,7 +560,9 @@ namespace pelvozo
                 // 10000-byte message is read as 4096 + 4096 + 1808 bytes.
                 pipeMessageInfo.StringBuilder.Append(Encoding.Unicode.GetString(pipeMessageInfo.Buffer, 0, readBytes));
 
-                if (pipeStream.IsMessageComplete)
+                // A byte-mode pipe has no message boundary: a read shorter than the buffer ends
+                // the message.
+                if (TransmissionMode == PipeTransmissionMode.Message ? pipeStream.IsMessageComplete : readBytes < PipeMessageInfo.BufferSize)
                 {
                     var sb = pipeMessageInfo.StringBuilder.ToString();
                     // Trailing NUL characters sent by the client are dropped before the message is
