@@ -244,8 +244,9 @@ namespace Jalvefen.Windows.WorkingSetProcessManager
             // The match is a case-insensitive substring match on the process name.
             string search = procToSearch.ToLower();
 
+            // A process that ends while the list is read has no name any more and is left out.
             Process[] processes = Process.GetProcesses()
-                .Where(p => p.ProcessName.ToLower().Contains(search))
+                .Where(p => { try { return p.ProcessName.ToLower().Contains(search); } catch (InvalidOperationException) { return false; } })
                 .ToArray();
             try
             {
