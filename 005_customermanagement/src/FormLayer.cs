@@ -25,7 +25,7 @@ namespace customermanagement
         protected override void SetDefaultAppearance()
         {
             base.SetDefaultAppearance();
-            this.lblLoading.Text = GlobalResHandler.GetString("IDS_LOADING") + " ...";
+            this.lblLoading.Text = GlobalResHandler.GetString("IDS_LOADING");
         }
 
         private void InitializeComponent()
