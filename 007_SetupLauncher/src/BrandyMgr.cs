@@ -239,8 +239,7 @@ namespace SetupLauncher
 			}
 			else
 			{
-				// The log text names GetDescription although this method reads the registry key.
-				l.WriteLine("GetDescription() return FALSE");
+				l.WriteLine("GetRegistryKey() return FALSE");
 				return null;
 			}
 		}
@@ -375,8 +374,7 @@ namespace SetupLauncher
 						return null;
 				}
 			}
-			// The log text names GetID although this method calls GetComponent.
-			l.WriteLine("GetID() return FALSE");
+			l.WriteLine("GetComponent() return FALSE");
 			return null;
         }
         

@@ -22,6 +22,8 @@ namespace Tests.SetupLauncherTests
     {
         private static readonly ResourceManager Res = new ResourceManager("SetupLauncher.SetupLauncherRes", typeof(MainForm).Assembly);
         private readonly string root = Path.Combine(Path.GetTempPath(), "setuplauncher-" + Guid.NewGuid().ToString("N"));
+        private readonly string installDir = Environment.GetEnvironmentVariable("BRAND_INSTALL_DIR");
+        private readonly string dataDir = Environment.GetEnvironmentVariable("BRAND_DATA_DIR");
         private string Started => Path.Combine(root, "started.txt");
         private string Temp => Path.Combine(root, "data", "car", "temp");
 
@@ -46,6 +48,8 @@ namespace Tests.SetupLauncherTests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", installDir);
+            Environment.SetEnvironmentVariable("BRAND_DATA_DIR", dataDir);
             Directory.Delete(root, true);
         }
 
