@@ -622,7 +622,10 @@ namespace commondatahandler
         {
             try
             {
+                // Both ends must be open, as the other queries open theirs lazily.
+                OpenConnection();
                 if (SQLiteConnection == null) return;
+                if (destination.State != System.Data.ConnectionState.Open) destination.Open();
                 // A page count of -1 copies the whole "main" schema in one step. Failures are
                 // logged and swallowed, so the caller cannot tell a failed backup from a good one.
                 SQLiteConnection.BackupDatabase(destination, "main", "main", -1, null, -1);

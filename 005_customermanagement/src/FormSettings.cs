@@ -69,8 +69,6 @@ namespace customermanagement
         {
             base.OnLoad(e);
 
-            this.CloseButtonClick += this.FormSettings_CloseButtonClick;
-
             // The grid is filled on load, after base loading.
             Settings settings = new Settings(this.dgvSettings);
             settings.Init();
@@ -111,8 +109,8 @@ namespace customermanagement
                 return;
             }
 
-            // If the grid is not bound to a List<SettingRow>, the click does nothing.
-            List<SettingRow> settingRowList = this.dgvSettings.DataSource as List<SettingRow>;
+            // If the grid is not bound to a list of SettingRow, the click does nothing.
+            IList<SettingRow> settingRowList = this.dgvSettings.DataSource as IList<SettingRow>;
 
             if (settingRowList == null) return;
 
@@ -133,7 +131,7 @@ namespace customermanagement
 
         private void dgvSettings_RowDoubleClick(object sender, TgrDataGridViewCellEventArgs e)
         {
-            List<SettingRow> settingRowList = this.dgvSettings.DataSource as List<SettingRow>;
+            IList<SettingRow> settingRowList = this.dgvSettings.DataSource as IList<SettingRow>;
 
             if (settingRowList == null) return;
 
