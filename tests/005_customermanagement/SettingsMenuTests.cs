@@ -115,7 +115,50 @@ namespace Tests.CustomerManagement
             dialog.GetType().GetMethod("btnOk_Click", Any).Invoke(dialog, new object[] { null, EventArgs.Empty });
         }
 
+        /// <summary>
+        /// Starts Main as Start does, pressing OK in each question asked before the main window
+        /// opens; returns the messages of the dialogs shown, in order.
+        /// </summary>
+        public string[] StartAgreeing(params string[] args)
+        {
+            var messages = new System.Collections.Generic.List<string>();
+            var seen = new System.Collections.Generic.List<Form>();
+            bool started = false;
+            var answering = new Thread(() =>
+            {
+                while (!started)
+                {
+                    Thread.Sleep(50);
+                    var dialog = Application.OpenForms.OfType<FormMessageTemplate>().FirstOrDefault(f => f.Visible && !seen.Contains(f));
+                    if (dialog == null)
+                        continue;
+                    seen.Add(dialog);
+                    messages.Add((string)dialog.Invoke((Func<string>)(() => dialog.Message)));
+                    if (dialog.GetType().Name == "FormMessageYesNo")
+                        dialog.BeginInvoke((MethodInvoker)(() => dialog.GetType().GetMethod("BtnOk_Click", Any).Invoke(dialog, new object[] { null, EventArgs.Empty })));
+                }
+            });
+            answering.IsBackground = true;
+            answering.Start();
+            try { Start(args); }
+            finally { started = true; answering.Join(); }
+            return messages.ToArray();
+        }
+
+        /// <summary>
+        /// An old database file where the program looks for one (its content doesn't matter: no
+        /// Jet engine reads it here).
+        /// </summary>
+        public void WriteOldDb()
+        {
+            string path = Path.Combine(GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.Data, "customermanagement", "customermanagement.mdb");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "Standard Jet DB");
+        }
+
         public string Setting(string name) => GlobalStringSettingsHandler.GetValue(name);
+
+        public bool Flag(string name) => GlobalBooleanSettingsHandler.GetValue(name);
 
         public string DbInUse => PathResolver.SQLiteDbPath;
 
@@ -241,6 +284,23 @@ namespace Tests.CustomerManagement
                 Assert.Equal(host.App.Text("IDS_SETTINGS_DELETE_DB_SUCCESS"), outcome);
                 Assert.False(File.Exists(path));
                 Assert.Equal("Bianchi", host.App.Scalar("SELECT surname FROM tbl_customer"));
+            }
+        }
+
+        [Fact]
+        public void FailedMigrationOfTheOldDatabaseRecreatesAnEmptyOne()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.AddPair("Bianchi", "ZZ999ZZ");
+                host.App.WriteOldDb();
+
+                string[] messages = host.App.StartAgreeing("-t:2");
+
+                Assert.Equal(new[] { "IDS_DATA_MIGRATION_REQUEST", "IDS_DATA_MIGRATION_IN_PROGRESS", "IDS_DATA_MIGRATION_FAILURE_QUESTION" }.Select(host.App.Text), messages);
+                Assert.Equal("Search", host.App.MainView);
+                Assert.Equal("0", host.App.Scalar("SELECT COUNT(*) FROM tbl_customer"));
+                Assert.False(host.App.Flag("MS_DB_MIGRATION_DONE"));
             }
         }
 
