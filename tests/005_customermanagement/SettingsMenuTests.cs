@@ -270,6 +270,23 @@ namespace Tests.CustomerManagement
         }
 
         [Fact]
+        public void SelectRowSetsTheChosenDatabaseInUse()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.StartSettings();
+                string path = Path.Combine(host.DataRoot, "dbs", "branch.db3");
+                host.App.CreateDb(path);
+
+                string outcome = host.App.RunRow("SelectDb", false, "file=" + path);
+
+                Assert.Equal(host.App.Text("IDS_SETTINGS_SELECT_DB_SUCCESS"), outcome);
+                Assert.Equal(path, host.App.Setting("DATABASE_FILE_PATH"));
+                Assert.Equal(path, host.App.DbInUse);
+            }
+        }
+
+        [Fact]
         public void DeleteRowRemovesADatabaseNotInUse()
         {
             using (var host = new CmHost())
