@@ -7,8 +7,9 @@ using pelvozo;
 namespace customermanagement
 {
     /// <summary>
-    /// Print preview of a document PrintService builds, shown in a web browser.
-    /// RefreshDocRequired asks the caller to build the document again.
+    /// Print preview of a document PrintService builds, shown in a web browser: the XML the print
+    /// classes write, through the XSLT its xml-stylesheet processing instruction names. F5 raises
+    /// RefreshDocRequired, so the caller builds the document again, and shows it again.
     /// </summary>
     public class FormPrint : TgrFormDialogTemplate
     {
@@ -31,18 +32,47 @@ namespace customermanagement
 
         public string FileName { get; private set; }
 
+        /// <summary>
+        /// The HTML the browser is given; empty when the document or its stylesheet is missing.
+        /// </summary>
+        public string HtmlFileName { get; private set; }
+
         public bool IsConfigurationWizardDoc { get; private set; }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            this.ShowDocument();
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData != Keys.F5)
+                return base.ProcessCmdKey(ref msg, keyData);
 
             RefreshDocEventHandler handler = this.RefreshDocRequired;
             if (handler != null)
                 handler(this.FileName);
 
-            if (File.Exists(this.FileName))
-                this.webBrowser.Navigate(Path.GetFullPath(this.FileName));
+            this.ShowDocument();
+            return true;
+        }
+
+        /// <summary>
+        /// The print stylesheets stand under the application's install data folder; the wizard
+        /// copies its own next to the document in the temp folder before it asks for the print.
+        /// </summary>
+        private void ShowDocument()
+        {
+            string stylesheetRoot = this.IsConfigurationWizardDoc
+                ? GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.Temp
+                : GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_InstallDir_Data_Application_Path;
+            string xslFileName = XmlUtilities.GetProcessingInstruction(stylesheetRoot, this.FileName, "xml-stylesheet",
+                this.IsConfigurationWizardDoc);
+
+            this.HtmlFileName = PrintService.GetStyledPrintDoc(this.FileName, xslFileName);
+            if (File.Exists(this.HtmlFileName))
+                this.webBrowser.Navigate(this.HtmlFileName);
         }
     }
 }

@@ -65,8 +65,45 @@ namespace customermanagement
             this.vehicleDataGridManager = new VehicleDataGridManager(this.vdgMain, "",
                 GlobalInt32SettingsHandler.GetValue("VIN_VALUE_MAX_LENGTH"),
                 GlobalInt32SettingsHandler.GetValue("PLATE_VALUE_MAX_LENGTH"), true);
+            this.works = new Works(this.dgvWorks);
+            this.workDetails1 = new WorkDetails1(this.dgvWorkDetails1);
+            this.workDetails2 = new WorkDetails2(this.dgvWorkDetails2);
+            this.operations = new Operations(this.dgvOperations);
+            this.addWorkDetails1 = new AddWorkDetails1(this.dgvAddWorkDetails1);
+            this.addWorkDetails2 = new AddWorkDetails2(this.dgvAddWorkDetails2);
+            this.addWorkOperations = new AddWorkOperations(this.dgvAddWorkOperations);
+            this.newOperation = new NewOperation(this.dgvNewOperation);
+            this.operationDetails = new OperationDetails(this.dgvOperationDetails);
             this.operationAttachments = new OperationAttachments(this.dgvOperationAttachments);
             this.addOperationAttachments = new AddOperationAttachments(this.dgvAddOperationAttachments);
+            foreach (DataGridViewManager manager in new DataGridViewManager[] { this.works, this.workDetails1, this.workDetails2,
+                this.operations, this.addWorkDetails1, this.addWorkDetails2, this.addWorkOperations, this.newOperation,
+                this.operationDetails, this.operationAttachments, this.addOperationAttachments })
+            {
+                manager.Init();
+                manager.PropertyChanged += this.OnPropertyChangedNotified;
+            }
+
+            this.works.WorkRowDoubleClick += this.works_WorkRowDoubleClick;
+            this.works.DeleteWorkCellClick += this.works_DeleteWorkCellClick;
+            this.works.WorkRowDeleted += this.works_WorkRowDeleted;
+            this.workDetails1.DgvFormatException += this.workDetails1_DgvFormatException;
+            this.addWorkDetails1.DgvFormatException += this.addWorkDetails1_DgvFormatException;
+            this.addWorkOperations.LoadCompleted += this.addWorkOperations_LoadCompleted;
+            this.operations.LoadCompleted += this.operations_LoadCompleted;
+            this.operations.RowSelected += this.operations_RowSelected;
+            this.operations.OperationRowDoubleClick += this.operations_OperationRowDoubleClick;
+            this.operations.DeleteOperationCellClick += this.operations_DeleteOperationCellClick;
+            this.operations.OperationRowDeleted += this.operations_OperationRowDeleted;
+            this.operations.PrintOperationCellClick += this.operations_PrintOperationCellClick;
+            this.operations.ExportOperationCellClick += this.operations_ExportOperationCellClick;
+            this.newOperation.DgvFormatException += this.operation_DgvFormatException;
+            this.operationDetails.DgvFormatException += this.operation_DgvFormatException;
+            this.operationAttachments.DeleteAttachmentCellClick += this.operationAttachments_DeleteAttachmentCellClick;
+            this.operationAttachments.AttachmentRowDeleted += this.operationAttachments_AttachmentRowDeleted;
+            this.operationAttachments.ISupportRequestCreated += this.operationAttachments_ISupportRequestCreated;
+            this.operationAttachments.PrintDiaSessionRecCellClick += this.operations_PrintOperationCellClick;
+            this.operationAttachments.ExportDiaSessionRecCellClick += this.operations_ExportOperationCellClick;
 
             this.customerDataGridManager.PropertyChanged += this.OnPropertyChangedNotified;
             this.vehicleDataGridManager.PropertyChanged += this.OnPropertyChangedNotified;
@@ -86,6 +123,13 @@ namespace customermanagement
             this.btnSelectVehicle.Click += this.btnSelectVehicle_Click;
             this.btnEditVehicle.Click += this.btnEditVehicle_Click;
             this.btnSaveVehicle.Click += this.btnSaveVehicle_Click;
+            this.btnAddWork.Click += this.btnAddWork_Click;
+            this.btnSaveWork.Click += this.btnSaveWork_Click;
+            this.btnAddOperation.Click += this.btnAddOperation_Click;
+            this.btnAddAttachment.Click += this.btnAddAttachment_Click;
+            this.btnSaveOperation.Click += this.btnSaveOperation_Click;
+            this.btnOpenMatrixSession.Click += this.btnOpenMatrixSession_Click;
+            this.btnOpenRECTxxSession.Click += this.btnOpenRECTxxSession_Click;
         }
 
         #region Properties
@@ -278,6 +322,31 @@ namespace customermanagement
             this.vehicleDataGridManager.ReadOnly = false;
         }
 
+        #endregion Customer and vehicle
+
+        #region Sessions
+
+        /// <summary>
+        /// Opens the viewer of the session operation operations_RowSelected keeps: the trip viewer
+        /// for a matrix session, the REC viewers for the two REC session types.
+        /// </summary>
+        private void btnOpenMatrixSession_Click(object sender, EventArgs e)
+        {
+            TripGraphViewerProcLauncher.Start(this.selectedOperationRow_operationid, this.selectedOperationRow_workid);
+        }
+
+        private void btnOpenRECTxxSession_Click(object sender, EventArgs e)
+        {
+            if (this.selectedOperationRow_operationType == (long)OperationType.RECTxbeSession)
+                RECTxxBattViewerProcLauncher.Start(this.selectedOperationRow_operationid, this.selectedOperationRow_workid);
+            else
+                RecTXTViewerProcLauncher.Start(this.selectedOperationRow_operationid, this.selectedOperationRow_workid);
+        }
+
+        #endregion Sessions
+
+        #region Window messages
+
         /// <summary>
         /// The answer to the vehicle selection btnSelectVehicle_Click asks for: LParam 1 means
         /// data.xml holds the vehicle chosen, which fills the vehicle grid for saving.
@@ -304,7 +373,7 @@ namespace customermanagement
             base.WndProc(ref m);
         }
 
-        #endregion Customer and vehicle
+        #endregion Window messages
 
         #region Helpers
 

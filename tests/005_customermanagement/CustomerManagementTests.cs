@@ -66,7 +66,7 @@ namespace Tests.CustomerManagement
     /// <summary>
     /// The program's side, inside its application domain.
     /// </summary>
-    public sealed class CmApp : MarshalByRefObject
+    public sealed partial class CmApp : MarshalByRefObject
     {
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         private Thread ui;
@@ -182,17 +182,52 @@ namespace Tests.CustomerManagement
 
         /// <summary>
         /// Clicks a button of an embedded form through its handler. A message the click shows is
-        /// closed and returned.
+        /// closed with the answer given and the last one returned.
         /// </summary>
-        public string Click(string form, string handler)
+        public string Click(string form, string handler, DialogResult answer = DialogResult.Cancel)
         {
             object target = OnUi(() => Get(main, form));
             MethodInfo method = target.GetType().GetMethod(handler, Any);
+            return WithDialogs(handler, answer, () => method.Invoke(target, new object[] { null, EventArgs.Empty }));
+        }
+
+        /// <summary>
+        /// Clicks, or double-clicks, a cell of a grid of an embedded form, as the user does.
+        /// </summary>
+        public string CellClick(string form, string grid, string column, int row, bool doubleClick = false, DialogResult answer = DialogResult.Cancel)
+        {
+            var g = OnUi(() => (DataGridView)Get(Get(main, form), grid));
+            var method = typeof(DataGridView).GetMethod(doubleClick ? "OnCellDoubleClick" : "OnCellClick", Any);
+            return WithDialogs(grid, answer, () => method.Invoke(g, new object[] { new DataGridViewCellEventArgs(g.Columns[column].Index, row) }));
+        }
+
+        /// <summary>
+        /// Types a value into a cell of a grid of an embedded form.
+        /// </summary>
+        public void EditCell(string form, string grid, string column, string value) => OnUi(() =>
+        {
+            var g = (DataGridView)Get(Get(main, form), grid);
+            g.CurrentCell = g[column, 0];
+            g.BeginEdit(true);
+            g.EditingControl.Text = value;
+            g.EndEdit();
+            return 0;
+        });
+
+        /// <summary>
+        /// A property of each row a grid of an embedded form lists.
+        /// </summary>
+        public string[] Rows(string form, string grid, string property) => OnUi(() =>
+            ((IEnumerable)((DataGridView)Get(Get(main, form), grid)).DataSource ?? new object[0]).Cast<object>()
+                .Select(r => Convert.ToString(Get(r, property))).ToArray());
+
+        private string WithDialogs(string what, DialogResult answer, Action action)
+        {
             var done = new ManualResetEvent(false);
             Exception error = null;
             main.BeginInvoke((MethodInvoker)delegate
             {
-                try { method.Invoke(target, new object[] { null, EventArgs.Empty }); }
+                try { action(); }
                 catch (Exception e) { error = e; }
                 finally { done.Set(); }
             });
@@ -205,11 +240,11 @@ namespace Tests.CustomerManagement
                 if (dialog == null)
                     continue;
                 message = (string)dialog.Invoke((Func<string>)(() => dialog.Message));
-                dialog.BeginInvoke((MethodInvoker)dialog.Close);
+                dialog.BeginInvoke((MethodInvoker)delegate { dialog.DialogResult = answer; });
             }
 
             if (!done.WaitOne(0) || error != null)
-                throw new InvalidOperationException(handler + " failed: " + error);
+                throw new InvalidOperationException(what + " failed: " + error);
             return message;
         }
 
