@@ -306,17 +306,26 @@ namespace customermanagement
 
 			if (VehicleInfoRequired)
 			{
-				// With no message loop yet, the vehicle dialog runs modally first, and a cancel
-				// ends printing. After OK, a second vehicle form is still opened through SafeRun
-				// below.
+				// With no message loop yet, the vehicle dialog runs on its own loop first: a cancel
+				// ends printing, OK adds the data given to the document, which the preview then
+				// shows on a loop of its own.
 				if (!Program.BackgroundModeActivated && Application.OpenForms.Count == 0)
 				{
 					var frmVehicleInfo = new FormVehicleInfo(AppendData);
 					Application.Run(frmVehicleInfo);
+					Program.RunnerShutdown_Print();
 					if (frmVehicleInfo.DialogResult != DialogResult.OK)
 					{
 						return;
 					}
+
+					AddVehicleInfoNode(frmVehicleInfo.VehicleInfo);
+					AppendData = false;
+					GetPrintDoc(SrcFileName);
+					var frmPrint = new FormPrint(SrcFileName, IsConfigurationWizardDoc, "");
+					frmPrint.RefreshDocRequired += FormPrint_RefreshDocRequired;
+					Application.Run(frmPrint);
+					return;
 				}
 
 				Program.SafeRun(new Action(delegate

@@ -260,7 +260,7 @@ namespace customermanagement
             TraceLogger.Instance.Info("Adding services...");
             ServiceBase.Clear();
             ServiceBase.Add(new DefaultMode());
-            ServiceBase.Add(new PrintService(PrintType.ALL_EXCEPT_LAST)); 
+            ServiceBase.Add(new PrintService());
             ServiceBase.Add(new SaveTestService());
             ServiceBase.Add(new SearchPlateService());
             ServiceBase.Add(new SettingsMode());

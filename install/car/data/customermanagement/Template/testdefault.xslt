@@ -16,7 +16,7 @@
         <h2><xsl:value-of select="$ids[@name='IDS_PRINT_WORKSHOP']/value" />: <xsl:value-of select="//Officina/RagioneSociale" /></h2>
         <p><xsl:value-of select="//Officina/Indirizzo" />&#160;<xsl:value-of select="//Officina/Civico" />&#160;<xsl:value-of select="//Officina/Citta" /></p>
         <p><xsl:value-of select="$ids[@name='IDS_PRINT_OPERATOR']/value" />: <xsl:value-of select="//Operatore/Nome" /></p>
-        <p><xsl:value-of select="$ids[@name='IDS_PRINT_PLATE']/value" />: <xsl:value-of select="//Veicolo/Targa" /></p>
+        <p><xsl:value-of select="$ids[@name='IDS_PRINT_PLATE']/value" />: <xsl:value-of select="(//Veicolo/Targa | //vehicles/@targa | //data/vehicles/targa)[1]" /></p>
         <xsl:for-each select="/*/*[not(self::Officina or self::Operatore or self::Lingua or self::Logo or self::Veicolo)]">
           <table>
             <tr><th colspan="2"><xsl:value-of select="name()" /></th></tr>
