@@ -59,19 +59,36 @@ namespace Tests.CustomerManagement
                     });
                 }
 
-                Form print = WaitForForm("FormPrint", thread);
-                // The window is shown before its Load has given the browser the document.
-                string html = null;
-                for (var until = DateTime.Now.AddSeconds(30); string.IsNullOrEmpty(html) && DateTime.Now < until; Thread.Sleep(100))
-                    html = (string)print.Invoke((Func<string>)(() => (string)Get(print, "HtmlFileName")));
-                print.BeginInvoke((MethodInvoker)print.Close);
-                return File.Exists(html) ? File.ReadAllText(html) : "";
+                return ReadAndClose(WaitForForm("FormPrint", thread));
             }
             finally
             {
                 if (!thread.Join(20000))
                     throw new InvalidOperationException("CustomerManagement did not end: " + error);
             }
+        }
+
+        /// <summary>
+        /// Clicks the print cell of a grid row and returns the HTML of the preview it opens.
+        /// </summary>
+        public string PrintFromGrid(string form, string grid, string column, int row)
+        {
+            var g = OnUi(() => (DataGridView)Get(Get(main, form), grid));
+            var method = typeof(DataGridView).GetMethod("OnCellClick", Any);
+            main.BeginInvoke((MethodInvoker)(() => method.Invoke(g, new object[] { new DataGridViewCellEventArgs(g.Columns[column].Index, row) })));
+            return ReadAndClose(WaitForForm("FormPrint", ui));
+        }
+
+        /// <summary>
+        /// The window is shown before its Load has given the browser the document.
+        /// </summary>
+        private static string ReadAndClose(Form print)
+        {
+            string html = null;
+            for (var until = DateTime.Now.AddSeconds(30); string.IsNullOrEmpty(html) && DateTime.Now < until; Thread.Sleep(100))
+                html = (string)print.Invoke((Func<string>)(() => (string)Get(print, "HtmlFileName")));
+            print.BeginInvoke((MethodInvoker)print.Close);
+            return File.Exists(html) ? File.ReadAllText(html) : "";
         }
 
         private static Form WaitForForm(string name, Thread thread)

@@ -139,6 +139,21 @@ namespace Tests.CustomerManagement
         }
 
         [Fact]
+        public void PrintingASavedTestShowsItWithTheVehicle()
+        {
+            using (var host = new CmHost())
+            {
+                long workID = StartWithWork(host, "Emissions");
+                host.App.AddTestOperation(workID);
+                host.App.CellClick("frmTabs", "dgvWorks", "ReasonColumn", 0, doubleClick: true);
+
+                string html = host.App.PrintFromGrid("frmTabs", "dgvOperations", "PrintImageColumn", 0);
+
+                Assert.Contains(host.App.PrintText("IDS_PRINT_PLATE") + ": WK111AA", html);
+            }
+        }
+
+        [Fact]
         public void ExportingASavedTestWritesItsPdf()
         {
             using (var host = new CmHost())
