@@ -968,10 +968,13 @@ namespace commondatahandler
         {
             if (!File.Exists(path)) SQLiteConnection = null;
             // With synchronous off and an in-memory journal, a crash or power loss during a write
-            // can corrupt the database file. ISO8601 stores DateTime values as text.
+            // can corrupt the database file. ISO8601 stores DateTime values as text. Foreign keys
+            // stay unenforced, as SQLite's default is, also where the native library turns them on
+            // (a work of a vehicle with no customer is linked with customer id 0).
             string connectionString = new System.Data.SQLite.SQLiteConnectionStringBuilder
             {
                 DataSource = path,
+                ForeignKeys = false,
                 SyncMode = System.Data.SQLite.SynchronizationModes.Off,
                 JournalMode = System.Data.SQLite.SQLiteJournalModeEnum.Memory,
                 Pooling = poolingEnabled,

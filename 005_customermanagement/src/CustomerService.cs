@@ -457,6 +457,42 @@ namespace customermanagement
 
             string sPlate = iInfo.DataXml.vehicles.targa;
 
+            // Without a plate there is nothing to search: the main window opens in the session's
+            // save mode, where the user picks or adds the vehicle and the work.
+            if (string.IsNullOrEmpty(sPlate))
+            {
+                GlobalMessages.AX4_DisableRotation();
+
+                if (!Program.BackgroundModeActivated)
+                {
+                    GlobalMessages.StartHourglass();
+
+                    FormMain.Instance.InitializationCompleted -= FormMain_InitializationCompleted;
+                    FormMain.Instance.InitializationCompleted += FormMain_InitializationCompleted;
+
+                    Application.Run(FormMain.Instance);
+                }
+                else
+                {
+                    GlobalMessages.StopStartHourglass();
+
+                    Program.SafeRun(new Action(delegate()
+                    {
+                        FormMain.Instance.InitSaveMatrixSessionMode(AppendDataFileName);
+
+                        FormMain.Instance.ShowInTaskbar = true;
+                        FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ? mivarex.Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) : mivarex.Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);
+                        FormMain.Instance.Show();
+                        FormMain.Instance.BringToFront();
+
+                        WindowMessagingHandler.Win32.SetForegroundWindow(FormMain.Instance.Handle);
+                        WindowMessagingHandler.Win32.SetForegroundWindowInternal(FormMain.Instance.Handle);
+                    }));
+                }
+
+                return;
+            }
+
             // The search mode depends on the mtx switch, which counts only when its value is
             // exactly "1".
             SearchPlateInfo iSpl = new SearchPlateInfo(CmdLine.ContainsKey("mtx") && (CmdLine["mtx"] == "1"));
@@ -512,6 +548,7 @@ namespace customermanagement
                         {
                             selectedVehicle = frmSelect.SelectedVehicle;
                             sIdVeicolo = selectedVehicle.idveicolo;
+                            sIdCliente = selectedVehicle.idcliente;
                         }
                         else
                         {
@@ -603,6 +640,15 @@ namespace customermanagement
             GlobalMessages.StopHourglass(IntPtr.Zero);
 
             Program.RunnerShutdown();
+        }
+
+        #endregion
+
+        #region Event
+
+        void FormMain_InitializationCompleted(object sender, EventArgs e)
+        {
+            FormMain.Instance.InitSaveMatrixSessionMode(AppendDataFileName);
         }
 
         #endregion
@@ -793,6 +839,7 @@ namespace customermanagement
                         {
                             selectedVehicle = frmSelect.SelectedVehicle;
                             sIdVeicolo = selectedVehicle.idveicolo;
+                            sIdCliente = selectedVehicle.idcliente;
                         }
                         else
                         {
@@ -1071,6 +1118,7 @@ namespace customermanagement
                         {
                             selectedVehicle = frmSelect.SelectedVehicle;
                             sIdVeicolo = selectedVehicle.idveicolo;
+                            sIdCliente = selectedVehicle.idcliente;
                         }
                         else
                         {

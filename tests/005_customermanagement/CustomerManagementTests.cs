@@ -66,7 +66,7 @@ namespace Tests.CustomerManagement
     /// <summary>
     /// The program's side, inside its application domain.
     /// </summary>
-    public sealed class CmApp : MarshalByRefObject
+    public sealed partial class CmApp : MarshalByRefObject
     {
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         private Thread ui;
