@@ -36,7 +36,7 @@ namespace Tests.CustomerManagement
             while (main == null && ui.IsAlive && DateTime.Now < until)
             {
                 Thread.Sleep(100);
-                main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FormSettings" && f.Visible);
+                main = OpenForms().FirstOrDefault(f => f.GetType().Name == "FormSettings" && f.Visible);
             }
 
             if (main == null)
@@ -79,7 +79,7 @@ namespace Tests.CustomerManagement
             var answered = new System.Collections.Generic.List<Form>();
             while (!done.WaitOne(100) && DateTime.Now < until)
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != main && f.Visible && !answered.Contains(f));
+                Form dialog = OpenForms().FirstOrDefault(f => f != main && f.Visible && !answered.Contains(f));
                 if (dialog == null)
                     continue;
                 answered.Add(dialog);
@@ -89,6 +89,19 @@ namespace Tests.CustomerManagement
             if (!done.WaitOne(0) || error != null)
                 throw new InvalidOperationException(name + " failed: " + error);
             return OnUi(() => ((Label)Get(main, "lblMessageSettings")).Text);
+        }
+
+        /// <summary>
+        /// The open windows, read from the test thread while the program's thread opens and closes
+        /// them.
+        /// </summary>
+        private static Form[] OpenForms()
+        {
+            while (true)
+            {
+                try { return Application.OpenForms.Cast<Form>().ToArray(); }
+                catch (InvalidOperationException) { }
+            }
         }
 
         private static void Answer(Form dialog, string[] answers)
@@ -129,7 +142,7 @@ namespace Tests.CustomerManagement
                 while (!started)
                 {
                     Thread.Sleep(50);
-                    var dialog = Application.OpenForms.OfType<FormMessageTemplate>().FirstOrDefault(f => f.Visible && !seen.Contains(f));
+                    var dialog = OpenForms().OfType<FormMessageTemplate>().FirstOrDefault(f => f.Visible && !seen.Contains(f));
                     if (dialog == null)
                         continue;
                     seen.Add(dialog);
