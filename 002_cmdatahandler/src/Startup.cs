@@ -41,8 +41,7 @@ namespace cmdatahandler
                 if(!dbFileInfo.Exists)
                     dbFileInfo.Create();
                 using(var conn = new CmSQLiteHelper(dataSourceFilePath, false))
-                    conn.InitializeDatabase();
-                return(true);
+                    return(conn.InitializeDatabase());
             }
             catch
             {

@@ -300,6 +300,23 @@ namespace Tests.CustomerManagement
         }
 
         [Fact]
+        public void SelectRowRefusesAFileThatIsNotADatabase()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.StartSettings();
+                string inUse = host.App.DbInUse;
+                string path = Path.Combine(host.DataRoot, "notes.db3");
+                File.WriteAllText(path, "These are not the customers.");
+
+                string outcome = host.App.RunRow("SelectDb", false, "file=" + path);
+
+                Assert.Equal(host.App.Text("IDS_SETTINGS_SELECT_DB_FAILURE"), outcome);
+                Assert.Equal(inUse, host.App.DbInUse);
+            }
+        }
+
+        [Fact]
         public void DeleteRowRemovesADatabaseNotInUse()
         {
             using (var host = new CmHost())
