@@ -90,6 +90,9 @@ namespace customermanagement
             this.workDetails1.DgvFormatException += this.workDetails1_DgvFormatException;
             this.addWorkDetails1.DgvFormatException += this.addWorkDetails1_DgvFormatException;
             this.addWorkOperations.LoadCompleted += this.addWorkOperations_LoadCompleted;
+            this.addWorkOperations.DeleteOperationCellClick += this.operations_DeleteOperationCellClick;
+            this.addWorkOperations.PrintOperationCellClick += this.operations_PrintOperationCellClick;
+            this.addWorkOperations.ExportOperationCellClick += this.operations_ExportOperationCellClick;
             this.operations.LoadCompleted += this.operations_LoadCompleted;
             this.operations.RowSelected += this.operations_RowSelected;
             this.operations.OperationRowDoubleClick += this.operations_OperationRowDoubleClick;
