@@ -21,7 +21,8 @@ namespace customermanagement
     {
         /// <summary>
         /// Commands that arrive on either pipe before FormMain reports initialization complete wait
-        /// here; they are drained in arrival order by FormMain_InitializationCompleted.
+        /// here; they are drained in arrival order by FormMain_InitializationCompleted. The pipe
+        /// threads and the UI thread use it under its own lock.
         /// </summary>
         public static Queue<string> ArgsQueue = new Queue<string>();
 
@@ -111,9 +112,15 @@ namespace customermanagement
         static void FormMain_InitializationCompleted(object sender, EventArgs e)
         {
             TraceLogger.Instance.Info("[Preload] InitializationCompleted - Queue count: {0}", ArgsQueue.Count);
-            while (ArgsQueue.Count > 0)
+            while (true)
             {
-                string msg = ArgsQueue.Dequeue();
+                string msg;
+                lock (ArgsQueue)
+                {
+                    if (ArgsQueue.Count == 0)
+                        break;
+                    msg = ArgsQueue.Dequeue();
+                }
 
                 TraceLogger.Instance.Info("[Preload] InitializationCompleted - Dequeued command: {0}", msg);
 
@@ -238,10 +245,15 @@ namespace customermanagement
             // Messages that arrive before initialization are queued, not dispatched, because
             // FormMain cannot accept BeginInvoke calls yet. Later messages go to the UI thread
             // without blocking the pipe thread.
-            if (BackgroundModeActivated && !InitCompleted)
+            // InitCompleted is set before the queue is drained, so a message is either queued
+            // before the drain takes the lock or finds InitCompleted set.
+            lock (ArgsQueue)
             {
-                ArgsQueue.Enqueue(message);
-                return;
+                if (BackgroundModeActivated && !InitCompleted)
+                {
+                    ArgsQueue.Enqueue(message);
+                    return;
+                }
             }
 
             FormMain.Instance.BeginInvoke(new Action(() =>

@@ -42,8 +42,15 @@ namespace customermanagement
 		}
 		public override void Run()
 		{
-			// Blocks until the settings window closes; this mode runs no database update or
-			// migration first.
+			// In background mode the request runs on the UI thread of FormMain's message loop, so
+			// the settings window is shown there; otherwise this blocks until it closes. This mode
+			// runs no database update or migration first.
+			if (Program.BackgroundModeActivated)
+			{
+				Program.SafeRun(new System.Action(() => new FormSettings().Show()));
+				return;
+			}
+
 			Application.Run(new FormSettings());
 		}
 

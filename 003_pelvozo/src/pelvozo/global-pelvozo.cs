@@ -512,8 +512,10 @@ namespace pelvozo
 
                 // Write message to pipe server.
                 pipeStream.Write(pipeMessageInfo.Buffer, 0, pipeMessageInfo.Buffer.Length);
-                // Blocks until the client has read the whole response.
-                pipeStream.WaitForPipeDrain();
+                // Blocks until the client has read the whole response (Windows only; a byte-mode
+                // pipe keeps the written bytes for the client after it is closed).
+                if (TransmissionMode == PipeTransmissionMode.Message)
+                    pipeStream.WaitForPipeDrain();
             }
             catch (Exception ex)
             {
