@@ -82,6 +82,11 @@ namespace Tests.CustomerManagement
             File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
         }
 
+        /// <summary>
+        /// The mode the main window saves in (Program.Globals.CurrentMode).
+        /// </summary>
+        public string SaveMode => OnUi(() => Get(main.GetType().Assembly.GetType("customermanagement.Program").GetField("Globals", Any).GetValue(null), "CurrentMode").ToString());
+
         public string DataXmlValue(string field) => Xml(GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.DataXml, "/data/vehicles/" + field);
 
         /// <summary>
@@ -151,6 +156,22 @@ namespace Tests.CustomerManagement
         }
 
         [Fact]
+        public void MatrixSessionWithoutAPlateOpensTheMainWindowInItsSaveMode()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.WriteDataXml("");
+                string file = host.App.WriteTestResult();
+
+                host.App.Start("-t:999", "-f:" + file);
+
+                Assert.True(host.App.MainVisible);
+                Assert.Equal("SaveMatrixSession", host.App.SaveMode);
+                Assert.Equal("Search", host.App.MainView);
+            }
+        }
+
+        [Fact]
         public void KnownPlateIsWrittenIntoDataXml()
         {
             using (var host = new CmHost())
@@ -164,6 +185,35 @@ namespace Tests.CustomerManagement
                 Assert.Equal("KL012MN", host.App.DataXmlValue("targa"));
                 Assert.Equal(pair[1].ToString(), host.App.DataXmlValue("idveicolo"));
                 Assert.Equal(pair[0].ToString(), host.App.DataXmlValue("idcliente"));
+            }
+        }
+
+        [Fact]
+        public void PartOfAPlateIsCompletedWithThePickedVehicle()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.AddPair("Rossi", "WX901YZ");
+                long[] picked = host.App.AddPair("Bruni", "WX902YZ");
+                host.App.WriteDataXml("WX90");
+                host.App.EditDataXml("<id>1001</id>", "");
+
+                host.App.Run(picked[1], "-t:4");
+
+                Assert.Equal(((sbyte)SearchPlateStatus.OperationSuccess).ToString(), host.App.Status);
+                Assert.Equal("WX902YZ", host.App.DataXmlValue("targa"));
+                Assert.Equal(picked[1].ToString(), host.App.DataXmlValue("idveicolo"));
+            }
+        }
+
+        [Fact]
+        public void UnknownPlateOnTheCommandLineOpensAddCustomer()
+        {
+            using (var host = new CmHost())
+            {
+                host.App.Start("-tr:ZZ000ZZ");
+
+                Assert.Equal("AddCustomer", host.App.MainView);
             }
         }
 
