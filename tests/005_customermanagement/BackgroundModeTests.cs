@@ -11,10 +11,7 @@ namespace Tests.CustomerManagement
 {
     public sealed partial class CmApp
     {
-        /// <summary>
-        /// The name of the request pipe of the background program, without the "-print" suffix.
-        /// </summary>
-        public string PipeName => $"cmpipe-{(int)GlobalBrandyLiteManager.Instance.Variable.BRAND_Component}-{(int)GlobalBrandyLiteManager.Instance.Variable.BRAND_ID}";
+        public int Component => (int)GlobalBrandyLiteManager.Instance.Variable.BRAND_Component;
     }
 
     /// <summary>
@@ -32,12 +29,15 @@ namespace Tests.CustomerManagement
                 host.App.WriteDataXml("OTHER");
                 string bin = AppDomain.CurrentDomain.BaseDirectory;
                 var start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "CustomerManagement.exe") + "\" -load") { UseShellExecute = false, WorkingDirectory = bin };
+                // The pipe is named by the brand; a brand id of its own keeps it apart from other runs.
+                int brand = new Random().Next(100, 230);
+                start.EnvironmentVariables["BRAND_ID"] = brand.ToString();
 
                 using (Process program = Process.Start(start))
                 {
                     try
                     {
-                        string pipe = host.App.PipeName;
+                        string pipe = "cmpipe-" + host.App.Component + "-" + brand;
                         string close = pipe.Replace("cmpipe-", "cmrunnerclose-");
 
                         Assert.Equal(close, Ask(pipe, "-tr:KL012MN"));

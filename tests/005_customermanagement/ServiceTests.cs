@@ -122,6 +122,29 @@ namespace Tests.CustomerManagement
         }
 
         [Fact]
+        public void TestResultWithNoWorkIsSavedIntoTheWorkTheUserAdds()
+        {
+            using (var host = new CmHost())
+            {
+                long[] pair = host.App.AddPair("Verdi", "CD456EF");
+                host.App.WriteDataXml("CD456EF", pair[0], pair[1]);
+                string file = host.App.WriteTestResult();
+
+                host.App.Start("-t:1", "-f:" + file);
+
+                Assert.Equal("SaveTest", host.App.SaveMode);
+                Assert.Equal("WorksInfo", host.App.TabView);
+                Assert.Null(host.App.Click("frmTabs", "btnAddWork_Click"));
+                host.App.EditCell("frmTabs", "dgvAddWorkDetails2", "ReasonColumn", "Check");
+                host.App.Click("frmTabs", "btnSaveWork_Click");
+
+                string work = host.App.Scalar("SELECT id FROM tbl_work");
+                Assert.NotEmpty(work);
+                Assert.Equal("2011-03-15 09:15:00", host.App.Scalar("SELECT strftime('%Y-%m-%d %H:%M:%S', datetime_end) FROM tbl_operation WHERE id_work = " + work));
+            }
+        }
+
+        [Fact]
         public void RECTxxSessionForANewPlateAddsTheVehicleAWorkAndTheOperation()
         {
             using (var host = new CmHost())
