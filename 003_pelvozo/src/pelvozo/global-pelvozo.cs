@@ -523,11 +523,13 @@ namespace pelvozo
             }
 
             // Each connection serves one request and one response: the pipe is closed and a fresh
-            // instance is created and started for the next client.
+            // instance is started for the next client. The fresh one is made first, so a client
+            // that connects meanwhile waits for it instead of being dropped with the old one.
+            var next = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, TransmissionMode, PipeOptions.Asynchronous);
             Release();
 
             // Preparing pipe server for next message.
-            pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, -1, TransmissionMode, PipeOptions.Asynchronous);
+            pipeStream = next;
 
             Start();
         }
