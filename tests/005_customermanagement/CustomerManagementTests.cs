@@ -174,10 +174,16 @@ namespace Tests.CustomerManagement
         public void SetValue(string form, string control, string property, string value) =>
             OnUi(() => { Get(Get(main, form), control).GetType().GetProperty(property).SetValue(Get(Get(main, form), control), value); return 0; });
 
-        public string Scalar(string sql)
+        /// <summary>
+        /// The first value of a query on the database in use; the values bind to @p0, @p1, ….
+        /// </summary>
+        public string Scalar(string sql, params object[] values)
         {
+            var parameters = new System.Data.SQLite.SQLiteParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+                parameters[i] = new System.Data.SQLite.SQLiteParameter("@p" + i, values[i]);
             using (var db = new CmSQLiteHelper(false))
-                return Convert.ToString(db.ExecuteScalar(sql));
+                return Convert.ToString(db.ExecuteScalar(sql, parameters));
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace Tests.CustomerManagement
 
                 host.App.Run("-t:1", "-f:" + file);
 
-                Assert.Equal("1", host.App.Scalar("SELECT COUNT(*) FROM tbl_operation WHERE id_work = " + work));
+                Assert.Equal("1", host.App.Scalar("SELECT COUNT(*) FROM tbl_operation WHERE id_work = @p0", work));
                 Assert.Equal("2011-03-15 09:15:00", host.App.Scalar("SELECT strftime('%Y-%m-%d %H:%M:%S', datetime_end) FROM tbl_operation"));
             }
         }
@@ -140,7 +140,7 @@ namespace Tests.CustomerManagement
 
                 string work = host.App.Scalar("SELECT id FROM tbl_work");
                 Assert.NotEmpty(work);
-                Assert.Equal("2011-03-15 09:15:00", host.App.Scalar("SELECT strftime('%Y-%m-%d %H:%M:%S', datetime_end) FROM tbl_operation WHERE id_work = " + work));
+                Assert.Equal("2011-03-15 09:15:00", host.App.Scalar("SELECT strftime('%Y-%m-%d %H:%M:%S', datetime_end) FROM tbl_operation WHERE id_work = @p0", work));
             }
         }
 
@@ -157,8 +157,8 @@ namespace Tests.CustomerManagement
                 Assert.Equal(((sbyte)DBError.OperationSuccess).ToString(), host.App.Status);
                 string vehicle = host.App.Scalar("SELECT id FROM tbl_vehicle WHERE plate = 'GH789IJ'");
                 Assert.NotEmpty(vehicle);
-                string work = host.App.Scalar("SELECT id_work FROM v_c_w WHERE id_vehicle = " + vehicle + " AND id_work > 0");
-                Assert.Equal("1", host.App.Scalar("SELECT COUNT(*) FROM tbl_operation WHERE id_work = " + work));
+                string work = host.App.Scalar("SELECT id_work FROM v_c_w WHERE id_vehicle = @p0 AND id_work > 0", vehicle);
+                Assert.Equal("1", host.App.Scalar("SELECT COUNT(*) FROM tbl_operation WHERE id_work = @p0", work));
             }
         }
 

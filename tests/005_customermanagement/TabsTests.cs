@@ -81,7 +81,7 @@ namespace Tests.CustomerManagement
 
                 Assert.Equal("WorksInfo", host.App.TabView);
                 Assert.Equal(new[] { "Brake check" }, host.App.Rows("frmTabs", "dgvWorks", "Reason"));
-                Assert.Equal("Brake check", host.App.Scalar("SELECT work_reason FROM tbl_work WHERE id = " + workID));
+                Assert.Equal("Brake check", host.App.Scalar("SELECT work_reason FROM tbl_work WHERE id = @p0", workID));
 
                 host.App.CellClick("frmTabs", "dgvWorks", "ReasonColumn", 0, doubleClick: true);
                 Assert.Equal("WorkDetails", host.App.TabView);
