@@ -22,6 +22,9 @@ namespace Tests.CustomerManagement
         /// </summary>
         public string[] StartSettings()
         {
+            // Mono's file dialog opens on the folder it last used, else on the desktop, and stops
+            // on a message box when that folder is missing, as on a new machine.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Assembly exe = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CustomerManagement.exe"));
             ui = new Thread(() =>
             {
