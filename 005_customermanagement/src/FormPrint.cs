@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using mivarex;
@@ -25,7 +26,27 @@ namespace customermanagement
             this.ClientSize = new System.Drawing.Size(800, 600);
 
             this.webBrowser = new WebBrowser { Dock = DockStyle.Fill, Name = "webBrowser" };
+            var btnClose = new TgrButton
+            {
+                Name = "btnClose", Text = GlobalResHandler.GetString("IDS_CLOSE"), Dock = DockStyle.Right, Width = 150,
+                FlatStyle = FlatStyle.Flat, Font = new Font("Verdana", 9F, FontStyle.Bold), Cursor = Cursors.Hand,
+                BackColor = Color.FromArgb(51, 51, 51), BackColorDefault = Color.FromArgb(51, 51, 51),
+                BackColorSelected = Color.FromArgb(250, 198, 28), ForeColor = Color.White,
+                ForeColorDefault = Color.White, ForeColorSelected = Color.FromArgb(51, 51, 51),
+                BorderStyle = BorderType.Left, BorderColor = Color.White,
+            };
+            btnClose.Click += (sender, e) => this.DoClose(DialogResult.Cancel);
+            var pnlFooter = new TgrPanel { Name = "pnlFooter", Dock = DockStyle.Bottom, Height = 40, BackColor = Color.FromArgb(51, 51, 51) };
+            pnlFooter.Controls.Add(btnClose);
             this.Controls.Add(this.webBrowser);
+            this.Controls.Add(pnlFooter);
+
+            // Character 27 is Escape; it closes the preview like the close button.
+            this.KeyPress += (sender, e) =>
+            {
+                if (e.KeyChar == (char)27)
+                    this.DoClose(DialogResult.Cancel);
+            };
         }
 
         public event RefreshDocEventHandler RefreshDocRequired;

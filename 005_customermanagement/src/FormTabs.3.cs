@@ -352,7 +352,8 @@ namespace customermanagement
 
         /// <summary>
         /// The answer to the vehicle selection btnSelectVehicle_Click asks for: LParam 1 means
-        /// data.xml holds the vehicle chosen, which fills the vehicle grid for saving.
+        /// data.xml holds the vehicle chosen, which fills the vehicle grid for saving. The
+        /// browser's info request sends the iSupport request.
         /// </summary>
         protected override void WndProc(ref Message m)
         {
@@ -372,8 +373,45 @@ namespace customermanagement
                 this.BringToFront();
                 Application.DoEvents();
             }
+            else if (m.Msg == GlobalMessages.Notify_TBrowser_Info_Request.ToInt32())
+            {
+                TraceLogger.Instance.Info("Notify_TBrowser_Info_Request message received.");
+                this.SendISupportRequest();
+            }
 
             base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// The browser operationAttachments_ISupportRequestCreated started has the request ready:
+        /// the JSON file kept there is posted. A refused request opens the result dialog, whose
+        /// registration (its OK) asks for another try; a request sent disables its row.
+        /// </summary>
+        private void SendISupportRequest()
+        {
+            GlobalMessages.StopHourglass(this.Handle);
+            try
+            {
+                while (!ISupportRequestManager.Send(this.jsonFileName))
+                {
+                    using (var frmRequestRes = new ISupportRequestRes())
+                    {
+                        if (frmRequestRes.ShowDialog() != DialogResult.OK)
+                            return;
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+                TraceLogger.Instance.Error(err.ToString());
+                using (this.frmMessage = new FormMessage(GlobalResHandler.GetString("IDS_DIASESSION_ISUPPORT"),
+                    GlobalResHandler.GetString("IDS_ISUPPORTREQ_SENDING_ERROR"), MessageType.Warning))
+                    this.frmMessage.ShowDialog();
+                return;
+            }
+
+            if (this.operationAttachments.DisableISupportRow(this.jsonFileName, this.isupportRequest_workid))
+                this.LoadOperationData(this.isupportRequest_operationid, this.isupportRequest_workid);
         }
 
         #endregion Window messages

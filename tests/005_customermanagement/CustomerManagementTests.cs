@@ -187,8 +187,8 @@ namespace Tests.CustomerManagement
         }
 
         /// <summary>
-        /// Clicks a button of an embedded form through its handler. A message the click shows is
-        /// closed with the answer given and the last one returned.
+        /// Clicks a button of an embedded form through its handler. A message (or the iSupport
+        /// result dialog) the click shows is closed with the answer given and the last one returned.
         /// </summary>
         public string Click(string form, string handler, DialogResult answer = DialogResult.Cancel)
         {
@@ -242,10 +242,10 @@ namespace Tests.CustomerManagement
             var until = DateTime.Now.AddSeconds(30);
             while (!done.WaitOne(100) && DateTime.Now < until)
             {
-                var dialog = Application.OpenForms.OfType<FormMessageTemplate>().FirstOrDefault(f => f.Visible);
+                var dialog = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => (f is FormMessageTemplate || f is ISupportRequestRes) && f.Visible);
                 if (dialog == null)
                     continue;
-                message = (string)dialog.Invoke((Func<string>)(() => dialog.Message));
+                message = (string)dialog.Invoke((Func<string>)(() => (dialog as FormMessageTemplate)?.Message ?? dialog.Text));
                 dialog.BeginInvoke((MethodInvoker)delegate { dialog.DialogResult = answer; });
             }
 

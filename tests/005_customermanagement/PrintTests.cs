@@ -80,14 +80,18 @@ namespace Tests.CustomerManagement
         }
 
         /// <summary>
-        /// The window is shown before its Load has given the browser the document.
+        /// The window is shown before its Load has given the browser the document. It is closed
+        /// with its close button, as the user does.
         /// </summary>
         private static string ReadAndClose(Form print)
         {
             string html = null;
             for (var until = DateTime.Now.AddSeconds(30); string.IsNullOrEmpty(html) && DateTime.Now < until; Thread.Sleep(100))
                 html = (string)print.Invoke((Func<string>)(() => (string)Get(print, "HtmlFileName")));
-            print.BeginInvoke((MethodInvoker)print.Close);
+            print.BeginInvoke((MethodInvoker)(() => ((Button)print.Controls.Find("btnClose", true).Single()).PerformClick()));
+            for (var until = DateTime.Now.AddSeconds(30); Application.OpenForms.Cast<Form>().ToArray().Contains(print) && DateTime.Now < until; Thread.Sleep(100)) { }
+            if (Application.OpenForms.Cast<Form>().ToArray().Contains(print))
+                throw new InvalidOperationException("the print preview did not close");
             return File.Exists(html) ? File.ReadAllText(html) : "";
         }
 

@@ -76,6 +76,19 @@ namespace Tests.CustomerManagement
             return workID;
         }
 
+        /// <summary>
+        /// A diagnostic session folder as the diagnosis leaves it: an ECU session holding the
+        /// user's iSupport request (UTF-16 JSON); returns its path.
+        /// </summary>
+        public string WriteDiaSession()
+        {
+            string folder = Path.Combine(TempDir, "D_20240102_103000");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "session.json"), "{\"type\":\"ecu\",\"content\":[{\"id\":\"isupport\",\"file\":\"ISupp.json\"}]}");
+            File.WriteAllText(Path.Combine(folder, "ISupp.json"), "{\"problem\":\"no start\"}", System.Text.Encoding.Unicode);
+            return folder;
+        }
+
         public void EditDataXml(string from, string to)
         {
             string path = GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.DataXml;
@@ -141,6 +154,20 @@ namespace Tests.CustomerManagement
                 string work = host.App.Scalar("SELECT id FROM tbl_work");
                 Assert.NotEmpty(work);
                 Assert.Equal("2011-03-15 09:15:00", host.App.Scalar("SELECT strftime('%Y-%m-%d %H:%M:%S', datetime_end) FROM tbl_operation WHERE id_work = @p0", work));
+            }
+        }
+
+        [Fact]
+        public void DiagnosticSessionForAWorkNamedInDataXmlIsFiledUnderItsType()
+        {
+            using (var host = new CmHost())
+            {
+                long[] pair = host.App.AddPair("Verdi", "CD456EF");
+                long work = host.App.AddWork(pair[0], pair[1]);
+
+                host.App.Run("-diasession", "-f:" + host.App.WriteDiaSession());
+
+                Assert.Equal("ECU diagnosis", host.App.Scalar("SELECT operation_reason FROM tbl_operation WHERE id_work = @p0", work));
             }
         }
 

@@ -1,7 +1,12 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using cmdatahandler;
 using commondatahandler;
@@ -39,6 +44,24 @@ namespace Tests.CustomerManagement
         public void PickAttachment(string file) => OnUi(() =>
             ((OperationAttachments)Get(Get(main, "frmTabs"), "operationAttachments"))
                 .AddRow(new AttachmentRow { FileName = file, OperationID = -1L, WorkID = -1L }));
+
+        /// <summary>
+        /// The message the iSupport browser sends when the user's request is ready, as FormMain
+        /// hands it on to the tabs; returns the text of the dialog it shows (closed with Cancel).
+        /// </summary>
+        public string TBrowserInfoRequest()
+        {
+            var tabs = OnUi(() => (Form)Get(main, "frmTabs"));
+            MethodInfo wndProc = tabs.GetType().GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            var message = Message.Create(OnUi(() => tabs.Handle), GlobalMessages.Notify_TBrowser_Info_Request.ToInt32(), IntPtr.Zero, IntPtr.Zero);
+            return WithDialogs("iSupport", DialogResult.Cancel, () => wndProc.Invoke(tabs, new object[] { message }));
+        }
+
+        /// <summary>
+        /// Where the iSupport request is posted (the SendAutodiaInfo.xml of the browser).
+        /// </summary>
+        public void WriteISupportAddress(string url) => File.WriteAllText(PathResolver.SendAutodiaInfoFilePath,
+            "<root><query>" + System.Security.SecurityElement.Escape(url) + "</query></root>");
 
         /// <summary>
         /// The export cell of an operation row, with the file the grid extracts for it.
@@ -114,6 +137,79 @@ namespace Tests.CustomerManagement
 
                 Assert.Contains("invoice.pdf", host.App.Rows("frmTabs", "dgvOperationAttachments", "FileName"));
                 Assert.Contains(host.App.ArchiveEntries(workID), e => e.EndsWith("invoice.pdf"));
+
+                // The show cell opens the file extracted from the archive with the opener the
+                // shell names for it (xdg-open; here one that notes what it was given).
+                string opener = Path.Combine(host.DataRoot, "opener"), opened = Path.Combine(host.DataRoot, "opened");
+                Directory.CreateDirectory(opener);
+                File.WriteAllText(Path.Combine(opener, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(opener, "xdg-open")).WaitForExit();
+                string path = Environment.GetEnvironmentVariable("PATH");
+                Environment.SetEnvironmentVariable("PATH", opener + ":" + path);
+                try
+                {
+                    File.Delete(file);
+                    host.App.CellClick("frmTabs", "dgvOperationAttachments", "OpenFileImageColumn", 0);
+                    for (var until = DateTime.Now.AddSeconds(20); !File.Exists(opened) && DateTime.Now < until; System.Threading.Thread.Sleep(100)) { }
+                    Assert.Equal("%PDF-1.4", File.ReadAllText(File.ReadAllText(opened).Trim()));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("PATH", path);
+                }
+            }
+        }
+
+        [Fact]
+        public void ISupportRequestOfASessionIsSentAndItsRowThenDisabled()
+        {
+            using (var host = new CmHost())
+            using (var server = new HttpListener())
+            {
+                long[] pair = host.App.AddPair("Verdi", "IS100AA");
+                long workID = host.App.AddWork(pair[0], pair[1]);
+                host.App.Run("-diasession", "-f:" + host.App.WriteDiaSession());
+                host.App.WriteDataXml("IS100AA", pair[0], pair[1]);
+                host.App.Start("-t:2");
+                host.App.CellClick("frmTabs", "dgvWorks", "ReasonColumn", 0, doubleClick: true);
+                host.App.CellClick("frmTabs", "dgvOperations", "OperationColumn", 0, doubleClick: true);
+                // The request's cell starts the connection tool and asks for the browser, which
+                // is not here: the program goes on waiting for its message.
+                Assert.Null(host.App.CellClick("frmTabs", "dgvOperationAttachments", "CustomActionImageColumn", 0));
+
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                server.Start();
+                host.App.WriteISupportAddress("http://127.0.0.1:" + port + "/isupport?T_reqorigin=3&id=7");
+                var posted = new List<string>();
+                string answer = "{\"ST\":0}";
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    while (server.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try { context = server.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
+                        using (var reader = new StreamReader(context.Request.InputStream))
+                            lock (posted) posted.Add(context.Request.Url.Query + " " + reader.ReadToEnd());
+                        byte[] body = Encoding.UTF8.GetBytes(answer);
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+
+                // Refused: the result dialog opens and the request stays to send.
+                Assert.Equal("iSupport", host.App.TBrowserInfoRequest());
+                Assert.Contains(host.App.ArchiveEntries(workID), e => e.EndsWith("/ISupp.json"));
+
+                answer = "{\"ST\":1}";
+                Assert.Null(host.App.TBrowserInfoRequest());
+                lock (posted)
+                    Assert.Equal(new[] { "?T_reqorigin=4&id=7 {\"problem\":\"no start\"}" }, posted.Distinct());
+                Assert.Contains(host.App.ArchiveEntries(workID), e => e.EndsWith("/ISupp_sent.json"));
+                Assert.DoesNotContain(host.App.ArchiveEntries(workID), e => e.EndsWith("/ISupp.json"));
             }
         }
 
