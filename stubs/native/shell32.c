@@ -24,11 +24,10 @@ static const char opener[] = "xdg-open";
 static int on_path(const char *name)
 {
     const char *path = getenv("PATH");
-    char dir[PATH_MAX], file[PATH_MAX];
+    char file[PATH_MAX];
     while (path && *path) {
         size_t length = strcspn(path, ":");
-        snprintf(dir, sizeof dir, "%.*s", (int)length, path);
-        snprintf(file, sizeof file, "%s/%s", length ? dir : ".", name);
+        snprintf(file, sizeof file, "%.*s/%s", length ? (int)length : 1, length ? path : ".", name);
         if (access(file, X_OK) == 0)
             return 1;
         path += length;
