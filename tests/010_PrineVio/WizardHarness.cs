@@ -11,7 +11,8 @@ namespace Tests.PrineVio
 {
     /// <summary>
     /// Runs the wizard as Main builds it, with the brand roots in a temporary folder: the install
-    /// files copied there and the data root holding the installer's CommonConfig.xml and stylesheets.
+    /// files copied there and the data root holding the installer's CommonConfig.xml (car and common)
+    /// and stylesheets, as README sets it up.
     /// </summary>
     internal sealed class WizardHarness : IDisposable
     {
@@ -29,6 +30,8 @@ namespace Tests.PrineVio
             Copy(Path.Combine(root, "install"), Path.Combine(Temp, "install"));
             Directory.CreateDirectory(Path.Combine(Data, "conf"));
             File.Copy(Path.Combine(root, "install", "car", "conf", "CommonConfig.xml"), Path.Combine(Data, "CommonConfig.xml"));
+            Directory.CreateDirectory(Path.Combine(Temp, "data", "common"));
+            File.Copy(Path.Combine(root, "install", "car", "conf", "CommonConfig.xml"), Path.Combine(Temp, "data", "common", "CommonConfig.xml"));
             foreach (string xsl in Directory.GetFiles(Path.Combine(root, "install", "car", "conf"), "*.xsl"))
                 File.Copy(xsl, Path.Combine(Data, "conf", Path.GetFileName(xsl)));
             Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.Combine(Temp, "install"));

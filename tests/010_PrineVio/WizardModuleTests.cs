@@ -77,6 +77,32 @@ namespace Tests.PrineVio
         }
 
         [Fact]
+        public void InstrumentBoxesShowTheirPicturesAndTheHeadsetPageEndsInTheBluetoothFailureBox()
+        {
+            using (var w = new WizardHarness())
+            {
+                WizardForm f = w.Form;
+                w.Next();
+                f.textBox1.Text = "ACME"; f.textBox2.Text = "High Street"; f.textBox3.Text = "1";
+                f.textBox4.Text = "AB1"; f.textBox5.Text = "Leeds"; f.cbxStati.SelectedItem = "Italy";
+                w.Next();
+                Assert.All(f.flp_productsVisible.Controls.OfType<productImg>(), b => Assert.NotNull(b.ctrlImage));
+                Box(f.flp_productsVisible, "instrument_058").Checked(true);
+                w.Next();
+                Assert.Equal("wpSTART", w.Page);
+                w.Next();
+
+                Assert.Equal("wpCuffie", w.Page);
+                productImg headset = Box(((WizardPageLayouted)f.wizard1.Page)._flowPanel, "instrument_058");
+                Assert.NotNull(headset.ctrlImage);
+                headset.radioButton1.PerformClick();
+                w.Next();
+                Assert.Equal("wpEND", w.Page);
+                Assert.Contains(w.Resource("msgBox_message13"), w.Messages.Single());
+            }
+        }
+
+        [Fact]
         public void BluetoothWithTheAutomaticSetupDeclinedClearsTheAutodiagnosisInstrument()
         {
             using (var w = new WizardHarness(data =>
