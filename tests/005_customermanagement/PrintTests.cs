@@ -15,8 +15,8 @@ namespace Tests.CustomerManagement
 
         /// <summary>
         /// The wizard's report as 010 leaves it before it asks for the print: its configuration
-        /// file, and that file with the stylesheets copied to the temp folder; the workshop in
-        /// CommonConfig.xml.
+        /// file with an instrument ticked, and that file with the stylesheets copied to the temp
+        /// folder; the workshop in CommonConfig.xml; the logo chosen on its customer page.
         /// </summary>
         public void WriteConfigurationReport(string workshop)
         {
@@ -25,9 +25,12 @@ namespace Tests.CustomerManagement
             Directory.CreateDirectory(paths.Temp);
             File.WriteAllText(paths.CommonConfigXml, File.ReadAllText(Path.Combine(conf, "CommonConfig.xml"))
                 .Replace("<ragioneSociale></ragioneSociale>", "<ragioneSociale>" + workshop + "</ragioneSociale>"));
-            File.Copy(Path.Combine(conf, "configurationWizard.xml"), paths.ConfWizardXml, true);
+            File.WriteAllText(paths.ConfWizardXml, File.ReadAllText(Path.Combine(conf, "configurationWizard.xml"))
+                .Replace("<userproducts />", "<userproducts><product id=\"instrument_003\" /></userproducts>"));
             File.Copy(paths.ConfWizardXml, Path.Combine(paths.Temp, "ConfigurationWizard.xml"), true);
             File.Copy(Path.Combine(conf, "reports.xsl"), Path.Combine(paths.Temp, "reports.xsl"), true);
+            Directory.CreateDirectory(Path.Combine(paths.Data, "clientmanager", "orderimages"));
+            File.WriteAllText(Path.Combine(paths.Data, "clientmanager", "orderimages", "Bottom.png"), "");
         }
 
         /// <summary>
@@ -123,6 +126,9 @@ namespace Tests.CustomerManagement
                 string html = host.App.PrintHtml(null, "-t:5", "-fs:ConfigurationWizard.xml");
                 Assert.Contains(host.App.PrintText("IDS_PRINT_WORKSHOP") + ": Officina Rossi", html);
                 Assert.DoesNotContain("PR123XY", html);
+                Assert.Contains("clientmanager/orderimages/Bottom.png", html);
+                Assert.Contains("<td>autodiagnosis</td>", html);
+                Assert.DoesNotContain("<td>userproducts</td>", html);
 
                 host.App.WriteDataXml("PR123XY");
                 Assert.Contains("PR123XY", host.App.PrintHtml(null, "-t:5", "-fs:ConfigurationWizard.xml", "-data"));

@@ -28,7 +28,7 @@
         </p>
         <table border="1">
           <tr><th>Module</th><th>Instrument</th><th>Connection</th><th>Port</th></tr>
-          <xsl:for-each select="*[product]">
+          <xsl:for-each select="*[comType]">
             <tr>
               <td><xsl:value-of select="name()" /></td>
               <td><xsl:value-of select="product/@id" /></td>
