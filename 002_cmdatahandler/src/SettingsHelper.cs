@@ -138,16 +138,17 @@ namespace cmdatahandler
         }
 
         /// <summary>
-        /// Returns true with nothing done when the current storage folder does not exist.
+        /// Returns true with nothing done when the current storage folder does not exist, or is
+        /// the destination itself (a database chosen in the same folder).
         /// </summary>
         static bool MoveWorksStorageFolder(string destDirName)
         {
             try
             {
                 var srcDirInfo = new DirectoryInfo(PathResolver.WorksStorageDir);
-                if(!srcDirInfo.Exists)
-                    return(true);
                 var destDirInfo = new DirectoryInfo(destDirName);
+                if(!srcDirInfo.Exists || string.Equals(srcDirInfo.FullName, destDirInfo.FullName, StringComparison.OrdinalIgnoreCase))
+                    return(true);
                 // Any existing destination folder is removed first, so its contents are replaced,
                 // not merged.
                 if(destDirInfo.Exists)

@@ -28,7 +28,7 @@ namespace Tests.CustomerManagement
     public sealed class CmHost : IDisposable
     {
         private readonly AppDomain domain;
-        private readonly string oldData, oldInstall;
+        private readonly string oldData, oldInstall, oldPath;
 
         public CmHost()
         {
@@ -38,6 +38,9 @@ namespace Tests.CustomerManagement
             oldInstall = Environment.GetEnvironmentVariable("BRAND_INSTALL_DIR");
             Environment.SetEnvironmentVariable("BRAND_DATA_DIR", DataRoot);
             Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", Path.GetFullPath(Path.Combine(bin, "..", "install")));
+            // The stand-ins of the Windows tools the program starts are found first, as README says.
+            oldPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(bin, "..", "stubs", "tools")) + ":" + oldPath);
 
             domain = AppDomain.CreateDomain(Path.GetFileName(DataRoot), null, new AppDomainSetup { ApplicationBase = bin });
             App = (CmApp)domain.CreateInstanceFromAndUnwrap(typeof(CmApp).Assembly.Location, typeof(CmApp).FullName);
@@ -58,6 +61,7 @@ namespace Tests.CustomerManagement
             {
                 Environment.SetEnvironmentVariable("BRAND_DATA_DIR", oldData);
                 Environment.SetEnvironmentVariable("BRAND_INSTALL_DIR", oldInstall);
+                Environment.SetEnvironmentVariable("PATH", oldPath);
                 try { Directory.Delete(DataRoot, true); } catch (IOException) { }
             }
         }

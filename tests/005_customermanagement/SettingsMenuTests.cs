@@ -178,6 +178,8 @@ namespace Tests.CustomerManagement
 
         public string DbInUse => PathResolver.SQLiteDbPath;
 
+        public string WorksDir => PathResolver.WorksStorageDir;
+
         /// <summary>
         /// Creates a database file with the program's schema, as another run would have.
         /// </summary>
@@ -286,11 +288,13 @@ namespace Tests.CustomerManagement
         }
 
         [Fact]
-        public void SelectRowSetsTheChosenDatabaseInUse()
+        public void SelectRowSetsTheChosenDatabaseInUseWithTheWorksFolder()
         {
             using (var host = new CmHost())
             {
                 host.App.StartSettings();
+                Directory.CreateDirectory(Path.Combine(host.App.WorksDir, "12"));
+                File.WriteAllText(Path.Combine(host.App.WorksDir, "12", "work.zip"), "PK");
                 string path = Path.Combine(host.DataRoot, "dbs", "branch.db3");
                 host.App.CreateDb(path);
 
@@ -299,6 +303,16 @@ namespace Tests.CustomerManagement
                 Assert.Equal(host.App.Text("IDS_SETTINGS_SELECT_DB_SUCCESS"), outcome);
                 Assert.Equal(path, host.App.Setting("DATABASE_FILE_PATH"));
                 Assert.Equal(path, host.App.DbInUse);
+                string works = Path.Combine(host.DataRoot, "dbs", "works");
+                Assert.Equal(works, host.App.WorksDir);
+                Assert.Equal("PK", File.ReadAllText(Path.Combine(works, "12", "work.zip")));
+
+                // A database beside the one in use shares its works folder, which stays as it is.
+                string other = Path.Combine(host.DataRoot, "dbs", "other.db3");
+                host.App.CreateDb(other);
+                Assert.Equal(host.App.Text("IDS_SETTINGS_SELECT_DB_SUCCESS"), host.App.RunRow("SelectDb", false, "file=" + other));
+                Assert.Equal(other, host.App.DbInUse);
+                Assert.Equal("PK", File.ReadAllText(Path.Combine(works, "12", "work.zip")));
             }
         }
 
