@@ -137,9 +137,9 @@ namespace customermanagement
 
                 Program.SafeRun(new Action(delegate()
                 {
+                    FormMain.Instance.ShowInTaskbar = true;
                     FormMain.Instance.InitSaveDiaSessionMode();
 
-                    FormMain.Instance.ShowInTaskbar = true;
                     FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ? mivarex.Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) : mivarex.Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);
                     FormMain.Instance.Show();
                     FormMain.Instance.BringToFront();
@@ -297,9 +297,9 @@ namespace customermanagement
 
                 Program.SafeRun(new Action(delegate()
                 {
+                    FormMain.Instance.ShowInTaskbar = true;
                     FormMain.Instance.InitSaveMaintenanceMode();
 
-                    FormMain.Instance.ShowInTaskbar = true;
                     FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ? mivarex.Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) : mivarex.Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);
                     FormMain.Instance.Show();
                     FormMain.Instance.BringToFront();
@@ -478,9 +478,9 @@ namespace customermanagement
 
                     Program.SafeRun(new Action(delegate()
                     {
+                        FormMain.Instance.ShowInTaskbar = true;
                         FormMain.Instance.InitSaveMatrixSessionMode(AppendDataFileName);
 
-                        FormMain.Instance.ShowInTaskbar = true;
                         FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ? mivarex.Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) : mivarex.Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);
                         FormMain.Instance.Show();
                         FormMain.Instance.BringToFront();

@@ -101,9 +101,9 @@ namespace customermanagement
 
 					// FormMain.Instance is dereferenced here even when the null check above
 					// failed, so this path relies on the instance existing.
-					FormMain.Instance.InitDefaultMode();
 					// makes the form visible also in the task bar!
 					FormMain.Instance.ShowInTaskbar = true;
+					FormMain.Instance.InitDefaultMode();
 					// The AX4 variant of the centering helper is used only when the embedded check
 					// reports Axone4.
 					FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ?

@@ -69,9 +69,9 @@ namespace customermanagement
                         GlobalMessages.SendReloadDataRequest(FormMain.Instance.Handle);
                     }
 
+                    FormMain.Instance.ShowInTaskbar = true;
                     FormMain.Instance.InitDefaultMode();
 
-                    FormMain.Instance.ShowInTaskbar = true;
                     FormMain.Instance.Location =
                                 GlobalTgresize4.CheckEmbedded.IsAxone4 ?
                                 Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) :

@@ -134,8 +134,10 @@ namespace customermanagement
                 Program.SafeRun(
                     () =>
                     {
-                        FormMain.Instance.InitSaveTestMode();
+                        // ShowInTaskbar recreates the window and its views' windows, so it comes
+                        // before the view is set, as on closing.
                         FormMain.Instance.ShowInTaskbar = true;
+                        FormMain.Instance.InitSaveTestMode();
                         FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ?
                         Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) :
                         Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);

@@ -181,8 +181,8 @@ namespace customermanagement
                     Program.SafeRun(
                         () =>
                         {
-                            FormMain.Instance.InitDefaultMode_AddCustomer();
                             FormMain.Instance.ShowInTaskbar = true;
+                            FormMain.Instance.InitDefaultMode_AddCustomer();
                             FormMain.Instance.Location = GlobalTgresize4.CheckEmbedded.IsAxone4 ?
                             Utility.AX4_GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize) :
                             Utility.GetFormPositionCenteredInMonitor(GlobalTgresize4.Instance.Resizer.CurrentSize);

@@ -1,8 +1,11 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.IO.Pipes;
+using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using customermanagement;
 using pelvozo;
 using Xunit;
@@ -12,47 +15,81 @@ namespace Tests.CustomerManagement
     public sealed partial class CmApp
     {
         public int Component => (int)GlobalBrandyLiteManager.Instance.Variable.BRAND_Component;
+
+        /// <summary>
+        /// Waits until a request over the pipe has brought the main window on screen.
+        /// </summary>
+        public void WaitShown()
+        {
+            for (var until = DateTime.Now.AddSeconds(60); OnUi(() => main.Left) == -10000 && DateTime.Now < until; )
+                Thread.Sleep(100);
+        }
+
+        /// <summary>
+        /// The embedded views whose windows are on screen. Under Mono a view's native window
+        /// (its Hwnd) can stay mapped over the others while the view reports itself hidden.
+        /// </summary>
+        public string[] ShownViews => OnUi(() =>
+        {
+            MethodInfo hwnd = typeof(Form).Assembly.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle");
+            return new[] { "frmLayer", "frmSearch", "frmTabs", "frmAddCustomer", "frmAddVehicle" }.Where(name =>
+            {
+                var view = (Form)Get(main, name);
+                return view.IsHandleCreated && (bool)Get(hwnd.Invoke(null, new object[] { view.Handle }), "Mapped");
+            }).ToArray();
+        });
+
+        /// <summary>
+        /// Whether Main has returned (within 30 seconds).
+        /// </summary>
+        public bool Ended => ui.Join(30000);
     }
 
     /// <summary>
-    /// CustomerManagement started with -load in a process of its own, asked as the runner asks it.
+    /// CustomerManagement started with -load, asked over its pipe as the runner asks it.
     /// </summary>
     [Collection("005_customermanagement")]
     public class BackgroundModeTests
     {
         [Fact]
-        public void RequestOnThePipeIsAnsweredAndUnloadEndsTheProgram()
+        public void RequestsOnThePipeAreAnsweredAndUnloadEndsTheProgram()
         {
-            using (var host = new CmHost())
+            // The pipe is named by the brand; a brand id of its own keeps it apart from other runs.
+            int brand = new Random().Next(100, 230);
+            Environment.SetEnvironmentVariable("BRAND_ID", brand.ToString());
+            try
             {
-                long[] pair = host.App.AddPair("Neri", "KL012MN");
-                host.App.WriteDataXml("OTHER");
-                string bin = AppDomain.CurrentDomain.BaseDirectory;
-                var start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "CustomerManagement.exe") + "\" -load") { UseShellExecute = false, WorkingDirectory = bin };
-                // The pipe is named by the brand; a brand id of its own keeps it apart from other runs.
-                int brand = new Random().Next(100, 230);
-                start.EnvironmentVariables["BRAND_ID"] = brand.ToString();
-
-                using (Process program = Process.Start(start))
+                using (var host = new CmHost())
                 {
-                    try
-                    {
-                        string pipe = "cmpipe-" + host.App.Component + "-" + brand;
-                        string close = pipe.Replace("cmpipe-", "cmrunnerclose-");
+                    long[] pair = host.App.AddPair("Neri", "KL012MN");
+                    host.App.WriteDataXml("OTHER");
+                    string file = host.App.WriteTestResult();
+                    host.App.Start("-load");
+                    string pipe = "cmpipe-" + host.App.Component + "-" + brand;
+                    string close = pipe.Replace("cmpipe-", "cmrunnerclose-");
 
-                        Assert.Equal(close, Ask(pipe, "-tr:KL012MN"));
-                        Assert.Equal(((sbyte)SearchPlateStatus.OperationSuccess).ToString(), host.App.Status);
-                        Assert.Equal(pair[1].ToString(), host.App.DataXmlValue("idveicolo"));
+                    Assert.Equal(close, Ask(pipe, "-tr:KL012MN"));
+                    Assert.Equal(((sbyte)SearchPlateStatus.OperationSuccess).ToString(), host.App.Status);
+                    Assert.Equal(pair[1].ToString(), host.App.DataXmlValue("idveicolo"));
 
-                        Assert.Equal(close, Ask(pipe, "-unload"));
-                        Assert.True(program.WaitForExit(30000));
-                    }
-                    finally
-                    {
-                        if (!program.HasExited)
-                            program.Kill();
-                    }
+                    // A test result with no work opens the works of the pair data.xml names, as
+                    // when started directly; the answer comes when the window closes.
+                    Task<string> answer = Task.Run(() => Ask(pipe, "-t:1 -f:" + file));
+                    host.App.WaitShown();
+                    Assert.Equal("Tabs", host.App.MainView);
+                    Assert.Equal("WorksInfo", host.App.TabView);
+                    Assert.Equal(new[] { "frmTabs" }, host.App.ShownViews);
+                    // The main window's own Close button (FormMain.Instance), leaving the result unsaved.
+                    host.App.Click("Instance", "btnClose_Click", DialogResult.OK);
+                    Assert.Equal(close, answer.Result);
+
+                    Assert.Equal(close, Ask(pipe, "-unload"));
+                    Assert.True(host.App.Ended);
                 }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BRAND_ID", null);
             }
         }
 
