@@ -143,8 +143,7 @@ namespace checkhelp2
 
             InitLogTracer();
 
-            // Short-circuit evaluation means language settings are skipped entirely when branding
-            // failed, leaving ResourceMgr null.
+            // When the language cannot be set (the strings fall back to en-GB), no window is shown.
             brandyCheckOk = brandyCheckOk && LoadLangSettings();
             // Loading screens are closed here, after setup and before the main window or an early
             // exit, so every path past the singleton check hides them.
@@ -208,7 +207,18 @@ namespace checkhelp2
             // log is still stopped below.
             if (brandyCheckOk)
             {
-                Application.Run(new Views.MdiParentform.formMain());
+                var form = new Views.MdiParentform.formMain();
+                // Mono's timers do not tick for a main form that stays hidden: a silent run pumps
+                // messages without a main form until the form is disposed.
+                if (SilentMode)
+                {
+                    form.Disposed += (sender, e) => Application.ExitThread();
+                    Application.Run();
+                }
+                else
+                {
+                    Application.Run(form);
+                }
             }
 
             try

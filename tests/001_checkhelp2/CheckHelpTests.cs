@@ -52,10 +52,14 @@ namespace Tests.CheckHelp
             }
         }
 
-        private void RunCheckHelp()
+        /// <summary>
+        /// Runs the check; with a key, silent (-s), and that key answers its question box
+        /// (Return: Yes, Escape: No).
+        /// </summary>
+        private void RunCheckHelp(string answer = null)
         {
             var info = new ProcessStartInfo("mono",
-                $"\"{Path.Combine(root, "app", "checkhelp2.exe")}\" -l en-GB -l2 it-IT -m 1234 -v 12")
+                $"\"{Path.Combine(root, "app", "checkhelp2.exe")}\" -l en-GB -l2 it-IT -m 1234 -v 12" + (answer == null ? "" : " -s"))
             { UseShellExecute = false };
             info.EnvironmentVariables["MONO_PATH"] = Bin;
             info.EnvironmentVariables["BRAND_INSTALL_DIR"] = Path.Combine(root, "install");
@@ -64,6 +68,14 @@ namespace Tests.CheckHelp
             info.EnvironmentVariables["TMPDIR"] = root;
             using (var process = Process.Start(info))
             {
+                if (answer != null)
+                {
+                    using (var xdotool = Process.Start("xdotool", $"search --sync --onlyvisible --name ^CheckHelp$ windowfocus --sync key {answer}"))
+                    {
+                        if (!xdotool.WaitForExit(30000))
+                            xdotool.Kill();
+                    }
+                }
                 Assert.True(process.WaitForExit(60000), "checkhelp2 did not end");
             }
         }
@@ -95,6 +107,19 @@ namespace Tests.CheckHelp
 
             Assert.Equal(new[] { "manual_en-GB_x1234x_1200.2.pdf" }, LocalManuals());
             Assert.Equal("local", File.ReadAllText(Path.Combine(docDir, "manual_en-GB_x1234x_1200.2.pdf")));
+        }
+
+        [Theory]
+        [InlineData("Return", "manual_en-GB_x1234x_1200.2.pdf")]
+        [InlineData("Escape", "manual_en-GB_x1234x_1200.1.pdf")]
+        public void SilentRunDownloadsOnlyWhenTheQuestionIsAnsweredYes(string answer, string manual)
+        {
+            File.WriteAllText(Path.Combine(docDir, "manual_en-GB_x1234x_1200.1.pdf"), "old");
+            File.WriteAllText(Path.Combine(serverDir, "manual_en-GB_x1234x_1200.2.pdf"), "new");
+
+            RunCheckHelp(answer);
+
+            Assert.Equal(new[] { manual }, LocalManuals());
         }
 
         public void Dispose()
