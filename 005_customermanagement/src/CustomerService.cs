@@ -327,8 +327,8 @@ namespace customermanagement
     #region SaveMatrixSessionService
 
     /// <summary>
-    /// Imports a session file without showing the main window: finds or adds the vehicle by plate,
-    /// records work and operation, writes a status file and shuts down.
+    /// Imports a session file: finds or adds the vehicle by plate, records work and operation,
+    /// writes a status file and shuts down. Without a plate the main window opens instead.
     /// </summary>
     internal sealed class SaveMatrixSessionService : ServiceBase
     {

@@ -6,7 +6,7 @@ namespace customermanagement
 {
     /// <summary>
     /// Embedded viewer of the answer to a Start4 viewer request; FormMain declares it and forwards
-    /// Start4_Viewer_Response to it, and no job builds it.
+    /// Start4_Viewer_Response to it, and nothing constructs it.
     /// </summary>
     internal class FormPdfViewer : FormChildTemplate
     {
