@@ -35,7 +35,10 @@ namespace Tests.SqlExpressConfigurator
             {
                 File.Copy(Path.Combine(Root, "stubs", "tools", tool), Path.Combine(binn, tool));
             }
-            WriteConfiguration(Path.Combine(Root, "stubs", "tools", "TecRMIBridge.exe"));
+            // The shipped settings, whose init program is TecRMIBridge.exe in the current folder.
+            File.Copy(Path.Combine(Root, "stubs", "tools", "TecRMIBridge.exe"), Path.Combine(Run, "TecRMIBridge.exe"));
+            Directory.CreateDirectory(Path.Combine(_dir, "install", "car", "conf"));
+            File.Copy(Path.Combine(Root, "install", "car", "conf", "tecrmiCommonConfig.xml"), Path.Combine(_dir, "install", "car", "conf", "tecrmiCommonConfig.xml"));
         }
 
         public void Dispose()
@@ -48,9 +51,7 @@ namespace Tests.SqlExpressConfigurator
             var xdoc = new XmlDocument();
             xdoc.Load(Path.Combine(Root, "install", "car", "conf", "tecrmiCommonConfig.xml"));
             xdoc.DocumentElement.SelectSingleNode("./files/trm-exe-filename").InnerText = initProgram;
-            string conf = Path.Combine(_dir, "install", "car", "conf");
-            Directory.CreateDirectory(conf);
-            xdoc.Save(Path.Combine(conf, "tecrmiCommonConfig.xml"));
+            xdoc.Save(Path.Combine(_dir, "install", "car", "conf", "tecrmiCommonConfig.xml"));
         }
 
         void DvdArchive(string name, params string[] entries)
