@@ -1,10 +1,12 @@
 // Stand-in for the maker's WindowMessagingHandler library (user32 window messages to and from the
 // other programs of the product, and the Axone4 on-screen keyboard). user32 is not on Linux:
-// registered-message ids are distinct numbers, sends to other programs do nothing, the on-screen
+// registered-message ids are distinct numbers, a message posted to a window of this process is
+// queued on its thread for its window procedure, sends to other programs do nothing, the on-screen
 // keyboard is never open and the foreground calls activate the form of this process.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace WindowMessagingHandler
@@ -47,9 +49,19 @@ namespace WindowMessagingHandler
             }
         }
 
+        /// <summary>
+        /// Queues the message on the thread of a window of this process and hands it to the
+        /// window's procedure there; other windows (and HWND_BROADCAST) belong to other programs.
+        /// </summary>
         public static bool PostMessage(IntPtr hWnd, IntPtr msg, int wParam, int lParam)
         {
-            return false;
+            Control control = Control.FromHandle(hWnd);
+            if (control == null)
+                return false;
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            Message message = Message.Create(hWnd, msg.ToInt32(), new IntPtr(wParam), new IntPtr(lParam));
+            control.BeginInvoke((MethodInvoker)(() => wndProc.Invoke(control, new object[] { message })));
+            return true;
         }
 
         public static IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int lParam)

@@ -46,16 +46,15 @@ namespace Tests.CustomerManagement
                 .AddRow(new AttachmentRow { FileName = file, OperationID = -1L, WorkID = -1L }));
 
         /// <summary>
-        /// The message the iSupport browser sends when the user's request is ready, as FormMain
-        /// hands it on to the tabs; returns the text of the dialog it shows (closed with Cancel).
+        /// The message the iSupport browser posts to the main window when the user's request is
+        /// ready, which FormMain hands on to the tabs; returns the text of the dialog it shows
+        /// (closed with Cancel).
         /// </summary>
-        public string TBrowserInfoRequest()
+        public string TBrowserInfoRequest() => WithDialogs("iSupport", DialogResult.Cancel, () =>
         {
-            var tabs = OnUi(() => (Form)Get(main, "frmTabs"));
-            MethodInfo wndProc = tabs.GetType().GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            var message = Message.Create(OnUi(() => tabs.Handle), GlobalMessages.Notify_TBrowser_Info_Request.ToInt32(), IntPtr.Zero, IntPtr.Zero);
-            return WithDialogs("iSupport", DialogResult.Cancel, () => wndProc.Invoke(tabs, new object[] { message }));
-        }
+            WindowMessagingHandler.Win32.PostMessage(main.Handle, GlobalMessages.Notify_TBrowser_Info_Request, 0, 0);
+            Application.DoEvents();
+        });
 
         /// <summary>
         /// Where the iSupport request is posted (the SendAutodiaInfo.xml of the browser).
