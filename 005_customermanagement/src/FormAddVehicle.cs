@@ -165,7 +165,11 @@ namespace customermanagement
                 this.Resizer.ReorderButtonConcat(this);
             }
 
+            // Load runs again when the window is made again (the main form's ShowInTaskbar does
+            // that under Mono); removing before adding keeps one handler for each click.
+            this.btnSelectVehicle.Click -= this.btnSelectVehicle_Click;
             this.btnSelectVehicle.Click += this.btnSelectVehicle_Click;
+            this.btnSave.Click -= this.btnSave_Click;
             this.btnSave.Click += this.btnSave_Click;
         }
 

@@ -292,6 +292,10 @@ namespace customermanagement
                 vehicleValue = -1;
 
             string plateValue = info.vehicles.targa;
+            // Both add forms are cleared, as the search view's Add button does, so the new customer
+            // and vehicle start from empty fields with the plate of data.xml.
+            this.frmAddCustomer.ResetAllFields();
+            this.frmAddVehicle.ResetAllFields();
             this.frmAddVehicle.Plate = plateValue;
             Program.Globals.CurrentMode = Mode.Normal;
             Program.Globals.DiaSessionInfoInstance = null;

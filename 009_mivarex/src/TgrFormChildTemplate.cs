@@ -116,6 +116,24 @@ namespace mivarex
         }
 
         /// <summary>
+        /// A hidden child form stays hidden when its window is made again with its parent's
+        /// (Mono makes every such window visible).
+        /// </summary>
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                CreateParams cp = base.CreateParams;
+                if ( RecreatingHandle && !Visible )
+                {
+                    cp.Style &= ~0x10000000; // WS_VISIBLE
+                }
+
+                return cp;
+            }
+        }
+
+        /// <summary>
         /// On Handle Created event
         /// </summary>
         /// <param name="e">e</param>

@@ -40,6 +40,17 @@ namespace Tests.CustomerManagement
         });
 
         /// <summary>
+        /// Clicks a button of an embedded form as the user does: it takes the focus and raises
+        /// its Click event.
+        /// </summary>
+        public string Press(string form, string button) => WithDialogs(button, DialogResult.Cancel, () =>
+        {
+            var target = (Control)Get(Get(main, form), button);
+            target.Focus();
+            typeof(Control).GetMethod("OnClick", Any).Invoke(target, new object[] { EventArgs.Empty });
+        });
+
+        /// <summary>
         /// Whether Main has returned (within 30 seconds).
         /// </summary>
         public bool Ended => ui.Join(30000);
@@ -82,6 +93,35 @@ namespace Tests.CustomerManagement
                     // The main window's own Close button (FormMain.Instance), leaving the result unsaved.
                     host.App.Click("Instance", "btnClose_Click", DialogResult.OK);
                     Assert.Equal(close, answer.Result);
+
+                    // Each plate the database lacks opens the add customer view, empty; one SAVE
+                    // stores the pair once and ends on the search list. A test result between
+                    // them shows its works alone, and Home the search list.
+                    foreach (string plate in new[] { "NEW1", "NEW2" })
+                    {
+                        host.App.WriteDataXml(plate);
+                        answer = Task.Run(() => Ask(pipe, "-tr:" + plate));
+                        host.App.WaitShown();
+                        Assert.Equal(new[] { "frmAddCustomer" }, host.App.ShownViews);
+                        Assert.Equal("", host.App.Value("frmAddCustomer", "customerDataGrid1", "SurnameValue"));
+                        foreach (var field in new[] { "Surname:Rossi", "Name:Mario", "Street:Via Roma 1", "Town:Torino", "District:TO", "Country:Italy" })
+                            host.App.SetValue("frmAddCustomer", "customerDataGrid1", field.Split(':')[0] + "Value", field.Split(':')[1]);
+                        Assert.Null(host.App.Press("frmAddCustomer", "btnSave"));
+                        Assert.Null(host.App.Press("frmAddVehicle", "btnSave"));
+                        Assert.Equal(new[] { "frmSearch" }, host.App.ShownViews);
+                        Assert.Equal("1", host.App.Scalar("SELECT COUNT(*) FROM tbl_vehicle WHERE plate = @p0", plate));
+                        host.App.Click("Instance", "btnClose_Click", DialogResult.OK);
+                        Assert.Equal(close, answer.Result);
+
+                        host.App.WriteDataXml("KL012MN", pair[0], pair[1]);
+                        answer = Task.Run(() => Ask(pipe, "-t:1 -f:" + file));
+                        host.App.WaitShown();
+                        Assert.Equal(new[] { "frmTabs" }, host.App.ShownViews);
+                        host.App.Click("Instance", "FormMain_HomeButtonClick");
+                        Assert.Equal(new[] { "frmSearch" }, host.App.ShownViews);
+                        host.App.Click("Instance", "btnClose_Click", DialogResult.OK);
+                        Assert.Equal(close, answer.Result);
+                    }
 
                     Assert.Equal(close, Ask(pipe, "-unload"));
                     Assert.True(host.App.Ended);
