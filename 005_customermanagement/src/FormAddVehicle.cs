@@ -106,9 +106,30 @@ namespace customermanagement
             this.vehicleDataGridMgr.Reset();
         }
 
+        // Whether the view was activated and not deactivated since.
+        private bool activated;
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            // Windows deactivates a view that is hidden and activates it each time it is shown;
+            // Mono activates an MDI child only once, so a view shown while it still counts as
+            // active is activated here, and reads data.xml again.
+            bool stillActive = this.Visible && this.activated;
+            base.OnVisibleChanged(e);
+            if (stillActive)
+                this.OnActivated(e);
+        }
+
+        protected override void OnDeactivate(EventArgs e)
+        {
+            this.activated = false;
+            base.OnDeactivate(e);
+        }
+
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
+            this.activated = true;
 
             // Exchange data is read from file only when none was given. When the read succeeds,
             // the grid is filled and the form counts as edited, so saving is possible at once.

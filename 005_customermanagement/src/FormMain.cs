@@ -510,9 +510,6 @@ namespace customermanagement
         protected override void DoClose()
         {
             GlobalMessages.AX4_EnableRotation();
-            
-            Program.RunnerShutdown();
-            Program.RunnerShutdown_Print();
 
             if (!Program.BackgroundModeActivated)
             {
@@ -533,6 +530,11 @@ namespace customermanagement
                 this.IsEdited = false;
                 MemoryManagement.Flush();
             }
+
+            // The runner is answered once the window is back in its state, so a request sent
+            // right after the answer finds the window ready.
+            Program.RunnerShutdown();
+            Program.RunnerShutdown_Print();
         }
         
         #region Page override methods
@@ -1082,9 +1084,6 @@ namespace customermanagement
             {
                 e.Cancel = true;
                 GlobalMessages.AX4_EnableRotation();
-
-                Program.RunnerShutdown();
-                Program.RunnerShutdown_Print();
                 
                 // Revert to "background mode"
                 Instance.Visible = false;
@@ -1105,6 +1104,9 @@ namespace customermanagement
                 this.SetCurrentMainView(MainViewType.Search);
                 MemoryManagement.Flush();
                 this.IsEdited = false;
+                // Answered last, when the window is back in its background state.
+                Program.RunnerShutdown();
+                Program.RunnerShutdown_Print();
                 return;
             }
             

@@ -84,15 +84,18 @@ namespace Tests.CustomerManagement
                     Assert.Equal(pair[1].ToString(), host.App.DataXmlValue("idveicolo"));
 
                     // A test result with no work opens the works of the pair data.xml names, as
-                    // when started directly; the answer comes when the window closes.
-                    Task<string> answer = Task.Run(() => Ask(pipe, "-t:1 -f:" + file));
+                    // when started directly; the answer comes when the window closes, and the
+                    // caller's next request, sent as soon as it has the answer, is answered too.
+                    Task<string> answer = Task.Run(() => Ask(pipe, "-t:1 -f:" + file) + " " + Ask(pipe, "-tr:KL012MN"));
                     host.App.WaitShown();
                     Assert.Equal("Tabs", host.App.MainView);
                     Assert.Equal("WorksInfo", host.App.TabView);
                     Assert.Equal(new[] { "frmTabs" }, host.App.ShownViews);
                     // The main window's own Close button (FormMain.Instance), leaving the result unsaved.
                     host.App.Click("Instance", "btnClose_Click", DialogResult.OK);
-                    Assert.Equal(close, answer.Result);
+                    Assert.True(answer.Wait(60000));
+                    Assert.Equal(close + " " + close, answer.Result);
+                    Assert.Equal(((sbyte)SearchPlateStatus.OperationSuccess).ToString(), host.App.Status);
 
                     // Each plate the database lacks opens the add customer view, empty; one SAVE
                     // stores the pair once and ends on the search list. A test result between

@@ -142,11 +142,6 @@ namespace Tests.CustomerManagement
                 Thread.Sleep(100);
         }
 
-        /// <summary>
-        /// Gives a view the focus, as the user's click into it does.
-        /// </summary>
-        public void Activate(string form) => OnUi(() => { ((Form)Get(main, form)).Activate(); return 0; });
-
         public void Stop()
         {
             if (main != null && ui.IsAlive)
@@ -301,22 +296,26 @@ namespace Tests.CustomerManagement
                 host.App.WriteDataXml("AB123CD");
                 host.App.Start("-t:2");
 
-                Assert.Null(host.App.Click("frmSearch", "btnAddNewItem_Click"));
-                Assert.Equal("AddCustomer", host.App.MainView);
-                foreach (var field in new[] { "Surname:Rossi", "Name:Mario", "Street:Via Roma 1", "Town:Torino", "District:TO", "Country:Italy" })
-                    host.App.SetValue("frmAddCustomer", "customerDataGrid1", field.Split(':')[0] + "Value", field.Split(':')[1]);
-                Assert.Null(host.App.Click("frmAddCustomer", "btnSave_Click"));
-                Assert.Equal("AddVehicle", host.App.MainView);
+                // Two customers, each with the vehicle of data.xml, in one run.
+                foreach (var customer in new[] { "Rossi:AB123CD", "Bianchi:XY987ZW" })
+                {
+                    string surname = customer.Split(':')[0], plate = customer.Split(':')[1];
+                    Assert.Null(host.App.Press("frmSearch", "btnAddNewItem"));
+                    Assert.Equal("AddCustomer", host.App.MainView);
+                    foreach (var field in new[] { "Surname:" + surname, "Name:Mario", "Street:Via Roma 1", "Town:Torino", "District:TO", "Country:Italy" })
+                        host.App.SetValue("frmAddCustomer", "customerDataGrid1", field.Split(':')[0] + "Value", field.Split(':')[1]);
+                    Assert.Null(host.App.Press("frmAddCustomer", "btnSave"));
+                    Assert.Equal("AddVehicle", host.App.MainView);
 
-                // Once the user is in the add vehicle view, its grid holds the plate of data.xml.
-                host.App.Activate("frmAddVehicle");
-                Assert.Equal("AB123CD", host.App.Value("frmAddVehicle", "vehicleDataGrid1", "PlateValue"));
-                Assert.Null(host.App.Click("frmAddVehicle", "btnSave_Click"));
+                    // Once the user is in the add vehicle view, its grid holds the model of data.xml.
+                    Assert.Equal("PUNTO", host.App.Value("frmAddVehicle", "vehicleDataGrid1", "ModelValue"));
+                    host.App.SetValue("frmAddVehicle", "vehicleDataGrid1", "PlateValue", plate);
+                    Assert.Null(host.App.Press("frmAddVehicle", "btnSave"));
+                    Assert.Equal("Search", host.App.MainView);
+                    Assert.Equal("FIAT|PUNTO|1.2 8V", host.App.Scalar("SELECT brand || '|' || model || '|' || engine FROM tbl_vehicle WHERE plate = @p0", plate));
+                }
 
-                Assert.Equal("Search", host.App.MainView);
-                Assert.Equal(new[] { "AB123CD|Rossi Mario" }, host.App.SearchList);
-                Assert.Equal("Rossi", host.App.Scalar("SELECT surname FROM tbl_customer"));
-                Assert.Equal("AB123CD", host.App.Scalar("SELECT plate FROM tbl_vehicle"));
+                Assert.Equal(new[] { "AB123CD|Rossi Mario", "XY987ZW|Bianchi Mario" }, host.App.SearchList.OrderBy(row => row).ToArray());
             }
         }
 
