@@ -1076,9 +1076,9 @@ namespace customermanagement
             if (Program.Globals.PreviousMode != Mode.SaveMaintenance)
                 FileStatusHelper.Save((sbyte)FileStatusHelper.FileActivationStatus.Undefined, string.Empty);
 
-            // In background mode the close is always cancelled. Runners are shut down, the window
-            // is moved out of sight, the search box and DataXml are cleared, and edits are
-            // dropped, so the process stays alive on an empty Search view. The fileStatus.ini
+            // In background mode the close is always cancelled. The window is moved out of sight,
+            // the search box and DataXml are cleared, edits are dropped and runners are shut
+            // down, so the process stays alive on an empty Search view. The fileStatus.ini
             // reset above happens in both cases, except when PreviousMode is SaveMaintenance.
             if (this.IsBackgroundMode)
             {
