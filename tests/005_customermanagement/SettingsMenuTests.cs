@@ -45,9 +45,14 @@ namespace Tests.CustomerManagement
             if (main == null)
                 throw new InvalidOperationException("The service menu did not open: " + failure);
 
-            // The rows are bound when the menu has loaded, after it shows.
+            // The rows are bound when the menu has loaded, after it shows; a read while they are
+            // being bound is tried again.
             string[] rows;
-            while ((rows = OnUi(() => ((DataGridView)Get(main, "dgvSettings")).Rows.Cast<DataGridViewRow>().Select(r => ((SettingRow)r.DataBoundItem).Name).ToArray())).Length == 0 && DateTime.Now < until)
+            while ((rows = OnUi(() =>
+            {
+                try { return ((DataGridView)Get(main, "dgvSettings")).Rows.Cast<DataGridViewRow>().Select(r => ((SettingRow)r.DataBoundItem).Name).ToArray(); }
+                catch (InvalidOperationException) { return new string[0]; }
+            })).Length == 0 && DateTime.Now < until)
                 Thread.Sleep(100);
             return rows;
         }
