@@ -80,7 +80,6 @@ namespace checkhelp2.Views.MdiParentform
             // 
             // timerStartup
             // 
-            this.timerStartup.Enabled = true;
             this.timerStartup.Tick += new System.EventHandler(this.timerStartup_Tick);
             // 
             // panelAppImage

@@ -28,6 +28,10 @@ namespace checkhelp2.Views.MdiParentform
         {
             InitializeComponent();
             SetDefaultAppearance();
+            // The startup check is started only now, so it ticks first in the message loop that
+            // Program runs: the resize above pumps messages, and an Application.Exit taken there
+            // would leave that loop waiting for ever.
+            timerStartup.Enabled = true;
         }
 
         #region Form resize Management
