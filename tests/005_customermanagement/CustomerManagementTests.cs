@@ -253,7 +253,18 @@ namespace Tests.CustomerManagement
             return message;
         }
 
-        private T OnUi<T>(Func<T> f) => (T)main.Invoke(f);
+        /// <summary>
+        /// Runs f on the UI thread. While a background-mode request makes the main window again
+        /// (ShowInTaskbar) the window has no handle for a moment: the call waits for the new one.
+        /// </summary>
+        private T OnUi<T>(Func<T> f)
+        {
+            for (var until = DateTime.Now.AddSeconds(30); ; Thread.Sleep(50))
+            {
+                try { return (T)main.Invoke(f); }
+                catch (InvalidOperationException e) when (e.Message.Contains("window handle") && DateTime.Now < until) { }
+            }
+        }
 
         private static object Get(object o, string name)
         {
