@@ -8,6 +8,18 @@ namespace cmdatahandler
     /// </summary>
     public class AttachmentRow
     {
+        private static Image deleteImage;
+
+        private static Image openFileImage;
+
+        private static Image LoadImage(string relativePath)
+        {
+            using (Image img = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, relativePath))))
+            {
+                return new Bitmap(img);
+            }
+        }
+
         public AttachmentRow()
         {
             // Defaults: an empty name and -1 ids, meaning no work or operation is linked.
@@ -18,7 +30,7 @@ namespace cmdatahandler
 
         /// <summary>
         /// Returns null when deleting is not allowed, so the cell shows no icon. Otherwise the icon
-        /// is loaded from disk again on every read.
+        /// is loaded from disk once and shared by all rows.
         /// </summary>
         public Image DeleteImage
         {
@@ -30,7 +42,11 @@ namespace cmdatahandler
                 }
                 else
                 {
-                    return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Cestino\\Cestino_64_A.png")));
+                    if (deleteImage == null)
+                    {
+                        deleteImage = LoadImage("Cestino\\Cestino_64_A.png");
+                    }
+                    return deleteImage;
                 }
             }
         }
@@ -47,7 +63,11 @@ namespace cmdatahandler
                 }
                 else
                 {
-                    return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Visualizza\\Visualizza_64_A.png")));
+                    if (openFileImage == null)
+                    {
+                        openFileImage = LoadImage("Visualizza\\Visualizza_64_A.png");
+                    }
+                    return openFileImage;
                 }
             }
         }
