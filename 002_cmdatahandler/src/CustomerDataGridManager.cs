@@ -324,8 +324,9 @@ namespace cmdatahandler
           id_customer = SQLiteHelper.GetParameter("@id_customer", DbType.Int64, customerid);
           // Only a vehicle whose link still holds customer 0 gets this customer; a vehicle already
           // linked to someone else is left as is. Zero changed rows still counts as success (>=
-          // 0), so only a failing statement turns sqlResult false.
-          sqlResult &= sqliteHelper.ExecuteNonQuery("v_c_w", @"UPDATE v_c_w SET id_customer = @id_customer WHERE id_vehicle = @id_vehicle AND id_customer = 0;", id_customer, id_vehicle) >= 0;
+          // 0), so only a failing statement turns sqlResult false. The link runs only after a
+          // successful save.
+          sqlResult = sqlResult && sqliteHelper.ExecuteNonQuery("v_c_w", @"UPDATE v_c_w SET id_customer = @id_customer WHERE id_vehicle = @id_vehicle AND id_customer = 0;", id_customer, id_vehicle) >= 0;
         }
 
         // Refills the grid from the stored row, so it shows what was saved, such as the country
