@@ -10,6 +10,7 @@ namespace cmdatahandler
   {
     private String absoluteFileName;
     private String type;
+    private Image deleteImage;
 
     public DiaSessionRow()
     { 
@@ -42,8 +43,10 @@ namespace cmdatahandler
         if (!SupportsDeleteOperation)
           return null;
 
-        // A new Image is loaded from disk on every read, so each call returns a separate instance.
-        return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, @"Cestino\Cestino_64_A.png")));
+        // The Image is loaded from disk on the first read and the same instance is returned afterwards.
+        if (deleteImage == null)
+          deleteImage = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, @"Cestino\Cestino_64_A.png")));
+        return deleteImage;
       }
     }  
 
