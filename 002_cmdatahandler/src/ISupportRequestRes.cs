@@ -19,11 +19,11 @@ namespace cmdatahandler
 
         #region Events handler
         /// <summary>
-        /// Every close without forceClose is reported as Cancel.
+        /// Every close without forceClose or an OK result is reported as Cancel.
         /// </summary>
         private void ISupportRequest_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (!forceClose)
+            if (!forceClose && DialogResult != DialogResult.OK)
                 DialogResult = DialogResult.Cancel;
         }
 
