@@ -327,12 +327,12 @@ namespace cmdatahandler
                     RaiseDgvFormatException(new DgvFormatExceptionEventArgs(GlobalResHandler.GetString("IDS_WARNING"), msg, MessageType.Warning));
                     // Both unparsable and empty dates fall back to DefaultDate in short-date form,
                     // so Add never sees an empty date coming from this cell.
-                    cell.Value = DefaultDate.ToString("d");
+                    SetValidatedCellValue(cell, DefaultDate.ToString("d"));
                 
                 }else if(cell.EditedFormattedValue != null &&
                     string.IsNullOrEmpty(cell.EditedFormattedValue.ToString()))
 
-                cell.Value =DefaultDate.ToString("d"); 
+                SetValidatedCellValue(cell, DefaultDate.ToString("d")); 
                    
                 return;
             }
@@ -348,7 +348,7 @@ namespace cmdatahandler
                     return;
                 // An invalid time is cleared instead of reset, so the operation falls back to
                 // midnight unless the user re-enters a time.
-                DataGridView[e.ColumnIndex, e.RowIndex].Value = "";
+                SetValidatedCellValue(cell, "");
                 string msg = string.Format("\"{0}\": {1}\r\n({2})"
                          , colReminderTime.HeaderText
                          , GlobalResHandler.GetString("IDS_INVALID_FORMAT_VALUE")
@@ -357,6 +357,19 @@ namespace cmdatahandler
                 RaiseDgvFormatException(new DgvFormatExceptionEventArgs(GlobalResHandler.GetString("IDS_WARNING"), msg, MessageType.Warning));
 
             }
+        }
+
+        /// <summary>
+        /// Puts the value into the active editor when the cell is being edited, so the commit that
+        /// follows validation pushes it instead of the typed text.
+        /// </summary>
+        private void SetValidatedCellValue(DataGridViewCell cell, object value)
+        {
+            IDataGridViewEditingControl editingControl = DataGridView.EditingControl as IDataGridViewEditingControl;
+            if (editingControl != null && cell.IsInEditMode)
+                editingControl.EditingControlFormattedValue = value;
+            else
+                cell.Value = value;
         }
 
         /// <summary>
