@@ -6,11 +6,19 @@ using System.IO;
 namespace cmdatahandler
 {
 	/// <summary>
-	/// Row for a job's operations. The icon properties read a file from disk on every access, and
-	/// the returned images are not cached.
+	/// Row for a job's operations. The icon properties read each file from disk once, and the
+	/// returned images are cached and shared by all rows.
 	/// </summary>
 	public class OperationRow
 	{
+		private static Image deleteImageDisabled;
+
+		private static Image deleteImageEnabled;
+
+		private static Image openImage;
+
+		private static Image printImage;
+
 		[Category("DateTimeString")]
 		public string Date
 		{
@@ -35,9 +43,9 @@ namespace cmdatahandler
 				// so the column still has an image in every row.
 				if (!this.SupportsDeleteOperation)
 				{
-					return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Cestino\\Cestino_64_D.png")));
+					return deleteImageDisabled ?? (deleteImageDisabled = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Cestino\\Cestino_64_D.png"))));
 				}
-				return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Cestino\\Cestino_64_A.png")));
+				return deleteImageEnabled ?? (deleteImageEnabled = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Cestino\\Cestino_64_A.png"))));
 			}
 		}
 
@@ -45,7 +53,7 @@ namespace cmdatahandler
 		{
 			get
 			{
-				return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Trova\\Trova_64_A.png")));
+				return openImage ?? (openImage = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Trova\\Trova_64_A.png"))));
 			}
 		}
 
@@ -64,7 +72,7 @@ namespace cmdatahandler
 				{
 					return null;
 				}
-				return Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Anteprima stampa\\Anteprima_stampa_64_A.png")));
+				return printImage ?? (printImage = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, "Anteprima stampa\\Anteprima_stampa_64_A.png"))));
 			}
 		}
 
