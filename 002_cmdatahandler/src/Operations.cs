@@ -206,6 +206,8 @@ namespace cmdatahandler
                 // With no printable row the print column is removed and its 30 units are shared
                 // out. The operation column rises to 440/790 and the open and delete columns to
                 // 75/790 each, with 65-pixel minimums.
+                DataGridView.Invoke((MethodInvoker)delegate
+                {
                 if (rows.Find(x => { return x.SupportsPrintOperation; }) == null)
                 {
                     if (DataGridView.Columns.Contains("PrintImageColumn"))
@@ -241,6 +243,7 @@ namespace cmdatahandler
                         DataGridView.Columns["DeleteImageColumn"].MinimumWidth = 50;
                     }
                 }
+                });
 
                 SortableBindingList<OperationRow> sbl = new SortableBindingList<OperationRow>(rows);
 
