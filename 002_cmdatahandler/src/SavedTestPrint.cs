@@ -108,9 +108,9 @@ namespace cmdatahandler
                             workingDir = Path.GetFullPath(Path.Combine(workingDir, GlobalStringSettingsHandler.GetValue("OSC_REC_DIR")));
                         }
 
-                        // The viewer receives the bare file name; the resolved working folder is
-                        // not used in the launch.
-                        filePath = fileName;
+                        // The viewer receives the file name combined with the resolved working
+                        // folder.
+                        filePath = Path.Combine(workingDir, fileName);
                     }
 
                     ShowForm = false;
