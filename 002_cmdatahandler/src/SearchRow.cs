@@ -67,9 +67,8 @@ namespace cmdatahandler
 			}
 			set
 			{
-				// Trim is called before the null check, so assigning null throws. Whitespace-only
-				// input becomes "-", but other values are stored untrimmed.
-				this.model = (string.IsNullOrEmpty(value.Trim()) ? "-" : value);
+				// Null or whitespace-only input becomes "-", but other values are stored untrimmed.
+				this.model = ((value == null || string.IsNullOrEmpty(value.Trim())) ? "-" : value);
 			}
 		}
 
