@@ -37,7 +37,7 @@ namespace cmdatahandler
             }
             catch(Exception e)
             {
-                TraceLogger.Instance.Error("Backup db '{0}' to '{1}' error.{2}{3}", args.DbFileInfo.FullName, args.BackupDbFileInfo.FullName, Environment.NewLine, e.ToString());
+                TraceLogger.Instance.Error("Backup db '{0}' to '{1}' error.{2}{3}", args.DbFileInfo != null ? args.DbFileInfo.FullName : null, args.BackupDbFileInfo != null ? args.BackupDbFileInfo.FullName : null, Environment.NewLine, e.ToString());
                 return(default(int));
             }
         }
@@ -163,9 +163,11 @@ namespace cmdatahandler
                     process.StartInfo.Arguments = "/e" + " /r" + " /y" + " /i" + " \"" + srcDirInfo.FullName + "\"" + " \"" + destDirInfo.FullName + "\"";
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process.Start();
-                    // xcopy's exit code is not checked, so true is returned even if the copy
-                    // fails.
+                    // xcopy exit codes above 1 mean the copy failed; 1 only means no files were
+                    // found to copy.
                     process.WaitForExit();
+                    if(process.ExitCode > 1)
+                        return(false);
                 }
                 return(true);
             }
