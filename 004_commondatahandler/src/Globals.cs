@@ -457,11 +457,12 @@ namespace commondatahandler
                 var pdfFullName = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(htmlFilePath), Path.GetFileNameWithoutExtension(htmlFilePath) + ".pdf"));
                 var pdfConverter = new NReco.PdfGenerator.HtmlToPdfConverter();
                 pdfConverter.WkHtmlToPdfExeName = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "dotnetmodules\\wkhtmltopdf.exe");
-                // The caller blocks on the shared event until the background conversion signals
-                // it. The path returned below is computed beforehand and comes back even if the
+                // The caller blocks until the background conversion thread ends. The path
+                // returned below is computed beforehand and comes back even if the
                 // conversion failed.
-                new System.Threading.Thread(() => ConvertHtmlDocToPdf(htmlFilePath)) { IsBackground = true }.Start();
-                safeWaitHandle.WaitOne();
+                var conversionThread = new System.Threading.Thread(() => ConvertHtmlDocToPdf(htmlFilePath)) { IsBackground = true };
+                conversionThread.Start();
+                conversionThread.Join();
 
                 return pdfFullName;
             }
@@ -553,7 +554,9 @@ namespace commondatahandler
                 // The SET assignment also becomes a condition, so the SELECT finds the row as it
                 // looks after the update. "UPDATE [T] SET Name = 'Bob' WHERE Id = 3;" gives "WHERE
                 // Name = 'Bob' AND Id = 3".
-                var whereClause = string.Format("WHERE {0} AND {1}", setCondition, whereCondition);
+                var whereClause = string.IsNullOrEmpty(whereCondition)
+                    ? string.Format("WHERE {0}", setCondition)
+                    : string.Format("WHERE {0} AND {1}", setCondition, whereCondition);
 
                 // 'SELECT' COMMAND
                 var selectCmdText = string.Format(TABLE_SELECT_WITH_CLAUSE_FORMAT, "*", tableName, whereClause, string.Empty);
