@@ -61,7 +61,7 @@ namespace commondatahandler
 							if (zFile.ContainsEntry(new DirectoryInfo(item).Name+"/"))
 							{
 								// remove existing directory entry and all subentries it contains
-								zFile.RemoveEntries(FindItems(zipFilePath, new DirectoryInfo(item).Name + "/"));
+								zFile.RemoveEntries(zFile.EntryFileNames.Where(e => e.StartsWith(new DirectoryInfo(item).Name + "/", StringComparison.OrdinalIgnoreCase)).ToList());
 							}
 
 							// A directory is stored under its own folder name, e.g. C:\in\logs
@@ -378,11 +378,11 @@ namespace commondatahandler
 							Boolean isDir = String.IsNullOrEmpty(Path.GetExtension(item));
 							if (isDir)
 							{
-								if (zFile.ContainsEntry(item + "/"))
+								String dirName = item.TrimEnd('/');
+								if (zFile.ContainsEntry(dirName + "/"))
 								{
-									// Removes only the directory entry itself; entries under it
-									// stay.
-									zFile.RemoveEntry(item + "/");
+									// Removes the directory entry and all entries under it.
+									zFile.RemoveEntries(zFile.EntryFileNames.Where(e => e.StartsWith(dirName + "/", StringComparison.OrdinalIgnoreCase)).ToList());
 								}
 							}
 							else if (zFile.ContainsEntry(item))

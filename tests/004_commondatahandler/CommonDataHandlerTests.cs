@@ -1,5 +1,6 @@
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
 using commondatahandler;
 using Ionic.Zip;
@@ -33,6 +34,25 @@ namespace Tests.CommonDataHandler
 
             Assert.True(ZipHelper.RemoveEntries(zip, "notes.txt"));
             Assert.Empty(ZipHelper.FindItems(zip, "notes"));
+        }
+
+        [Fact]
+        public void AFolderAddedAgainOrRemovedTakesOnlyItsOwnEntries()
+        {
+            var dir = BrandRoots.NewTempDir();
+            foreach (var name in new[] { "logs", "oldlogs" })
+            {
+                Directory.CreateDirectory(Path.Combine(dir, name));
+                File.WriteAllText(Path.Combine(dir, name, "a.txt"), name);
+            }
+            var zip = Path.Combine(dir, "work_1.zip");
+            Assert.True(ZipHelper.AddItem(zip, "", false, Path.Combine(dir, "logs"), Path.Combine(dir, "oldlogs")));
+
+            Assert.True(ZipHelper.AddItem(zip, "", false, Path.Combine(dir, "logs")));
+            Assert.Equal(new[] { "logs/a.txt", "oldlogs/a.txt" }, ZipHelper.FindItems(zip, "a.txt").OrderBy(n => n));
+
+            Assert.True(ZipHelper.RemoveEntries(zip, "logs/"));
+            Assert.Equal(new[] { "oldlogs/a.txt" }, ZipHelper.FindItems(zip, "a.txt"));
         }
 
         [Fact]
