@@ -81,16 +81,6 @@ namespace customermanagement
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     this.txbBackupFilePath.Text = dialog.FileName;
-                    // The chosen destination is replaced with an empty file at once, before OK is
-                    // pressed. If this form is cancelled afterwards, that empty file stays on
-                    // disk.
-                    if (File.Exists(dialog.FileName))
-                    {
-                        File.Delete(dialog.FileName);
-                    }
-                    // Close releases the stream returned by File.Create so the file can be opened
-                    // again when the backup is written.
-                    File.Create(dialog.FileName).Close();
                 }
                 else
                 {
@@ -119,6 +109,15 @@ namespace customermanagement
             }
             else
             {
+                // The chosen destination is replaced with an empty file only once OK is pressed.
+                string backupPath = this.txbBackupFilePath.Text.Trim();
+                if (File.Exists(backupPath))
+                {
+                    File.Delete(backupPath);
+                }
+                // Close releases the stream returned by File.Create so the file can be opened
+                // again when the backup is written.
+                File.Create(backupPath).Close();
                 // Handlers run before the two FileInfo properties below are assigned, so during
                 // this event they still hold null or the values from an earlier OK.
                 this.RaiseOkButtonClick();
