@@ -1220,7 +1220,7 @@ namespace customermanagement
             try
             {
                 Process photoView = new Process();
-                StringBuilder executableFile = new StringBuilder();
+                StringBuilder executableFile = new StringBuilder(260);
 
                 string processInfo = "";
                 string arguments = "";
