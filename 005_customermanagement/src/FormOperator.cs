@@ -192,10 +192,11 @@ namespace customermanagement
 
                 XmlNodeList userNodes = xmlDoc.SelectNodes("//users/user");
 
-                // Nothing is written when the list holds one entry or the placeholder is chosen.
+                // Nothing is written when the list holds one entry, nothing is selected or the
+                // placeholder is chosen.
                 if (this.lsvOperators.Items.Count == 1 ||
-                   (this.lsvOperators.SelectedItems.Count > 0 &&
-                    this.lsvOperators.SelectedItems[0].Text.Equals("Default user", StringComparison.InvariantCultureIgnoreCase)))
+                    this.lsvOperators.SelectedItems.Count == 0 ||
+                    this.lsvOperators.SelectedItems[0].Text.Equals("Default user", StringComparison.InvariantCultureIgnoreCase))
                 {
                     return;
                 }
