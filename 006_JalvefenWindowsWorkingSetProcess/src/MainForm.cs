@@ -85,7 +85,7 @@ namespace Jalvefen.Windows.WorkingSetProcessManager
 
             if (this._searchWorkingSetLimits != null && this._searchWorkingSetLimits.Status == TaskStatus.Running)
             {
-                this._searchWorkingSetLimits.Dispose();
+                return;
             }
 
             // The probe changes the live limits of the chosen process. Each side steps by 100
@@ -111,6 +111,7 @@ namespace Jalvefen.Windows.WorkingSetProcessManager
                     }
                     catch
                     {
+                        minCt += minInterval;
                         if (minInterval == 1)
                         {
                             minFound = true;
@@ -133,6 +134,7 @@ namespace Jalvefen.Windows.WorkingSetProcessManager
                     }
                     catch
                     {
+                        maxCt -= maxInterval;
                         if (maxInterval == 1)
                         {
                             maxFound = true;
