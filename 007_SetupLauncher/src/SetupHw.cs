@@ -23,7 +23,7 @@ namespace SetupLauncher
 
             foreach (ManagementObject mo in moc)
             {
-                String temp = mo.Properties["ProcessorId"].Value.ToString().Trim();
+                String temp = Convert.ToString(mo.Properties["ProcessorId"].Value).Trim();
                 if (temp.Length > 0)
                     procIDList.Add(temp);
             }
