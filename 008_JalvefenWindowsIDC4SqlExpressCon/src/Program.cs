@@ -176,14 +176,13 @@ namespace Jalvefen.Windows.IDC4.SqlExpressConfigurator
             if (PathManager.RunLocation == RunLocation.BinFolder &&
                 _args.HasCmd(CommandLine.ForceDetach))
             {
-                // With -Confirm, anything other than "no" (including "yes" or any other text)
-                // continues; Console.ReadLine returns null at end of input, which would throw
-                // here.
+                // With -Confirm, only "yes" continues; any other answer, or end of input,
+                // cancels.
                 if(_args.HasCmd(CommandLine.Confirm))
                 {
                     Console.WriteLine("This operation is dangerous and may cause data loss.\nAre you sure you want to continue? Digit 'yes' to confirm or 'no' to cancel");
                     string res = Console.ReadLine();
-                    if (res.ToLower() == "no")
+                    if (res == null || res.Trim().ToLower() != "yes")
                     {
                         return (int)InstallerReturnValues.FORCE_DETACH_ABORTED;
                     }
@@ -373,6 +372,7 @@ namespace Jalvefen.Windows.IDC4.SqlExpressConfigurator
             try
             {
                 // Cancello tutti i file di installazione
+                if (Directory.Exists(PathManager.LogDbsFilesFolder))
                 foreach (string f in Directory.GetFiles(PathManager.LogDbsFilesFolder, "*.installed"))
                 {
                     if (File.Exists(f))

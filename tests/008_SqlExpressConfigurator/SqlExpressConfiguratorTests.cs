@@ -81,6 +81,7 @@ namespace Tests.SqlExpressConfigurator
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
+                RedirectStandardInput = true,
                 WorkingDirectory = Run,
             };
             psi.EnvironmentVariables["BRAND_INSTALL_DIR"] = Path.Combine(_dir, "install");
@@ -88,6 +89,8 @@ namespace Tests.SqlExpressConfigurator
             psi.EnvironmentVariables["LOCALAPPDATA"] = Path.Combine(_dir, "localappdata");
             using (var p = Process.Start(psi))
             {
+                // Nothing is typed: a question is answered with the end of input.
+                p.StandardInput.Close();
                 var error = p.StandardError.ReadToEndAsync();
                 string output = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
@@ -139,6 +142,10 @@ namespace Tests.SqlExpressConfigurator
         {
             DvdVersion(7);
             Assert.True(Setup() == 0, _output);
+
+            // With -Confirm only a "yes" goes on: FORCE_DETACH_ABORTED (-13), nothing removed.
+            Assert.Equal(-13 & 0xFF, Configurator("-ForceDetach", "-Confirm"));
+            Assert.Contains("7.installed", Names(DbsFolder));
 
             Assert.Equal(0, Configurator("-ForceDetach"));
 
