@@ -953,23 +953,30 @@ namespace mivarex
                     }
                 case ListChangedType.ItemDeleted:
                     {
-                        // After a deletion the list has already shrunk, so this reads whatever now
-                        // sits at e.NewIndex. When the removed entry was the last one, the bounds
-                        // check returns before SelectedIndex is updated.
-                        var item = tabItems.Count > e.NewIndex ? tabItems[e.NewIndex] : null;
-                        if (item == null)
+                        // After a deletion the list has already shrunk, so the removed item is the
+                        // tab child that is no longer in the list.
+                        CustomTabItem item = null;
+                        foreach (Control control in Controls)
                         {
-                            return;
+                            var tab = control as CustomTabItem;
+                            if (tab != null && !tabItems.Contains(tab))
+                            {
+                                item = tab;
+                                break;
+                            }
                         }
 
-                        if (item.Parent as CustomTab == null)
+                        if (item != null)
                         {
                             Controls.Remove(item);
                         }
 
-                        // Removing the first item sets -1 here. SelectTab then leaves every tab
-                        // unselected, because -1 is not greater than or equal to Count.
-                        SelectedIndex = e.NewIndex - 1;
+                        // Removing the selected first item sets -1 here. SelectTab then leaves every
+                        // tab unselected, because -1 is not greater than or equal to Count.
+                        if (e.NewIndex <= SelectedIndex)
+                        {
+                            SelectedIndex = SelectedIndex - 1;
+                        }
                         break;
                     }
             }
