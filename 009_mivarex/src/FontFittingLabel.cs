@@ -75,6 +75,13 @@ namespace mivarex
             Font font = new Font( Font.Name, Font.Size );
             SizeF stringSize = e.Graphics.MeasureString( str, font );
 
+            // Nothing measurable to scale against; the normal Label painting is used instead.
+            if( stringSize.Width <= 0 || stringSize.Height <= 0 )
+            {
+                base.OnPaint( e );
+                return;
+            }
+
             // Scale factors relative to the measured size at the current font; the smaller one
             // wins so the text fits both ways. Example: 200x40 area, text measuring 100x10 gives
             // wFactor 2, hFactor 4, factor 2.
