@@ -333,17 +333,17 @@ namespace mivarex {
 		}
 
 		protected override void OnKeyPress(KeyPressEventArgs e) {
-			// Letters are converted, and the method returns before base.OnKeyPress, so KeyPress
-			// handlers do not see converted letters. Non-letter keys and Normal casing fall
+			// Letters are converted before base.OnKeyPress, so KeyPress handlers see
+			// converted letters. Non-letter keys and Normal casing fall
 			// through to the base handler.
 			if (Char.IsLetter(e.KeyChar)) {
 				switch (CharacterCasing) {
 					case CharacterCasing.Upper:
 						e.KeyChar = Char.ToUpper(e.KeyChar);
-						return;
+						break;
 					case CharacterCasing.Lower:
 						e.KeyChar = Char.ToLower(e.KeyChar);
-						return;
+						break;
 				}
 			}
 			base.OnKeyPress(e);
