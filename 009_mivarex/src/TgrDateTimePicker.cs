@@ -107,7 +107,6 @@ namespace mivarex
 		#endregion
 
 		#region Culture Info
-		[DefaultValue(typeof(CultureInfo), "en-GB")]
 		[Category("[Custom]")]
 		[Browsable(true)]
 		public CultureInfo CultureInfo
