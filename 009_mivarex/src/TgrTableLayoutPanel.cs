@@ -44,8 +44,8 @@ namespace mivarex
 		public void ResizeControl(Size newSize)
 		{
 			Size previousSize = Size;
-			float widthScaleFactor = Utility.GetWidthFactor(Size, previousSize);
-			float heightScaleFactor = Utility.GetHeightFactor(Size, previousSize);
+			float widthScaleFactor = Utility.GetWidthFactor(newSize, previousSize);
+			float heightScaleFactor = Utility.GetHeightFactor(newSize, previousSize);
 			float minScaleFactor = Utility.GetMinFactor(widthScaleFactor, heightScaleFactor);
 
 			Size = newSize;
