@@ -67,13 +67,16 @@ namespace Gui.Wizard
 			if (!Enabled)
 			{
 				g.DrawString(Text, Font, new SolidBrush(ForeColor), new PointF(3, r.Height/2 - itemSize.Height/2-1));
-				//when culture is Arabic or Persian or Hebrew, draw the nextbutton with right to left style
-				if((Thread.CurrentThread.CurrentUICulture.Name=="ar-AE")	||
-					(Thread.CurrentThread.CurrentUICulture.Name=="fa-IR")	||
-					(Thread.CurrentThread.CurrentUICulture.Name=="he-IL"))
-					g.DrawImage(Image, new Point(115 , (r.Height-Image.Height)/2+1));
-				else
-					g.DrawImage(imageDisabled, new Point(5 , (r.Height-Image.Height)/2+1));
+				if (Image!=null)
+				{
+					//when culture is Arabic or Persian or Hebrew, draw the nextbutton with right to left style
+					if((Thread.CurrentThread.CurrentUICulture.Name=="ar-AE")	||
+						(Thread.CurrentThread.CurrentUICulture.Name=="fa-IR")	||
+						(Thread.CurrentThread.CurrentUICulture.Name=="he-IL"))
+						g.DrawImage(Image, new Point(115 , (r.Height-Image.Height)/2+1));
+					else if (imageDisabled!=null)
+						g.DrawImage(imageDisabled, new Point(5 , (r.Height-Image.Height)/2+1));
+				}
 			}
 			else
 			{
