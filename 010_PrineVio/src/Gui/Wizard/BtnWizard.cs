@@ -97,7 +97,7 @@ namespace Gui.Wizard
 		[Category("Appearance")]
 		public System.Drawing.Image ImgButton
 		{
-			get{return pictureBox1.Image;}
+			get{return pictureBox1.BackgroundImage;}
 			// The image is shown as a zoomed background image of the picture box.
 			set
 			{
