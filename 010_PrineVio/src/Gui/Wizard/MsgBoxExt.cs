@@ -76,6 +76,7 @@ namespace Gui.Wizard
             // The box re-centres on the wizard whenever the display settings change while it is
             // open.
             SystemEvents.DisplaySettingsChanged += new EventHandler(displaySettingsChanged);
+            this.FormClosed += delegate { SystemEvents.DisplaySettingsChanged -= new EventHandler(displaySettingsChanged); };
 
             immagini.Add(im);
             immagini.Add(im2);
