@@ -125,6 +125,7 @@ namespace PrineVio
         {
             if (disposing)
             {
+                SystemEvents.DisplaySettingsChanged -= new EventHandler(displaySettingsChanged);
                 if (components != null)
                 {
                     components.Dispose();
