@@ -52,6 +52,7 @@ namespace PrineVio.Controls
 		{
 			if( disposing )
 			{
+				SystemEvents.DisplaySettingsChanged -= new EventHandler(displaySettingsChanged);
 				if( components != null )
 					components.Dispose();
 			}
