@@ -226,8 +226,8 @@ namespace PrineVio
             }
             catch (Exception e)
             {
-                // If Start or WaitForExit throws, the form stays hidden because Visible is set
-                // back to true only on the success path.
+                // If Start or WaitForExit throws, the form is shown again before the error box.
+                this.Visible = true;
                 MsgBoxExt.ShowMyMessagebox(this, p.StartInfo.FileName + ": " + e.Message, _resourcemgr.GetString("msgBox_message10"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
