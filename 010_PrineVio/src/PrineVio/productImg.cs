@@ -316,7 +316,7 @@ namespace PrineVio
 		}
 		public string getProductNameIfChecked()
 		{
-			if(checkBox1.Checked)return this.getProductID();
+			if(isChecked())return this.getProductID();
 			else return null;
 		}
 		/// <summary>
