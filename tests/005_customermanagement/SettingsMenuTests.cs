@@ -149,7 +149,7 @@ namespace Tests.CustomerManagement
             {
                 while (!started)
                 {
-                    Thread.Sleep(50);
+                    Thread.Sleep(5);
                     var dialog = OpenForms().OfType<FormMessageTemplate>().FirstOrDefault(f => f.Visible && !seen.Contains(f));
                     if (dialog == null)
                         continue;
