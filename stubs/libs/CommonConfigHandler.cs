@@ -1,5 +1,5 @@
 // Stand-in for the maker's CommonConfigHandler library: reads the CommonConfig.xml that 010's
-// wizard writes (WizardForm.3.cs saveCustomerInfo: //customerInfo/*, /root/users/user@selected).
+// wizard writes (WizardForm.Customer.cs saveCustomerInfo: //customerInfo/*, /root/users/user@selected).
 // The application size is read from /root/applicationSize@width and @height; where the file names
 // none, the defaults the caller gives are the answer.
 using System.Drawing;

@@ -9,7 +9,7 @@ namespace customermanagement
     /// <summary>
     /// The tabs of one customer-vehicle pair: customer, vehicle and works. This piece holds the
     /// constructor, the state, the views and the wiring of the handlers in FormTabs.cs and
-    /// formtabs.2.cs.
+    /// FormTabs.Handlers.cs.
     /// </summary>
     internal sealed partial class FormTabs : FormChildTemplate
     {
