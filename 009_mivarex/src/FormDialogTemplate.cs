@@ -201,11 +201,11 @@ namespace mivarex
             // The bitmap already matches the panel size, so it is drawn unscaled rather than
             // stretched again.
             pnlImage.BackgroundImageLayout = ImageLayout.None;
-            var karma = new Bitmap( pnlImage.Width, pnlImage.Height );
+            var img = new Bitmap( pnlImage.Width, pnlImage.Height );
 
             try
             {
-                var g = Graphics.FromImage( karma );
+                var g = Graphics.FromImage( img );
 
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 // The source is scaled to the whole panel without keeping its aspect ratio. A 128
@@ -216,7 +216,7 @@ namespace mivarex
             {
                 // Assigned even when loading or drawing throws. The panel then shows a blank or
                 // partly drawn bitmap while the exception still propagates.
-                pnlImage.BackgroundImage = karma;
+                pnlImage.BackgroundImage = img;
                 pnlImage.Refresh();
             }
         }
