@@ -135,12 +135,12 @@ namespace mivarex {
             if (h < 8)
                 h = 8;
 
-            float fample = newFont.FontFamily.GetEmHeight (newFont.Style);
+            float femHeight = newFont.FontFamily.GetEmHeight (newFont.Style);
             float flineSpacing = newFont.FontFamily.GetLineSpacing (newFont.Style);
 
             // Scales line spacing to em size, e.g. h 27, em height 2048 and line spacing 2355 give
             // 20 * 2048 / 2355, about 17.4 px.
-            float fnewSize = ((h - 7) * fample) / flineSpacing;
+            float fnewSize = ((h - 7) * femHeight) / flineSpacing;
 
             newFont = new Font (newFont.FontFamily, fnewSize, newFont.Style, GraphicsUnit.Pixel);
 
