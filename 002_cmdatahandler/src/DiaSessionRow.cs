@@ -10,7 +10,7 @@ namespace cmdatahandler
   {
     private String absoluteFileName;
     private String type;
-    private Image deleteImage;
+    private static Image deleteImage;
 
     public DiaSessionRow()
     { 
@@ -43,7 +43,7 @@ namespace cmdatahandler
         if (!SupportsDeleteOperation)
           return null;
 
-        // The Image is loaded from disk on the first read and the same instance is returned afterwards.
+        // The Image is loaded from disk on the first read and the same instance is shared by all rows.
         if (deleteImage == null)
           deleteImage = Image.FromFile(Path.GetFullPath(Path.Combine(PathResolver.ImagesDirPath, @"Cestino\Cestino_64_A.png")));
         return deleteImage;
