@@ -171,12 +171,20 @@ namespace SetupLauncher
         }
         public void CopyFileIUpgrade()
         {
-            // dest is created if missing; nothing is copied when source does not exist. The dialog
-            // closes when the copy ends: OK when every file was copied, else Abort.
+            // dest is created if missing; nothing is copied when source does not exist or dest
+            // cannot be made. The dialog closes when the copy ends: OK when every file was copied,
+            // else Abort.
             DialogResult result = DialogResult.Abort;
             if (!Directory.Exists(dest))
             {
-                Directory.CreateDirectory(dest);
+                try
+                {
+                    Directory.CreateDirectory(dest);
+                }
+                catch (Exception x1)
+                {
+                    this.Invoke(new MethodInvoker(() => MessageBox.Show(this, x1.ToString())));
+                }
             }
             if (Directory.Exists(source) && Directory.Exists(dest))
             {

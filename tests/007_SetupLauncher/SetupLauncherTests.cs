@@ -238,6 +238,17 @@ namespace Tests.SetupLauncherTests
             {
                 Assert.Equal(DialogResult.Abort, Copy(copy, new List<string>()));
             }
+
+            // A destination that cannot be made (below a file) is reported, and the dialog aborts.
+            string source = Directory.CreateDirectory(Path.Combine(root, "dvd", "one")).FullName;
+            File.WriteAllText(Path.Combine(source, "f1.txt"), "file 1");
+            File.WriteAllText(Path.Combine(root, "file"), "");
+            using (var copy = new CopiaFileInCorso(1, source, Path.Combine(root, "file", "dest"), "Copy"))
+            {
+                var others = new List<string>();
+                Assert.Equal(DialogResult.Abort, Copy(copy, others));
+                Assert.NotEmpty(others);
+            }
         }
     }
 }
