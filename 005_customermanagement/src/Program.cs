@@ -259,7 +259,7 @@ namespace customermanagement
             FormMain.Instance.BeginInvoke(new Action(() =>
                                                     {
                                                         PushServices();
-                                                        RunServices(message);
+                                                        RunServices(message, PipeServerAsync_Print != null && pipeName == PipeServerAsync_Print.pipeName);
                                                     }));
         }
 
@@ -290,7 +290,7 @@ namespace customermanagement
         /// GetNext pops from the end of the list, so services are checked in reverse order of
         /// PushServices. Every service whose arguments match runs, not just the first.
         /// </summary>
-        static void RunServices(string lpCmdLine)
+        static void RunServices(string lpCmdLine, bool printPipe = false)
         {
             string[] args = CommandLineParser.SplitArgs(lpCmdLine);
             CommandLineParser cmdLine = new CommandLineParser(args);
@@ -315,9 +315,15 @@ namespace customermanagement
                 }
             }           
 
-            // When nothing matched or every match threw, the runner is told to close.
+            // When nothing matched or every match threw, the runner is told to close, on the pipe
+            // the request came on.
             if (count == 0)
-                RunnerShutdown();
+            {
+                if (printPipe)
+                    RunnerShutdown_Print();
+                else
+                    RunnerShutdown();
+            }
         }
 
         /// <summary>

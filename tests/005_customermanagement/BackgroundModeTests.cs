@@ -83,6 +83,11 @@ namespace Tests.CustomerManagement
                     Assert.Equal(((sbyte)SearchPlateStatus.OperationSuccess).ToString(), host.App.Status);
                     Assert.Equal(pair[1].ToString(), host.App.DataXmlValue("idveicolo"));
 
+                    // A request on the print pipe that no service takes is answered on that pipe.
+                    Task<string> print = Task.Run(() => Ask(pipe + "-print", "-t:0"));
+                    Assert.True(print.Wait(30000));
+                    Assert.Equal(close, print.Result);
+
                     // A test result with no work opens the works of the pair data.xml names, as
                     // when started directly; the answer comes when the window closes, and the
                     // caller's next request, sent as soon as it has the answer, is answered too.
