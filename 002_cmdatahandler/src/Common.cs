@@ -233,7 +233,7 @@ namespace cmdatahandler
         /// and a match.
         /// </summary>
         /// <param name="operationID">ID of operation</param>
-        /// <param name="match">Text used to find filename matches across all existing files</param>
+        /// <param name="match">Name of the attachment to delete</param>
         /// <returns>Flag indicating operation result</returns>
         public static bool DeleteOperationAttachments(long operationID, string match)
         {
@@ -266,11 +266,10 @@ namespace cmdatahandler
 
                         string zipFile = Path.GetFullPath(Path.Combine(workStorageDir, string.Format(pelvozo.GlobalStringSettingsHandler.GetValue("ZIP_FILENAME_FORMAT"), workID)));
 
-                        // The match text is cut out of the semicolon-separated list, then doubled
-                        // separators and the ends are tidied. Example: "a.pdf;b.jpg;c.txt" with
-                        // match "b.jpg" gives "a.pdf;;c.txt", which becomes "a.pdf;c.txt".
+                        // The name that equals the match is taken out of the semicolon-separated
+                        // list. Example: "a.pdf;b.jpg;ab.jpg" with match "b.jpg" gives "a.pdf;ab.jpg".
                         SQLiteParameter attachParam = SQLiteHelper.GetParameter("@attachments", DbType.String,
-                            attachments.Replace(match, "").Replace(";;", ";").Trim(';'));
+                            string.Join(";", Array.FindAll(attachments.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries), a => a != match)));
 
                         // Update attachment name(s) in db (removing the references to the given match!)
                         result &= (sqliteHelper.ExecuteNonQuery("tbl_operation",
@@ -282,9 +281,8 @@ namespace cmdatahandler
                             break;
                         }
 
-                        // Archive entries are selected by the same match text, so every entry
-                        // whose name contains it is removed as well.
-                        List<string> items = ZipHelper.FindItems(zipFile, match);
+                        // Only the archive entry of that name is removed, not others that contain it.
+                        List<string> items = ZipHelper.FindItems(zipFile, match).FindAll(e => e.Equals(match, StringComparison.OrdinalIgnoreCase));
                         allItems.AddRange(items);
 
                         // Delete operation related data

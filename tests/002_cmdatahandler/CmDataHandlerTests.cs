@@ -221,6 +221,16 @@ namespace Tests.CmDataHandler
                 var rows = (SortableBindingList<AttachmentRow>)grid.DataSource;
                 Assert.Equal(new[] { "scan.bin", "log.bin", "photo.pdf" }, rows.Select(r => r.FileName));
                 Assert.Equal(new[] { false, false, true }, rows.Select(r => r.SupportsDeleteOperation));
+
+                // Deleting a file keeps another whose name contains it, in the list and in the archive.
+                var other = Path.Combine(temp, "oldphoto.pdf");
+                File.WriteAllText(other, "old");
+                Assert.True(attachments.AddRow(new AttachmentRow { FileName = other }));
+                Assert.True(attachments.Update());
+                Assert.True(Common.DeleteOperationAttachments(operationID, "photo.pdf"));
+                Assert.True(attachments.Load(operationID, workID));
+                Assert.Equal(new[] { "scan.bin", "log.bin", "oldphoto.pdf" }, ((SortableBindingList<AttachmentRow>)grid.DataSource).Select(r => r.FileName));
+                Assert.Equal(new[] { "oldphoto.pdf" }, ZipHelper.FindItems(zip, "photo"));
             }
         }
 
