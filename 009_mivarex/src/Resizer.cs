@@ -1926,10 +1926,9 @@ namespace mivarex
             string nameh = controlName + "h";
             string nameFont = controlName + "fontSize";
 
-            // A cached x means this control was already laid out at this size. Size, font and
-            // location are restored from the cache. This branch expects the w, h and fontSize keys
-            // to exist alongside x.
-            if (this.isizedcontrol_resizecontrol_position_dim_obj.ContainsKey(namex))
+            // A cached width means this control was already laid out at this size. Size, font and
+            // location are restored from the cache; a location attribute alone caches only x and y.
+            if (this.isizedcontrol_resizecontrol_position_dim_obj.ContainsKey(namew))
             {
                 Size size = new Size((int)this.isizedcontrol_resizecontrol_position_dim_obj[namew], (int)this.isizedcontrol_resizecontrol_position_dim_obj[nameh]);
                 Point loc = new Point((int)this.isizedcontrol_resizecontrol_position_dim_obj[namex], (int)this.isizedcontrol_resizecontrol_position_dim_obj[namey]);
@@ -1974,7 +1973,10 @@ namespace mivarex
                     heightScaleFactor = Utility.GetHeightFactor(control.Size, actualSz);
                     float minScaleFactor = Utility.GetMinFactor(widthScaleFactor, heightScaleFactor);
 
-                    Point loc = new Point((int)(control.Location.X * widthScaleFactor), (int)(control.Location.Y * heightScaleFactor));
+                    // A location the layout set is already scaled, so it is taken as it is.
+                    Point loc = this.isizedcontrol_resizecontrol_position_dim_obj.ContainsKey(namex)
+                        ? new Point((int)this.isizedcontrol_resizecontrol_position_dim_obj[namex], (int)this.isizedcontrol_resizecontrol_position_dim_obj[namey])
+                        : new Point((int)(control.Location.X * widthScaleFactor), (int)(control.Location.Y * heightScaleFactor));
                     control.Location = loc;
 
                     // ridimensionamento font file xml

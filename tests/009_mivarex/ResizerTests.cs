@@ -64,6 +64,21 @@ namespace Tests.Mivarex
         }
 
         [Fact]
+        public void APlainControlPlacedByTheLayoutKeepsItsPlace()
+        {
+            Resizer resizer = NewResizer("<Style/>", "<Layout><Plain><lblNote location=\"40;30\"/></Plain></Layout>");
+            using (var form = new Form { Name = "Plain" })
+            {
+                var label = new Label { Name = "lblNote", Location = new Point(5, 5) };
+                form.Controls.Add(label);
+
+                resizer.ResizeAllComponents(form);
+
+                Assert.Equal(new Point(40, 30), label.Location);
+            }
+        }
+
+        [Fact]
         public void MessageFormGrowsToFitALongMessage()
         {
             Resizer resizer = NewResizer("<Style/>", "<Layout/>");
