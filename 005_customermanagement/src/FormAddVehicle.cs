@@ -144,9 +144,10 @@ namespace customermanagement
                     this.btnSave.Enabled = true;
                 }
             }
-            else
+            else if (!this.IsEdited)
             {
-                // DataXml supplied by the caller is applied to the grid again on every activation.
+                // DataXml supplied by the caller is applied to the grid again on each activation
+                // that finds no unsaved edits, so the user's changes are kept.
                 dataxmlInfo.SetVehicleFromDataXml(this.vehicleDataGrid1, this.DataXml);
                 this.IsEdited = true;
                 this.btnSave.Enabled = true;

@@ -174,6 +174,18 @@ namespace Tests.CustomerManagement
             OnUi(() => { Get(Get(main, form), control).GetType().GetProperty(property).SetValue(Get(Get(main, form), control), value); return 0; });
 
         /// <summary>
+        /// Types a value into a field of a control of an embedded form, as the user does.
+        /// </summary>
+        public void Type(string form, string control, string field, string value) =>
+            OnUi(() => ((Control)Get(Get(Get(main, form), control), field)).Text = value);
+
+        /// <summary>
+        /// Activates an embedded form again, as Windows does when a message over it closes.
+        /// </summary>
+        public void Reactivate(string form) =>
+            OnUi(() => typeof(Form).GetMethod("OnActivated", Any).Invoke(Get(main, form), new object[] { EventArgs.Empty }));
+
+        /// <summary>
         /// The first value of a query on the database in use; the values bind to @p0, @p1, ….
         /// </summary>
         public string Scalar(string sql, params object[] values)
@@ -321,9 +333,12 @@ namespace Tests.CustomerManagement
                     // Once the user is in the add vehicle view, its grid holds the model of data.xml.
                     Assert.Equal("PUNTO", host.App.Value("frmAddVehicle", "vehicleDataGrid1", "ModelValue"));
                     host.App.SetValue("frmAddVehicle", "vehicleDataGrid1", "PlateValue", plate);
+                    // What the user types stays when the view is activated again.
+                    host.App.Type("frmAddVehicle", "vehicleDataGrid1", "model", "PUNTO EVO");
+                    host.App.Reactivate("frmAddVehicle");
                     Assert.Null(host.App.Press("frmAddVehicle", "btnSave"));
                     Assert.Equal("Search", host.App.MainView);
-                    Assert.Equal("FIAT|PUNTO|1.2 8V", host.App.Scalar("SELECT brand || '|' || model || '|' || engine FROM tbl_vehicle WHERE plate = @p0", plate));
+                    Assert.Equal("FIAT|PUNTO EVO|1.2 8V", host.App.Scalar("SELECT brand || '|' || model || '|' || engine FROM tbl_vehicle WHERE plate = @p0", plate));
                 }
 
                 Assert.Equal(new[] { "AB123CD|Rossi Mario", "XY987ZW|Bianchi Mario" }, host.App.SearchList.OrderBy(row => row).ToArray());
