@@ -478,12 +478,11 @@ namespace cmdatahandler
                     SQLiteParameter param_pi_engine = SQLiteHelper.GetParameter("@engine", DbType.String, VehicleDataGrid.EngineValue);
                     SQLiteParameter param_pi_engine_code = SQLiteHelper.GetParameter("@engine_code", DbType.String, VehicleDataGrid.EngineCodeValue);
 
-                    // dataxml and dataxml.vehicles must be non-null despite the default. They are
-                    // read here, before the null check below, and a null ends in the catch with
-                    // false and nothing written.
-                    SQLiteParameter param_pi_category_str = SQLiteHelper.GetParameter("@category_str", DbType.String, dataxml.vehicles.category);
-                    SQLiteParameter param_pi_subcategory_str = SQLiteHelper.GetParameter("@silhouette_str", DbType.String, dataxml.vehicles.silhouette);
-                    SQLiteParameter param_pi_period_str = SQLiteHelper.GetParameter("@period_str", DbType.String, dataxml.vehicles.period);
+                    // Without exchange data (the default) these three columns are cleared.
+                    vehicles dataVehicles = dataxml != null ? dataxml.vehicles : null;
+                    SQLiteParameter param_pi_category_str = SQLiteHelper.GetParameter("@category_str", DbType.String, dataVehicles != null ? dataVehicles.category : null);
+                    SQLiteParameter param_pi_subcategory_str = SQLiteHelper.GetParameter("@silhouette_str", DbType.String, dataVehicles != null ? dataVehicles.silhouette : null);
+                    SQLiteParameter param_pi_period_str = SQLiteHelper.GetParameter("@period_str", DbType.String, dataVehicles != null ? dataVehicles.period : null);
 
                     int tbl_vehicleRows = sqliteHandler.ExecuteNonQuery("tbl_vehicle", 
                         string.Format("UPDATE {0} SET VIN = @vin, plate = @plate, registration_date = @registration_date, registration_country = @registration_country, notes = @notes, brand = @brand, model = @model, engine = @engine, engine_code = @engine_code, category = @category_str, silhouette = @silhouette_str, period = @period_str WHERE id = @id_vehicle;", "tbl_vehicle"), 

@@ -121,6 +121,12 @@ namespace Tests.CmDataHandler
 
             Assert.True(search.SearchByPlateExact(plate.Substring(0, 6)));
             Assert.Empty(search.Vehicles);
+
+            // An update without exchange data writes the grid's values.
+            var grid = new VehicleDataGrid { BrandValue = "LANCIA", ModelValue = "YPSILON" };
+            Assert.True(new VehicleDataGridManager(grid, plate, 17, 10).Update(vehicleID));
+            Assert.True(search.SearchByPlateExact(plate));
+            Assert.Equal("LANCIA", Assert.Single(search.Vehicles).brand);
         }
 
         [Fact]
