@@ -186,6 +186,11 @@ namespace Tests.CustomerManagement
             OnUi(() => typeof(Form).GetMethod("OnActivated", Any).Invoke(Get(main, form), new object[] { EventArgs.Empty }));
 
         /// <summary>
+        /// The window size the layout is scaled to.
+        /// </summary>
+        public System.Drawing.Size LayoutSize => GlobalTgresize4.Instance.Resizer.CurrentSize;
+
+        /// <summary>
         /// The first value of a query on the database in use; the values bind to @p0, @p1, ….
         /// </summary>
         public string Scalar(string sql, params object[] values)
@@ -302,9 +307,10 @@ namespace Tests.CustomerManagement
         {
             using (var host = new CmHost())
             {
-                host.App.Start("-t:2");
+                host.App.Start("-t:2", "-width:600", "-height:400");
 
                 Assert.True(host.App.MainVisible);
+                Assert.Equal(new System.Drawing.Size(600, 400), host.App.LayoutSize);
                 Assert.Equal("Search", host.App.MainView);
                 Assert.Empty(host.App.SearchList);
                 Assert.Equal("0", host.App.Scalar("SELECT COUNT(*) FROM tbl_customer"));
