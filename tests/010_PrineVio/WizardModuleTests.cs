@@ -133,5 +133,28 @@ namespace Tests.PrineVio
                 Assert.Equal("", wizard.SelectSingleNode("/root/autodiagnosis/comType/@id").Value);
             }
         }
+
+        private static float[] FontSizes(Control c) =>
+            new[] { c.Font.SizeInPoints }.Concat(c.Controls.Cast<Control>().SelectMany(FontSizes)).ToArray();
+
+        [Fact]
+        public void ARightToLeftLanguageMakesEveryTextTwoPointsLarger()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            float[] sizes;
+            using (var w = new WizardHarness())
+                sizes = FontSizes(w.Form.wizard1);
+            System.Environment.SetEnvironmentVariable("BRAND_LANG", "ar");
+            try
+            {
+                using (var w = new WizardHarness())
+                    Assert.Equal(sizes.Select(s => s + 2), FontSizes(w.Form.wizard1));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("BRAND_LANG", null);
+                System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
+            }
+        }
     }
 }

@@ -130,13 +130,14 @@ namespace PrineVio
                 // uses. The new font is then built in points as well.
                 float fontSize = ctrl.Font.SizeInPoints;
                 byte ARABIC_CHARSET = 178;
-                // The style is always Regular, so any bold or italic on a control is lost when the
-                // language is right-to-left.
-                ctrl.Font = new System.Drawing.Font("Tahoma", fontSize + 2f, FontStyle.Regular, GraphicsUnit.Point, ARABIC_CHARSET); 
+                // Children go first, while those that inherit still read this control's own size.
                 foreach (Control c in ctrl.Controls)
                 {
                     IncreaseFont(c);
                 }
+                // The style is always Regular, so any bold or italic on a control is lost when the
+                // language is right-to-left.
+                ctrl.Font = new System.Drawing.Font("Tahoma", fontSize + 2f, FontStyle.Regular, GraphicsUnit.Point, ARABIC_CHARSET); 
             }
         }
         public void loadRes_wizard()
