@@ -195,9 +195,12 @@ namespace Jalvefen.Windows.WorkingSetProcessManager
                 if (proc != null)
                 {
                     // Min is set before max, each in its own try, so a rejected min still lets max
-                    // be attempted. Each failure is reported separately.
+                    // be attempted. Each failure is reported separately. A min above the current
+                    // max is only valid once the new max is set, so max goes first then.
                     try
                     {
+                        if (min > proc.SourceProcess.MaxWorkingSet.ToInt64())
+                            proc.SourceProcess.MaxWorkingSet = new IntPtr(max);
                         var newMin = new IntPtr(min);
                         proc.SourceProcess.MinWorkingSet = newMin;
                     }
