@@ -413,6 +413,7 @@ namespace mivarex {
 			ForeColor = Color.FromArgb(0x33, 0x33, 0x33);
 			Font = new Font("Verdana", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 			FormattingEnabled = true;
+			DrawMode = DrawMode.OwnerDrawFixed;
 			ResumeLayout(false);
 		}
 
