@@ -282,11 +282,13 @@ namespace mivarex {
 
         /// <summary>
         /// Exceptions from Image.FromFile, such as a missing file, are outside the try and reach
-        /// the caller.
+        /// the caller. The loaded image is released once copied, so the file is not held.
         /// </summary>
         public static Image GetSizedImage (string fileName, int newWidth, int newHeight)
         {
-            return GetSizedImage (System.Drawing.Image.FromFile (fileName), newWidth, newHeight);
+            using (Image original = System.Drawing.Image.FromFile (fileName)) {
+                return GetSizedImage (original, newWidth, newHeight);
+            }
         }
 
         public static Size GetSizeFromString (string sizeStr)
