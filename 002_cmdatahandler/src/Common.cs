@@ -281,9 +281,9 @@ namespace cmdatahandler
                             break;
                         }
 
-                        // Only the archive entry of that name is removed, not others that contain it.
-                        List<string> items = ZipHelper.FindItems(zipFile, match).FindAll(e => e.Equals(match, StringComparison.OrdinalIgnoreCase));
-                        allItems.AddRange(items);
+                        // Only the archive entry of that name is removed, not others that contain it;
+                        // RemoveEntries looks the name up itself.
+                        allItems.Add(match);
 
                         // Delete operation related data
                         result &= ZipHelper.RemoveEntries(zipFile, allItems.ToArray());
