@@ -292,10 +292,9 @@ namespace pelvozo
             // When both arguments are positive they give the size. Otherwise the size comes from
             // the common config, with 800x600 as its default.
             var monitorSize = Monitor.GetMonitorSize();
-            var setSize = argsWidth <= 0 || argsHeight <= 0
+            var currentSize = argsWidth <= 0 || argsHeight <= 0
                               ? CommonConfigHandler.CommonConfigHandler.GetApplicationSize(800, 600, GlobalBrandyLiteManager.Instance.Variable.BRAND_Current_DataDir_Paths.CommonConfigXml)
                               : new Size(argsWidth, argsHeight);
-            var currentSize = setSize;
 
             var subSize = Size.Subtract(monitorSize, currentSize);
 
