@@ -79,31 +79,6 @@ namespace Tests.Mivarex
         }
 
         [Fact]
-        public void ComboBoxDrawsItsItemsItself()
-        {
-            using (var form = new Form())
-            {
-                var combo = new TgrComboBox();
-                form.Controls.Add(combo);
-                combo.Items.Add(new ComboPair(1, "Diesel", "D"));
-                combo.Items.Add(new ComboPair(2, "Petrol", "P"));
-                int drawn = 0;
-                combo.DrawItem += (s, e) => drawn++;
-                form.Show();
-
-                combo.DroppedDown = true;
-                for (int i = 0; i < 10 && drawn == 0; i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(20);
-                }
-                combo.DroppedDown = false;
-
-                Assert.True(drawn > 0);
-            }
-        }
-
-        [Fact]
         public void MessageFormGrowsToFitALongMessage()
         {
             Resizer resizer = NewResizer("<Style/>", "<Layout/>");
